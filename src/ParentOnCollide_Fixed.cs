@@ -1,0 +1,68 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Puts a HingeJoint on each touched "Pickup" object, connected to this rigidbody, and queues it;
+/// Jump releases queued objects oldest first.
+/// </summary>
+[System.Serializable]
+public class ParentOnCollide_Fixed : MonoBehaviour
+{
+    private GameObject attachedObject;
+    public Array arr;
+    public Transform attachPosition;
+
+    public ParentOnCollide_Fixed()
+    {
+        arr = new Array();
+    }
+
+    public override void OnCollisionEnter(Collision other)
+    {
+        if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), "tag"), "Pickup"))
+        {
+            // The joint lives on the picked-up object, not here, so several objects can hang at
+            // once.
+            if (RuntimeServices.EqualityOperator(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }), null))
+                UnityRuntimeServices.Invoke(other.gameObject, "AddComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
+            RuntimeServices.SetProperty(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }), "connectedBody", ((Component)this).gameObject.rigidbody);
+
+            int a = 0;
+
+            // Same write-back pattern as above: axis x becomes 0 and z becomes 1, other components
+            // unchanged.
+            var b = (HingeJoint)UnityRuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
+            var g = UnityRuntimeServices.GetProperty(b, "axis");
+            RuntimeServices.SetProperty(g, "x", a);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(b, "axis", g) });
+            int r = 1;
+
+            var x = (HingeJoint)UnityRuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
+            var y = UnityRuntimeServices.GetProperty(x, "axis");
+            RuntimeServices.SetProperty(y, "z", r);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(x, "axis", y) });
+            attachedObject = (GameObject)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), typeof(GameObject));
+            // The same object can be queued twice if it collides again before release.
+            arr.Add(other.gameObject);
+        }
+    }
+
+    public override void Update()
+    {
+        if (Input.GetButton("Jump"))
+        {
+            // Turns on the object's AutoLevel before cutting the joint, so it levels itself once
+            // free.
+            RuntimeServices.SetProperty(RuntimeServices.Invoke(arr[0], "GetComponent", new object[] { typeof(AutoLevel) }), "autoActive", true);
+
+            Destroy((Object)RuntimeServices.Coerce(RuntimeServices.Invoke(arr[0], "GetComponent", new object[] { typeof(HingeJoint) }), typeof(Object)));
+            // Shift drops the released object from the front, keeping arr in attach order.
+            arr.Shift();
+        }
+    }
+
+    public override void Main()
+    {
+    }
+}

@@ -1,0 +1,48 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Trigger-based variant: entering the trigger, not colliding, fixes the other object to this
+/// rigidbody.
+/// </summary>
+[System.Serializable]
+public class ParentOnCollide_Fixed_Trigger : MonoBehaviour
+{
+    private GameObject attachedObject;
+    public GameObject objectB;
+    public Array arr;
+
+    public ParentOnCollide_Fixed_Trigger()
+    {
+        arr = new Array();
+    }
+
+    public override void OnTriggerEnter(Collider other)
+    {
+        // Matches on objectB's tag, so objectB must be set in the scene.
+        if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(((Component)other).collider, "gameObject"), "tag"), objectB.tag))
+        {
+            if (RuntimeServices.EqualityOperator(((Component)other).gameObject.GetComponent(typeof(FixedJoint)), null))
+                ((Component)other).gameObject.AddComponent(typeof(FixedJoint));
+            RuntimeServices.SetProperty(((Component)other).gameObject.GetComponent(typeof(FixedJoint)), "connectedBody", ((Component)this).gameObject.rigidbody);
+            attachedObject = (GameObject)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(((Component)other).collider, "gameObject"), typeof(GameObject));
+            // Release in Update pops arr from the front, so objects drop in the order they
+            // entered.
+            arr.Add(((Component)other).gameObject);
+        }
+    }
+
+    public override void Update()
+    {
+        if (Input.GetButton("Jump"))
+        {
+            Destroy((Object)RuntimeServices.Coerce(RuntimeServices.Invoke(arr[0], "GetComponent", new object[] { typeof(FixedJoint) }), typeof(Object)));
+            arr.Shift();
+        }
+    }
+
+    public override void Main()
+    {
+    }
+}

@@ -1,0 +1,220 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Beam volume: pulls named turrets and pods toward this object, repacks turrets into pods, and
+/// swaps close pods for a drop hung from the chopper, carrying health across.
+/// </summary>
+[System.Serializable]
+public class PickupBeamTrigger : MonoBehaviour
+{
+    /// <summary>
+    /// Pull force scales with offset, so an object 2 units away gets 2 * 150 = 300 along the vector
+    /// toward the beam.
+    /// </summary>
+    public int pickupBeamForce;
+    /// <summary>
+    /// A pod swaps once this object is less than 1.2 above it; at 1.2 or more it is only pulled.
+    /// </summary>
+    public float pickupConnectDistance;
+    public string machineGunTurretName;
+    public string cannonTurretName;
+    public string missileTurretName;
+    public string artilleryTurretName;
+    public string machineGunPodName;
+    public string cannonPodName;
+    public string missilePodName;
+    public string artilleryPodName;
+    public Rigidbody chopperRoot;
+    public Transform spawnLocation;
+    public Rigidbody machineGunDrop;
+    public Rigidbody machineGunDropPod;
+    public Rigidbody cannonDrop;
+    public Rigidbody cannonDropPod;
+    public Rigidbody missileDrop;
+    public Rigidbody missileDropPod;
+    public Rigidbody artilleryDrop;
+    public Rigidbody artilleryDropPod;
+    public Quaternion zeroRot;
+
+    public PickupBeamTrigger()
+    {
+        pickupBeamForce = 150;
+        pickupConnectDistance = 1.2f;
+        // Names include "(Clone)" because matches are against instantiated copies; a renamed
+        // prefab stops matching.
+        machineGunTurretName = "MachineGunTurret(Clone)";
+        cannonTurretName = "CannonTurret(Clone)";
+        missileTurretName = "MissileTurret(Clone)";
+        artilleryTurretName = "ArtilleryTurret(Clone)";
+        machineGunPodName = "MachineGun_DropPod(Clone)";
+        cannonPodName = "Cannon_DropPod(Clone)";
+        missilePodName = "Missile_DropPod(Clone)";
+        artilleryPodName = "Artillery_DropPod(Clone)";
+        // All-zero quaternion used as the spawn rotation for packed pods.
+        zeroRot = new Quaternion(0, 0, 0, 0);
+    }
+
+    /// <summary>
+    /// Runs every physics step an object stays inside, so the pull is continuous until a swap
+    /// happens.
+    /// </summary>
+    public override void OnTriggerStay(Collider col)
+    {
+        if (col.name == machineGunTurretName)
+        {
+            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            // Destroy is deferred to the end of the frame, so the turret's hitPoints and position
+            // are still readable on the next line.
+            Destroy(((Component)((Component)col).transform).gameObject);
+            PackupMachineGunTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)((Component)col).transform).gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), ((Component)col).transform.position);
+        }
+
+        object a;
+
+        if (col.name == machineGunPodName)
+        {
+            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+
+            // Vertical gap only; horizontal distance is ignored. Example: beam y 10, pod y 9 gives
+            // 1 < 1.2, so it swaps.
+            if (!(((Component)this).transform.position.y - ((Component)col).transform.position.y >= pickupConnectDistance))
+            {
+                // Health is read before Destroy so the pod's tempHealth survives into the new
+                // drop.
+                a = UnityRuntimeServices.GetProperty(((Component)col).gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                Destroy(((Component)col).gameObject);
+                PickupMachineGunTurret(RuntimeServices.UnboxSingle(a));
+            }
+        }
+
+        if (col.name == cannonTurretName)
+        {
+            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            Destroy(((Component)((Component)col).transform).gameObject);
+            PackupCannonTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)((Component)col).transform).gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), ((Component)col).transform.position);
+        }
+
+        object b;
+
+        if (col.name == cannonPodName)
+        {
+            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+
+            if (!(((Component)this).transform.position.y - ((Component)col).transform.position.y >= pickupConnectDistance))
+            {
+                b = UnityRuntimeServices.GetProperty(((Component)col).gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                Destroy(((Component)col).gameObject);
+                PickupCannonTurret(RuntimeServices.UnboxSingle(b));
+            }
+        }
+
+        if (col.name == missileTurretName)
+        {
+            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            Destroy(((Component)((Component)col).transform).gameObject);
+            PackupMissileTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)((Component)col).transform).gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), ((Component)col).transform.position);
+        }
+
+        object g;
+
+        if (col.name == missilePodName)
+        {
+            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+
+            if (!(((Component)this).transform.position.y - ((Component)col).transform.position.y >= pickupConnectDistance))
+            {
+                g = UnityRuntimeServices.GetProperty(((Component)col).gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                Destroy(((Component)col).gameObject);
+                PickupMissileTurret(RuntimeServices.UnboxSingle(g));
+            }
+        }
+
+        if (col.name == artilleryTurretName)
+        {
+            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            Destroy(((Component)((Component)col).transform).gameObject);
+            PackupArtilleryTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)((Component)col).transform).gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), ((Component)col).transform.position);
+        }
+
+        object r;
+
+        if (col.name == artilleryPodName)
+        {
+            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+
+            if (!(((Component)this).transform.position.y - ((Component)col).transform.position.y >= pickupConnectDistance))
+            {
+                r = UnityRuntimeServices.GetProperty(((Component)col).gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                Destroy(((Component)col).gameObject);
+                PickupArtilleryTurret(RuntimeServices.UnboxSingle(r));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Spawns a turret drop at spawnLocation facing like the beam, hinged to chopperRoot, carrying
+    /// the given health.
+    /// </summary>
+    public override void PickupMachineGunTurret(float healthFromTurret)
+    {
+        Rigidbody a = (Rigidbody)Instantiate(machineGunDrop, spawnLocation.position, ((Component)this).transform.rotation);
+        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        // GetComponentInChildren, since the drop prefab keeps TurretDropPod on a child.
+        RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+    }
+
+    /// <summary>
+    /// Replaces a turret with a free pod at its position, storing the turret's hit points as
+    /// tempHealth.
+    /// </summary>
+    public override void PackupMachineGunTurret(float tempHealth, Vector3 spawnPoint)
+    {
+        Rigidbody a = (Rigidbody)Instantiate(machineGunDropPod, spawnPoint, zeroRot);
+        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+    }
+
+    public override void PickupCannonTurret(float healthFromTurret)
+    {
+        Rigidbody a = (Rigidbody)Instantiate(cannonDrop, spawnLocation.position, ((Component)this).transform.rotation);
+        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+    }
+
+    public override void PackupCannonTurret(float tempHealth, Vector3 spawnPoint)
+    {
+        Rigidbody a = (Rigidbody)Instantiate(cannonDropPod, spawnPoint, zeroRot);
+        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+    }
+
+    public override void PickupMissileTurret(float healthFromTurret)
+    {
+        Rigidbody a = (Rigidbody)Instantiate(missileDrop, spawnLocation.position, ((Component)this).transform.rotation);
+        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+    }
+
+    public override void PackupMissileTurret(float tempHealth, Vector3 spawnPoint)
+    {
+        Rigidbody a = (Rigidbody)Instantiate(missileDropPod, spawnPoint, zeroRot);
+        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+    }
+
+    public override void PickupArtilleryTurret(float healthFromTurret)
+    {
+        Rigidbody a = (Rigidbody)Instantiate(artilleryDrop, spawnLocation.position, ((Component)this).transform.rotation);
+        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+    }
+
+    public override void PackupArtilleryTurret(float tempHealth, Vector3 spawnPoint)
+    {
+        Rigidbody a = (Rigidbody)Instantiate(artilleryDropPod, spawnPoint, zeroRot);
+        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+    }
+
+    public override void Main()
+    {
+    }
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang.Runtime;
+
+/// <summary>
+/// Toggles a hinged pickup with the Jump button: the first press spawns one hinged to this body,
+/// the next releases it and starts its timed death.
+/// </summary>
+[System.Serializable]
+public class PickupConneterSpawner : MonoBehaviour
+{
+    private Rigidbody attachedObject;
+    public bool spawned;
+    public Array arr = new Array();
+    public Rigidbody projectile;
+    public Transform spawnLocation;
+    public float connectionLifeAfterDisconnect = 3;
+
+    public virtual void Update()
+    {
+        var bTrue = true;
+
+        // The release branch runs first, so one press either releases or spawns and never both.
+        if (Input.GetButtonDown("Jump") && spawned == bTrue)
+        {
+            // Sets deathTime before activated, so the countdown starts from the release time plus
+            // connectionLifeAfterDisconnect.
+            RuntimeServices.SetProperty((object)attachedObject.GetComponent(typeof(DieAfterTime_Activated)), "deathTime", ((object)(Time.time + connectionLifeAfterDisconnect)));
+            RuntimeServices.SetProperty((object)attachedObject.GetComponent(typeof(DieAfterTime_Activated)), "activated", ((object)(true)));
+            // Removing the hinge frees the pickup; it stays in the scene until its timed death.
+            Object.Destroy((Object)attachedObject.GetComponent(typeof(HingeJoint)));
+            spawned = false;
+        }
+        else if (Input.GetButtonDown("Jump") && !spawned)
+        {
+            Rigidbody instantiatedProjectile = (Rigidbody)(Object)Object.Instantiate((Object)projectile, spawnLocation.position, transform.rotation);
+            // Hinges the new pickup to this object's rigidbody so it follows the player until
+            // released.
+            RuntimeServices.SetProperty((object)instantiatedProjectile.GetComponent(typeof(HingeJoint)), "connectedBody", ((object)(rigidbody)));
+            attachedObject = instantiatedProjectile;
+            spawned = true;
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Rotates this child on local z toward the mouse in the z=0 plane, within
+/// minRotation..maxRotation.
+/// </summary>
+[Serializable]
+public class PointAtCursor : MonoBehaviour
+{
+	public float zDistance;
+
+	public Vector3 targetPosition;
+
+	public float xzDistance;
+
+	public float minRotation;
+
+	public float maxRotation;
+
+	public Camera cameraTarget;
+
+	public float cameraRaise;
+
+	public PointAtCursor()
+	{
+		this.targetPosition = Vector3.zero;
+		this.maxRotation = 45f;
+	}
+
+	public virtual void Awake()
+	{
+		if (this.cameraTarget == null && (bool)GameObject.FindWithTag("MainCamera"))
+		{
+			this.cameraTarget = GameObject.FindWithTag("MainCamera").camera;
+		}
+	}
+
+	public virtual void Update()
+	{
+		this.cameraRaise = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.cameraTarget.GetComponent(typeof(ChopperCamera)), "raiseHeight"));
+		Vector3 Pw = Input.mousePosition;
+		Vector3 vector = Camera.main.ScreenToWorldPoint(new Vector3(Pw.x, Pw.y, 0f));
+		float z = vector.z;
+		// The first call only finds the depth at which to unproject the cursor.
+		vector = Camera.main.ScreenToWorldPoint(new Vector3(Pw.x, Pw.y, z));
+		vector.z = 0f;
+		// Shifts the aim point to follow the camera's raiseHeight offset.
+		vector.y = vector.y - this.cameraRaise * 0.376f + 0.5f;
+		this.targetPosition = vector - base.transform.position;
+		this.xzDistance = Mathf.Sqrt(this.targetPosition.x * this.targetPosition.x + this.targetPosition.z * this.targetPosition.z);
+		// Subtracting the parent's z tilt turns the world angle into a local one.
+		float num = Mathf.Atan2(this.targetPosition.y, this.targetPosition.x) * 57.29578f - base.transform.parent.eulerAngles.z;
+		Vector3 localEulerAngles = base.transform.localEulerAngles;
+		float num2;
+		Vector3 localEulerAngles2;
+		localEulerAngles.z = num;
+		base.transform.localEulerAngles = localEulerAngles;
+		// Euler z reads back in 0..360, so a -10 degree aim becomes 350 and clamps to maxRotation.
+		num2 = Mathf.Clamp(base.transform.localEulerAngles.z, this.minRotation, this.maxRotation);
+		localEulerAngles2 = base.transform.localEulerAngles;
+		localEulerAngles2.z = num2;
+		base.transform.localEulerAngles = localEulerAngles2;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Faces this object's forward axis at forwardTurret each frame.
+/// </summary>
+[System.Serializable]
+public class Quaternion_UpVector : UnityEngine.MonoBehaviour {
+    public UnityEngine.Transform forwardTurret;
+
+    public virtual void Update() {
+        UnityEngine.Vector3 direction = this.forwardTurret.position - ((UnityEngine.Component) this).transform.position;
+        ((UnityEngine.Component) this).transform.rotation = UnityEngine.Quaternion.LookRotation(direction);
+    }
+}

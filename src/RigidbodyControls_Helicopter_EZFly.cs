@@ -1,0 +1,109 @@
+/// <summary>
+/// Always-assisted variant with a fixed turn limit and no ground-based turn damping.
+/// </summary>
+[System.Serializable]
+public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
+    public float speed;
+
+    public float maxSpeed;
+
+    public float torque;
+
+    public float gravity;
+
+    public float turnSpeed;
+
+    public float turnLowSpeedStrength;
+
+    public float throttleReturnSpeed;
+
+    public float throttleUpSpeed;
+
+    public float groundEffectBoost;
+
+    public float groundEffectDistance;
+
+    public float targetRotation;
+
+    public float maxRotation;
+
+    private float torqueBoost;
+
+    private UnityEngine.Vector3 targetVelocity;
+
+    private UnityEngine.Vector3 velocity;
+
+    private UnityEngine.Vector3 forceOver;
+
+    private UnityEngine.Vector3 forceAdded;
+
+    private UnityEngine.Vector3 down;
+
+    private float currentThrottle;
+
+    private float targetThrottle;
+
+    public RigidbodyControls_Helicopter_EZFly() {
+        this.speed = 10f;
+        this.maxSpeed = 35f;
+        this.torque = 150f;
+        this.gravity = 19.98f;
+        this.turnSpeed = 4;
+        this.turnLowSpeedStrength = 0.2f;
+        this.throttleReturnSpeed = 0.03f;
+        this.throttleUpSpeed = 0.08f;
+        this.groundEffectBoost = 20f;
+        this.groundEffectDistance = 5f;
+        this.maxRotation = 45f;
+        this.targetVelocity = UnityEngine.Vector3.zero;
+        this.velocity = UnityEngine.Vector3.zero;
+        this.forceOver = UnityEngine.Vector3.zero;
+        this.forceAdded = UnityEngine.Vector3.zero;
+        this.down = UnityEngine.Vector3.up * ((float) (-1));
+    }
+
+    public virtual void Awake() => ((UnityEngine.Component) this).rigidbody.useGravity = false;
+
+    public virtual void FixedUpdate() {
+        this.targetThrottle = UnityEngine.Input.GetAxis("Vertical");
+        this.currentThrottle += UnityEngine.Mathf.Clamp(this.targetThrottle - this.currentThrottle, this.throttleReturnSpeed * -1, this.throttleUpSpeed);
+        UnityEngine.RaycastHit hit;
+        hit = default(UnityEngine.RaycastHit);
+        // Resets to 0 each step when the ray misses, which gives the full ground-effect boost in
+        // that case.
+        float groundDistance = default;
+        if (UnityEngine.Physics.Raycast(((UnityEngine.Component) this).transform.position, -UnityEngine.Vector3.up, out hit, 100f)) groundDistance = hit.distance;
+        this.torqueBoost = (1 - (UnityEngine.Mathf.Clamp(groundDistance, (float) 0, this.groundEffectDistance) / this.groundEffectDistance)) * this.groundEffectBoost;
+        this.targetRotation = UnityEngine.Input.GetAxis("Horizontal") * this.maxRotation * 0.0085f;
+        this.targetRotation = (this.targetRotation - ((UnityEngine.Component) this).transform.rotation.z) * 10;
+        // The limit is turnSpeed, so turning works even on the ground.
+        float angularZ = UnityEngine.Mathf.Clamp(this.targetRotation, -this.turnSpeed, this.turnSpeed);
+        UnityEngine.Vector3 angular = ((UnityEngine.Component) this).rigidbody.angularVelocity;
+        angular.z = angularZ;
+        ((UnityEngine.Component) this).rigidbody.angularVelocity = angular;
+        // Logs the roll rate on every physics step.
+        UnityEngine.MonoBehaviour.print(((UnityEngine.Component) this).rigidbody.angularVelocity.z);
+        this.targetVelocity = new UnityEngine.Vector3((float) 0, (float) 0, (float) 0);
+        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(((UnityEngine.Component) this).transform.eulerAngles.z / 57.29578f);
+        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(((UnityEngine.Component) this).transform.eulerAngles.z / 57.29578f);
+        this.velocity = ((UnityEngine.Component) this).rigidbody.velocity;
+        this.forceOver.x = ((UnityEngine.Mathf.Sqrt(this.velocity.x * this.velocity.x) - this.maxSpeed) / 0.02f) * ((UnityEngine.Component) this).rigidbody.mass;
+        this.forceOver.x = UnityEngine.Mathf.Clamp(this.forceOver.x, (float) 0, (float) 1000000);
+        this.forceOver.x = this.forceOver.x * UnityEngine.Mathf.Clamp(this.velocity.x, (float) (-1), (float) 1);
+        this.forceOver.y = ((UnityEngine.Mathf.Sqrt(this.velocity.y * this.velocity.y) - this.maxSpeed) / 0.02f) * ((UnityEngine.Component) this).rigidbody.mass;
+        this.forceOver.y = UnityEngine.Mathf.Clamp(this.forceOver.y, (float) 0, (float) 1000000);
+        this.forceOver.y = this.forceOver.y * UnityEngine.Mathf.Clamp(this.velocity.y, (float) (-1), (float) 1);
+        this.forceAdded = this.targetVelocity;
+        this.forceAdded.x = this.forceAdded.x - this.forceOver.x;
+        this.forceAdded.y = (this.forceAdded.y + ((-this.gravity) * ((UnityEngine.Component) this).rigidbody.mass)) - this.forceOver.y;
+        this.forceAdded.z = 0;
+        UnityEngine.Quaternion rotation = ((UnityEngine.Component) this).transform.rotation;
+        rotation.x = 0;
+        ((UnityEngine.Component) this).transform.rotation = rotation;
+        rotation = ((UnityEngine.Component) this).transform.rotation;
+        rotation.y = 0;
+        ((UnityEngine.Component) this).transform.rotation = rotation;
+        ((UnityEngine.Component) this).rigidbody.AddForce(this.forceAdded);
+        ((UnityEngine.Component) this).transform.position = UnityEngine.Vector3.Lerp(((UnityEngine.Component) this).transform.position, new UnityEngine.Vector3(((UnityEngine.Component) this).transform.position.x, ((UnityEngine.Component) this).transform.position.y, (float) 0), (float) 1);
+    }
+}

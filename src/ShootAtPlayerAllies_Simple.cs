@@ -1,0 +1,190 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Turret behaviour. Every searchDelay seconds it picks a target, turns its z rotation to face it,
+/// and sends Fire or StopFire up and down the hierarchy.
+/// </summary>
+[Serializable]
+public class ShootAtPlayerAllies_Simple : MonoBehaviour
+{
+	public float rotationSpeed = 5.0f;
+	public float shootRange = 15.0f;
+	public float shootAngle = 4.0f;
+	public float delayShootTime = 0.35f;
+	public float targetRotation = 0.0f;
+	public Transform target;
+	
+	//player targeting search
+	public float searchTimeOut = 0.3f;
+	public float searchDelay = 0.5f;
+	public float projectileSpeed = 20.0f;
+	public bool ifGravity = true;
+	public bool lob = false;
+	
+	public float currentRotationNegative;
+	public float barrelCompensationX;
+	public float barrelCompensationY;
+	public Vector3 compensatedPosition = Vector3.zero;
+	
+	//local vars
+	float lastSearch = -10;
+	float lastShot = -10;
+	
+	
+	public void Start()
+	{
+		if (target==null)
+			if(GameObject.FindWithTag("Base"))
+			{
+				target = GameObject.FindWithTag("Base").transform;
+			}
+	}
+	
+	public void Update()
+	{
+		//periodically search for targets and aim for them
+		if (Time.time >= lastSearch + searchDelay)
+		{
+			// FindClosestEnemy can return null when there is no Base tag, and then .transform
+			// throws. lastSearch is never updated, so after the first frame this search runs every
+			// frame.
+			target = FindClosestEnemy().transform;
+		
+			// Both directions are sent so that parents and children can react to the new target.
+			// DontRequireReceiver keeps objects without the method from raising errors.
+			SendMessageUpwards("AquireTarget", target, SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage("AquireTarget", target, SendMessageOptions.DontRequireReceiver);
+			
+		}
+		
+		// If target is still null here, from Start finding no Base and no search having run yet,
+		// this line throws.
+		RotateTowards(target.transform.position);
+		
+		Vector3 distanceHack = target.transform.position - transform.position;
+		
+		//dist is close enough, and if player is visible on raycast, then shoot
+		if (distanceHack.magnitude < shootRange && CanSeeTarget())
+		{
+			// Fire goes to both parents and children. Listeners see one call from each direction
+			// on the same frame.
+			SendMessageUpwards("Fire", SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
+		}
+		else if (distanceHack.magnitude < shootRange && lob)
+		{
+			SendMessageUpwards("Fire", SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
+		}
+		else
+		{
+			BroadcastMessage("StopFire", SendMessageOptions.DontRequireReceiver);
+		}
+
+		// The Base is fired at whenever it is in range, without a line-of-sight check. In that
+		// case a second Fire can follow the first on the same frame.
+		if (target.tag == "Base")
+		{
+			if (distanceHack.magnitude < shootRange)
+			{
+				SendMessageUpwards("Fire", SendMessageOptions.DontRequireReceiver);
+				BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Returns true only when the first collider on the line belongs to the target's own transform.
+	/// A hit on one of the target's child colliders counts as blocked.
+	/// </summary>
+	public bool CanSeeTarget() 
+	{
+		if (Vector3.Distance(transform.position, target.position) > shootRange) 
+		{
+			return false;
+		}
+	       
+		RaycastHit hit;
+		return(Physics.Linecast(transform.position, target.position, out hit) && hit.transform == target);
+	}
+	
+	/// <summary>
+	/// The priority is Player in range, then the nearest Ally in range, then the Base. The Base is
+	/// returned whatever its distance, and may be null.
+	/// </summary>
+	public GameObject FindClosestEnemy()
+	{
+		GameObject[] allObjects;
+		GameObject getObject;	
+		float distance = Mathf.Infinity;
+		Vector3 position = transform.position;
+		
+		if (GameObject.FindWithTag("Player"))
+			if (Vector3.Distance(GameObject.FindWithTag("Player").transform.position, transform.position) < shootRange)
+				return GameObject.FindWithTag("Player");
+		
+		//Player not avaliable
+		allObjects = null;
+		
+		//check for allies
+		if (GameObject.FindGameObjectsWithTag("Ally")==null)
+			return GameObject.FindWithTag("Base");
+		
+		allObjects = GameObject.FindGameObjectsWithTag("Ally");
+		getObject = null;
+       
+		//find the closest one with sqrMagnitude
+       	foreach (GameObject obj in allObjects)
+       	{
+           	Vector3 diff = obj.transform.position - position;
+           	// Squared distance keeps the ordering the same and avoids a square root. For example,
+           	// 3 squared is 9, which is less than 4 squared, 16.
+           	float curDistance = diff.sqrMagnitude;
+           	
+           	if (curDistance < distance)
+           	{
+               getObject = obj;
+               distance = curDistance;
+           	}
+       	}
+       	
+       
+       	
+       	//make sure its close enough...otherwise its the base
+       	if (getObject != null && Vector3.Distance(getObject.transform.position, transform.position) < shootRange)
+       	{
+       		return getObject;
+       	}
+       	
+       		return GameObject.FindWithTag("Base");
+	}
+	
+	public void Shoot()
+	{
+		SendMessage("Fire");		
+	}
+	
+	public void RotateTowards(Vector3 position)
+	{
+		Vector3 searchThis = transform.position - position;
+		// The square root of magnitude squared is just magnitude, so this equals distance /
+		// projectileSpeed. For example, 10 / 20 is 0.5 s. The value is never used.
+		float timeToTarget = Mathf.Sqrt(searchThis.magnitude * searchThis.magnitude) / projectileSpeed;
+		
+		// Below 0.1 units the direction is too short for a stable angle, so the current rotation
+		// is kept.
+		if (searchThis.magnitude < 0.1f) {
+			return;
+		}
+		
+		//attempt to just set rotation because i'm lazy
+		targetRotation = Mathf.Atan2(searchThis.y, searchThis.x) * 57.29578f;
+		
+		Vector3 angles = transform.eulerAngles;
+		angles.z = targetRotation;
+		transform.eulerAngles = angles;
+	}
+	
+	public void Main () {}
+}

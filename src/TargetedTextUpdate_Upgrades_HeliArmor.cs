@@ -1,0 +1,43 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Shows the next-level price and number from the playerArmorRating fields.
+/// </summary>
+[Serializable]
+public class TargetedTextUpdate_Upgrades_HeliArmor : MonoBehaviour
+{
+	public GameObject upgrades;
+	
+	public void Awake()
+	{
+		if (upgrades==null)
+		{
+			upgrades = GameObject.Find("Upgrades");
+			return;
+		}
+		return;
+	}
+	
+	public void Update()
+	{
+		object cost = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "playerArmorRatingCost");
+		object costText = RuntimeServices.InvokeBinaryOperator("op_Addition", "$", cost);
+		object level = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "playerArmorRatingLevel");
+		// Shows the level after the current one. For example, 1 shows as 2.
+		object nextLevel = RuntimeServices.InvokeBinaryOperator("op_Addition", level, 1);
+		object label = RuntimeServices.InvokeBinaryOperator("op_Addition", costText, " Lvl");
+		// A cost of 60 at level 1 gives "$60 Lvl2".
+		object text = RuntimeServices.InvokeBinaryOperator("op_Addition", label, nextLevel);
+		Component spriteText = gameObject.GetComponent(typeof(SpriteText));
+		RuntimeServices.SetProperty(spriteText, "Text", text);
+	}
+	
+	public void Main()
+	{
+		return;
+	}
+
+}

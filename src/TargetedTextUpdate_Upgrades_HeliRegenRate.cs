@@ -1,0 +1,42 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Shows the next-level price and number from the playerRegenRate fields.
+/// </summary>
+[Serializable]
+public class TargetedTextUpdate_Upgrades_HeliRegenRate : MonoBehaviour
+{
+	public GameObject upgrades;
+	
+	public void Awake()
+	{
+		if (upgrades==null)
+		{
+			upgrades = GameObject.Find("Upgrades");
+			return;
+		}
+		return;
+	}
+	
+	public void Update()
+	{
+		object cost = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "playerRegenRateCost");
+		object costText = RuntimeServices.InvokeBinaryOperator("op_Addition", "$", cost);
+		object level = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "playerRegenRateLevel");
+		// Shows the level after the current one. For example, 0 shows as 1.
+		object nextLevel = RuntimeServices.InvokeBinaryOperator("op_Addition", level, 1);
+		object label = RuntimeServices.InvokeBinaryOperator("op_Addition", costText, " Lvl");
+		// A cost of 35 at level 0 gives "$35 Lvl1".
+		object text = RuntimeServices.InvokeBinaryOperator("op_Addition", label, nextLevel);
+		Component spriteText = gameObject.GetComponent(typeof(SpriteText));
+		RuntimeServices.SetProperty(spriteText, "Text", text);
+	}
+	
+	public void Main()
+	{
+		return;
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Shows the next-level price and number from the baseRepairRate fields.
+/// </summary>
+[Serializable]
+public class TargetedTextUpdate_Upgrades_RepairPad : MonoBehaviour
+{
+	public GameObject upgrades;
+	
+	public void Awake()
+	{
+		if (upgrades==null)
+		{
+			upgrades = GameObject.Find("Upgrades");
+			return;
+		}
+		return;
+		
+	}
+	
+	public void Update()
+	{
+		object cost = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "baseRepairRateCost");
+		object costText = RuntimeServices.InvokeBinaryOperator("op_Addition", "$", cost);
+		// Shows the level after the current one. For example, 3 shows as 4.
+		object level = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "baseRepairRateLevel");
+		object nextLevel = RuntimeServices.InvokeBinaryOperator("op_Addition", level, 1);
+		// A cost of 55 at level 3 gives "$55 Lvl4".
+		object label = RuntimeServices.InvokeBinaryOperator("op_Addition", costText, " Lvl");
+		object text = RuntimeServices.InvokeBinaryOperator("op_Addition", label, nextLevel);
+		Component spriteText = gameObject.GetComponent(typeof(SpriteText));
+		RuntimeServices.SetProperty(spriteText, "Text", text);
+	}
+	
+	public void Main()
+	{
+		return;
+	}
+
+}

@@ -1,0 +1,73 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+using UnityEngine;
+
+[Serializable]
+public class TurretExplosion : MonoBehaviour
+{
+	public float explosionRadius = 5f;
+
+	public float explosionPower = 10f;
+
+	public float explosionDamage = 100f;
+
+	public float explosionTimeout = 2f;
+
+	public float vFactor = 3;
+
+	public float damageUpgrade;
+
+	public float damageUpgradeRate = 1f;
+
+	public TurretExplosion()
+	{
+	}
+
+	public virtual System.Collections.IEnumerator Start()
+	{
+		// Upgrades is looked up by name every time, so a scene with no "Upgrades" object throws
+		// here. The bonus is read before any damage is dealt.
+		damageUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(GameObject.Find("Upgrades").GetComponent(typeof(Upgrades)), "turretDamage"));
+		Vector3 explosionPosition = transform.position;
+		var colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
+		int i = 0;
+		Collider[] enumerator = colliders;
+		while (i < enumerator.Length)
+		{
+			Collider h = enumerator[i];
+			Vector3 closestPoint = h.ClosestPointOnBounds(explosionPosition);
+			System.Single distance = Vector3.Distance(closestPoint, explosionPosition);
+			// Distance is measured to the nearest point of the collider's bounds, not its center.
+			// Example: radius 5, distance 2, damage 100, upgrade 20, rate 1 gives (1 - 0.4) * 120
+			// = 72.
+			float hitPoints = 1.0f - Mathf.Clamp01(distance / explosionRadius);
+			hitPoints *= explosionDamage + damageUpgrade * damageUpgradeRate;
+			// Colliders without an ApplyDamage receiver are skipped without error.
+			h.SendMessage("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
+            i++;
+		}
+		// Bodies are pushed only after every damage message has been sent. Colliders without a
+		// rigidbody are not pushed.
+		colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
+		int j = 0;
+		Collider[] enumerator2 = colliders;
+		while (j < enumerator2.Length)
+		{
+			Collider h = enumerator2[j];
+			if (h.rigidbody != null)
+			{
+				h.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, vFactor);
+			}
+            j++;
+		}
+		if (null != particleEmitter)
+		{
+			particleEmitter.emit = true;
+			yield return new WaitForSeconds(0.5f);
+			particleEmitter.emit = false;
+		}
+		// When an emitter exists, this timeout starts after the 0.5 s burst.
+		Destroy(gameObject, explosionTimeout);
+	}
+}

@@ -1,0 +1,176 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Health for a turret; the upgraded maximum is maxHitPoints plus healthUpgrade, read once in
+/// Awake, so later purchases do not reach turrets already placed.
+/// </summary>
+[Serializable]
+[RequireComponent(typeof(Rigidbody))]
+public class Turret_Health : MonoBehaviour
+{
+	public float hitPoints = 100f;
+
+	public float maxHitPoints = 100f;
+
+	public float detonationDelay;
+
+	public Transform explosion;
+
+	public Rigidbody deadReplacement;
+
+	public Rigidbody deadReplacement2;
+
+	public Rigidbody deadReplacement3;
+
+	public GameObject deathPointer;
+
+	public GameObject upgrades;
+
+	public float healthUpgrade;
+
+	public float regenUpgrade;
+
+	public float lastRepair;
+
+	public float hitPointPercent = 1f;
+
+	public GameObject logic;
+
+	private float startingHitPoints;
+
+	public GameObject textDamage;
+
+	public Transform numberSpawnLocation;
+
+	public Quaternion numberRot = new Quaternion(0f, 1f, 0f, 0f);
+
+	public Quaternion zeroRot = new Quaternion(0f, 0f, 0f, 0f);
+
+	public virtual void Awake()
+	{
+		if (upgrades == null)
+		{
+			upgrades = GameObject.Find((string)"Upgrades");
+		}
+		if (logic == null)
+		{
+			logic = GameObject.Find((string)"GameLogic");
+		}
+		// Both upgrade values are read by property name at run time; renaming the field on
+		// Upgrades fails only when a turret wakes, not at compile time.
+		healthUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretMaxHealth"));
+		regenUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretRegenRate"));
+		hitPoints = maxHitPoints + healthUpgrade;
+		// Kept as the divisor for hitPointPercent, so the bar shows 1 at full upgraded health:
+		// with 100 base and 50 upgrade, 75 left gives 0.5.
+		startingHitPoints = hitPoints;
+	}
+
+	public virtual void ApplyDamage(float damage)
+	{
+		// Damage after death is ignored, so the detonation is scheduled only once even if hits
+		// keep arriving during detonationDelay.
+		if (!(hitPoints <= 0f))
+		{
+			hitPoints -= damage;
+			hitPointPercent = hitPoints / startingHitPoints;
+			if (textDamage != null)
+			{
+				// The shown number is clamped to at least 1 and rounded, so a 0.3 hit shows "1"
+				// while the full 0.3 is still subtracted.
+				SpawnDamageText(Mathf.Round(Mathf.Clamp(damage, 1f, float.PositiveInfinity)));
+			}
+			if (!(hitPoints <= 0f))
+			{
+				return;
+			}
+			UnityEngine.Object obj = ((MonoBehaviour)this).GetComponentInChildren(typeof(ParticleEmitter));
+			if (obj != null)
+			{
+				((ParticleEmitter)obj).emit = true;
+			}
+			// Detonation goes through BroadcastMessage after the delay, so any component on this
+			// object or its children with a Detonate method also runs then.
+			Invoke((string)"DelayedDetonate", detonationDelay);
+		}
+	}
+
+	public virtual void SpawnDamageText(float damage)
+	{
+		UnityEngine.Object obj = UnityEngine.Object.Instantiate((UnityEngine.Object)textDamage, numberSpawnLocation.position, numberRot);
+		object obj2 = RuntimeServices.Invoke(obj, (string)"GetComponent", new object[1] { typeof(SpriteText) });
+		RuntimeServices.SetProperty(obj2, (string)"Text", RuntimeServices.op_Addition(string.Empty, (object)damage));
+	}
+
+	public virtual void Update()
+	{
+		// Heals at most once per second, by regenUpgrade per tick; a zero upgrade disables
+		// regeneration entirely.
+		if (!(Time.time <= lastRepair + 1f) && !(hitPoints >= maxHitPoints + healthUpgrade) && !(regenUpgrade <= 0f))
+		{
+			ApplyHeal(regenUpgrade);
+			lastRepair = Time.time;
+		}
+	}
+
+	public virtual void ApplyHeal(float heal)
+	{
+		// Clamped so regeneration never overshoots the upgraded maximum.
+		hitPoints = Mathf.Clamp(hitPoints + heal, 0f, maxHitPoints + healthUpgrade);
+		hitPointPercent = hitPoints / startingHitPoints;
+	}
+
+	public virtual void DelayedDetonate()
+	{
+		((MonoBehaviour)this).BroadcastMessage((string)"Detonate");
+	}
+
+	public virtual void Detonate()
+	{
+		UnityEngine.Object obj = logic.GetComponent(typeof(Logic_GUI));
+		object property = UnityRuntimeServices.GetProperty(logic.GetComponent(typeof(Logic_GUI)), (string)"turrets");
+		// Decrements the turret count kept on Logic_GUI; it must run exactly once per turret,
+		// which the dead-check in ApplyDamage ensures.
+		RuntimeServices.SetProperty(obj, (string)"turrets", RuntimeServices.InvokeBinaryOperator((string)"op_Subtraction", property, (object)1));
+		if (explosion != null)
+		{
+			UnityEngine.Object.Instantiate((UnityEngine.Object)explosion, ((MonoBehaviour)this).transform.position, new Quaternion(0f, 0f, 0f, 0f));
+		}
+		// Each wreck inherits this body's linear and angular velocity so debris continues the
+		// turret's motion.
+		if (deadReplacement != null)
+		{
+			Rigidbody rigidbody = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement, ((MonoBehaviour)this).transform.position, ((MonoBehaviour)this).transform.rotation);
+			rigidbody.rigidbody.velocity = ((MonoBehaviour)this).rigidbody.velocity;
+			rigidbody.angularVelocity = ((MonoBehaviour)this).rigidbody.angularVelocity;
+		}
+		if (deadReplacement2 != null)
+		{
+			Rigidbody rigidbody2 = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement2, ((MonoBehaviour)this).transform.position, ((MonoBehaviour)this).transform.rotation);
+			rigidbody2.rigidbody.velocity = ((MonoBehaviour)this).rigidbody.velocity;
+			rigidbody2.angularVelocity = ((MonoBehaviour)this).rigidbody.angularVelocity;
+		}
+		if (deadReplacement3 != null)
+		{
+			Rigidbody rigidbody3 = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement3, ((MonoBehaviour)this).transform.position, ((MonoBehaviour)this).transform.rotation);
+			rigidbody3.rigidbody.velocity = ((MonoBehaviour)this).rigidbody.velocity;
+			rigidbody3.angularVelocity = ((MonoBehaviour)this).rigidbody.angularVelocity;
+		}
+		if (deathPointer != null)
+		{
+			UnityEngine.Object.Instantiate((UnityEngine.Object)deathPointer, ((MonoBehaviour)this).transform.position, zeroRot);
+		}
+		// The emitter is stopped and unparented so particles already alive are not destroyed with
+		// the turret.
+		UnityEngine.Object obj2 = ((MonoBehaviour)this).GetComponentInChildren(typeof(ParticleEmitter));
+		if (obj2 != null)
+		{
+			((ParticleEmitter)obj2).emit = false;
+			((Component)obj2).transform.parent = null;
+		}
+		UnityEngine.Object.Destroy((UnityEngine.Object)((MonoBehaviour)this).gameObject);
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Copies the health fraction of rootObject's Turret_Health into this object's UIProgressBar every
+/// frame.
+/// </summary>
+[Serializable]
+public class Turret_Health_Bar : MonoBehaviour
+{
+	public GameObject rootObject;
+
+	public virtual void Update()
+	{
+		UnityEngine.Object obj = ((MonoBehaviour)this).gameObject.GetComponent(typeof(UIProgressBar));
+		object property = UnityRuntimeServices.GetProperty(rootObject.GetComponent(typeof(Turret_Health)), (string)"hitPointPercent");
+		RuntimeServices.SetProperty(obj, (string)"Value", property);
+	}
+}

@@ -1,0 +1,91 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Particle gun whose spread, speed and emission rate come from the inspector-set emitter plus
+/// purchased upgrades.
+/// </summary>
+[Serializable]
+public class Turret_ParticleDamage : MonoBehaviour
+{
+	public int damage = 10;
+
+	public float baseSpread = 6f;
+
+	public float baseFireRate = 7f;
+
+	public float baseSpeed = 35f;
+
+	public float upgradeDamage;
+
+	public float upgradeFireRange;
+
+	public float upgradeFireRate;
+
+	public GameObject upgrades;
+
+	public virtual void Awake()
+	{
+		if (upgrades == null)
+		{
+			upgrades = GameObject.Find((string)"Upgrades");
+		}
+		// The emitter's own settings become the base values, overriding the field defaults; only
+		// baseSpeed keeps its inspector value.
+		baseSpread = ((MonoBehaviour)this).gameObject.GetComponent<ParticleEmitter>().rndVelocity.y;
+		baseFireRate = ((MonoBehaviour)this).gameObject.GetComponent<ParticleEmitter>().maxEmission;
+		float num = baseSpeed;
+		object component = ((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter));
+		object property = UnityRuntimeServices.GetProperty(component, (string)"localVelocity");
+		RuntimeServices.SetProperty(property, (string)"z", num);
+		// localVelocity is a struct, so the changed copy has to be written back to the emitter for
+		// the edit to take effect.
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
+		{
+			new UnityRuntimeServices.MemberValueTypeChange(component, (string)"localVelocity", property)
+		});
+		// Can be called again later to apply newly bought upgrades; it always starts from the
+		// stored base values, so repeated calls do not compound.
+		UpdateUpgrades();
+	}
+
+	public virtual void UpdateUpgrades()
+	{
+		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretDamage");
+		upgradeDamage = RuntimeServices.UnboxSingle(obj);
+		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRange");
+		upgradeFireRange = RuntimeServices.UnboxSingle(obj2);
+		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRate");
+		upgradeFireRate = RuntimeServices.UnboxSingle(obj3);
+		// Each range point narrows spread by 0.1 and adds 0.1 speed: a range of 20 gives 6 - 2 = 4
+		// spread and 35 + 2 = 37 speed.
+		float num = baseSpread - upgradeFireRange * 0.1f;
+		object component = ((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter));
+		object property = UnityRuntimeServices.GetProperty(component, (string)"rndVelocity");
+		RuntimeServices.SetProperty(property, (string)"y", num);
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
+		{
+			new UnityRuntimeServices.MemberValueTypeChange(component, (string)"rndVelocity", property)
+		});
+		float num2 = baseSpeed + upgradeFireRange * 0.1f;
+		object component2 = ((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter));
+		object property2 = UnityRuntimeServices.GetProperty(component2, (string)"localVelocity");
+		RuntimeServices.SetProperty(property2, (string)"z", num2);
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
+		{
+			new UnityRuntimeServices.MemberValueTypeChange(component2, (string)"localVelocity", property2)
+		});
+		// Min and max are set equal so the emission rate is fixed at base plus upgrade.
+		RuntimeServices.SetProperty(((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter)), (string)"minEmission", baseFireRate + upgradeFireRate);
+		RuntimeServices.SetProperty(((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter)), (string)"maxEmission", baseFireRate + upgradeFireRate);
+	}
+
+	public virtual void OnParticleCollision(GameObject col)
+	{
+		// Upgrade damage is added per particle hit; receivers lacking ApplyDamage are skipped
+		// silently.
+		col.BroadcastMessage((string)"ApplyDamage", damage + upgradeDamage, SendMessageOptions.DontRequireReceiver);
+	}
+}

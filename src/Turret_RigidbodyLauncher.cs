@@ -1,0 +1,85 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Fires rigidbody projectiles when an aimer broadcasts Fire, rate-limited by fireRate reduced by
+/// the upgrade.
+/// </summary>
+[Serializable]
+public class Turret_RigidbodyLauncher : MonoBehaviour
+{
+	public Turret_RigidbodyShotDamage projectile;
+
+	public float initialSpeed = 20f;
+
+	public float fireRate = 0.5f;
+
+	public float fireRangeUpgrade;
+
+	public float fireRateUpgrade;
+
+	private float lastShot = -10f;
+
+	public GameObject upgrades;
+
+	public float damageUpgrade;
+
+	public AudioClip clip;
+
+	public float clipPitch = 1f;
+
+	public virtual void Awake()
+	{
+		if (upgrades == null)
+		{
+			upgrades = GameObject.Find((string)"Upgrades");
+		}
+		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretDamage");
+		damageUpgrade = RuntimeServices.UnboxSingle(obj);
+		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRate");
+		fireRateUpgrade = RuntimeServices.UnboxSingle(obj2);
+		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRange");
+		fireRangeUpgrade = RuntimeServices.UnboxSingle(obj3);
+	}
+
+	public virtual void Fire()
+	{
+		// Interval is fireRate - fireRateUpgrade seconds: 0.5 base with 0.2 upgrade fires every
+		// 0.3 s.
+		if (!(Time.time <= fireRate - fireRateUpgrade + lastShot))
+		{
+			if (clip != null)
+			{
+				PlayAudioClip(clip, ((MonoBehaviour)this).transform.position, 0.3f);
+				lastShot = Time.time;
+			}
+			Turret_RigidbodyShotDamage turret_RigidbodyShotDamage = (Turret_RigidbodyShotDamage)UnityEngine.Object.Instantiate((UnityEngine.Object)projectile, ((MonoBehaviour)this).transform.position, ((MonoBehaviour)this).transform.rotation);
+			// The shot is given the upgrade value here because it never reads Upgrades itself.
+			turret_RigidbodyShotDamage.damageUpgrade = damageUpgrade;
+			((MonoBehaviour)turret_RigidbodyShotDamage).rigidbody.velocity = ((MonoBehaviour)this).transform.TransformDirection(new Vector3(0f, 0f, initialSpeed + 0.1f * fireRangeUpgrade));
+			// Stops the shot from colliding with the turret's own root collider at spawn.
+			Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(((MonoBehaviour)turret_RigidbodyShotDamage).collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(((Component)((MonoBehaviour)this).transform.root).collider, typeof(Collider)));
+			lastShot = Time.time;
+		}
+	}
+
+	/// <summary>
+	/// Plays on a temporary object destroyed after the clip length, so the sound outlives this
+	/// turret.
+	/// </summary>
+	public virtual AudioSource PlayAudioClip(AudioClip clip, Vector3 position, float volume)
+	{
+		GameObject gameObject = new GameObject((string)"One shot audio");
+		gameObject.transform.position = position;
+		AudioSource audioSource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+		audioSource.clip = clip;
+		audioSource.volume = volume;
+		audioSource.minDistance = 55f;
+		audioSource.pitch = clipPitch;
+		audioSource.Play();
+		UnityEngine.Object.Destroy((UnityEngine.Object)gameObject, clip.length);
+		return audioSource;
+	}
+}
