@@ -4,7 +4,7 @@ using UnityEngine;
 /// Holds the money, kill, death, civilian and turret counts that the stat scripts read.
 /// </summary>
 public class Logic_GUI:MonoBehaviour{
-    public int money=100;
+    public float money=100;
     public string moneyText="";
     public int income=1;
     public string incomeText="";

@@ -18,7 +18,7 @@ public class ParentOnCollide_2 : MonoBehaviour
         arr = new Array();
     }
 
-    public override void OnCollisionEnter(Collision other)
+    public virtual void OnCollisionEnter(Collision other)
     {
         // Only tag equality is checked, so objectB must be assigned or every collision fails
         // before the comparison.
@@ -60,7 +60,7 @@ public class ParentOnCollide_2 : MonoBehaviour
         }
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         // Checked every frame while held, so the joint is destroyed on the first frame of the
         // press.
@@ -68,7 +68,7 @@ public class ParentOnCollide_2 : MonoBehaviour
             Destroy(((Component)this).gameObject.GetComponent(typeof(CharacterJoint)));
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

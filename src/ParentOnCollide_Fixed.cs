@@ -18,7 +18,7 @@ public class ParentOnCollide_Fixed : MonoBehaviour
         arr = new Array();
     }
 
-    public override void OnCollisionEnter(Collision other)
+    public virtual void OnCollisionEnter(Collision other)
     {
         if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), "tag"), "Pickup"))
         {
@@ -48,7 +48,7 @@ public class ParentOnCollide_Fixed : MonoBehaviour
         }
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         if (Input.GetButton("Jump"))
         {
@@ -62,7 +62,7 @@ public class ParentOnCollide_Fixed : MonoBehaviour
         }
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

@@ -18,7 +18,7 @@ public class ParentOnCollide_Fixed_Backup : MonoBehaviour
         arr = new Array();
     }
 
-    public override void OnCollisionEnter(Collision other)
+    public virtual void OnCollisionEnter(Collision other)
     {
         if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), "tag"), "Pickup"))
         {
@@ -42,7 +42,7 @@ public class ParentOnCollide_Fixed_Backup : MonoBehaviour
         }
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         if (Input.GetButton("Jump"))
         {
@@ -55,7 +55,7 @@ public class ParentOnCollide_Fixed_Backup : MonoBehaviour
         }
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

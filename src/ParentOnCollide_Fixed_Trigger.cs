@@ -18,7 +18,7 @@ public class ParentOnCollide_Fixed_Trigger : MonoBehaviour
         arr = new Array();
     }
 
-    public override void OnTriggerEnter(Collider other)
+    public virtual void OnTriggerEnter(Collider other)
     {
         // Matches on objectB's tag, so objectB must be set in the scene.
         if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(((Component)other).collider, "gameObject"), "tag"), objectB.tag))
@@ -33,7 +33,7 @@ public class ParentOnCollide_Fixed_Trigger : MonoBehaviour
         }
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         if (Input.GetButton("Jump"))
         {
@@ -42,7 +42,7 @@ public class ParentOnCollide_Fixed_Trigger : MonoBehaviour
         }
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

@@ -18,7 +18,7 @@ public class ParentOnCollide_Hinge : MonoBehaviour
         arr = new Array();
     }
 
-    public override void OnCollisionEnter(Collision other)
+    public virtual void OnCollisionEnter(Collision other)
     {
         if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), "tag"), objectB.tag))
         {
@@ -46,7 +46,7 @@ public class ParentOnCollide_Hinge : MonoBehaviour
         }
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         if (Input.GetButton("Jump"))
         {
@@ -57,7 +57,7 @@ public class ParentOnCollide_Hinge : MonoBehaviour
         }
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

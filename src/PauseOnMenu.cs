@@ -19,7 +19,7 @@ public class PauseOnMenu : MonoBehaviour
         stateOfPanel2 = string.Empty;
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         // Concatenating onto an empty string turns the State value into a string for comparison.
         stateOfPanel1 = (string)RuntimeServices.Coerce(RuntimeServices.InvokeBinaryOperator("op_Addition", string.Empty, UnityRuntimeServices.GetProperty(((Component)this).gameObject.GetComponent(typeof(UIInteractivePanel)), "State")), typeof(string));
@@ -33,7 +33,7 @@ public class PauseOnMenu : MonoBehaviour
             Time.timeScale = pauseTimeScale;
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

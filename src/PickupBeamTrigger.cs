@@ -60,7 +60,7 @@ public class PickupBeamTrigger : MonoBehaviour
     /// Runs every physics step an object stays inside, so the pull is continuous until a swap
     /// happens.
     /// </summary>
-    public override void OnTriggerStay(Collider col)
+    public virtual void OnTriggerStay(Collider col)
     {
         if (col.name == machineGunTurretName)
         {
@@ -157,7 +157,7 @@ public class PickupBeamTrigger : MonoBehaviour
     /// Spawns a turret drop at spawnLocation facing like the beam, hinged to chopperRoot, carrying
     /// the given health.
     /// </summary>
-    public override void PickupMachineGunTurret(float healthFromTurret)
+    public virtual void PickupMachineGunTurret(float healthFromTurret)
     {
         Rigidbody a = (Rigidbody)Instantiate(machineGunDrop, spawnLocation.position, ((Component)this).transform.rotation);
         RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
@@ -169,52 +169,52 @@ public class PickupBeamTrigger : MonoBehaviour
     /// Replaces a turret with a free pod at its position, storing the turret's hit points as
     /// tempHealth.
     /// </summary>
-    public override void PackupMachineGunTurret(float tempHealth, Vector3 spawnPoint)
+    public virtual void PackupMachineGunTurret(float tempHealth, Vector3 spawnPoint)
     {
         Rigidbody a = (Rigidbody)Instantiate(machineGunDropPod, spawnPoint, zeroRot);
         RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
-    public override void PickupCannonTurret(float healthFromTurret)
+    public virtual void PickupCannonTurret(float healthFromTurret)
     {
         Rigidbody a = (Rigidbody)Instantiate(cannonDrop, spawnLocation.position, ((Component)this).transform.rotation);
         RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
         RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
-    public override void PackupCannonTurret(float tempHealth, Vector3 spawnPoint)
+    public virtual void PackupCannonTurret(float tempHealth, Vector3 spawnPoint)
     {
         Rigidbody a = (Rigidbody)Instantiate(cannonDropPod, spawnPoint, zeroRot);
         RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
-    public override void PickupMissileTurret(float healthFromTurret)
+    public virtual void PickupMissileTurret(float healthFromTurret)
     {
         Rigidbody a = (Rigidbody)Instantiate(missileDrop, spawnLocation.position, ((Component)this).transform.rotation);
         RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
         RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
-    public override void PackupMissileTurret(float tempHealth, Vector3 spawnPoint)
+    public virtual void PackupMissileTurret(float tempHealth, Vector3 spawnPoint)
     {
         Rigidbody a = (Rigidbody)Instantiate(missileDropPod, spawnPoint, zeroRot);
         RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
-    public override void PickupArtilleryTurret(float healthFromTurret)
+    public virtual void PickupArtilleryTurret(float healthFromTurret)
     {
         Rigidbody a = (Rigidbody)Instantiate(artilleryDrop, spawnLocation.position, ((Component)this).transform.rotation);
         RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
         RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
-    public override void PackupArtilleryTurret(float tempHealth, Vector3 spawnPoint)
+    public virtual void PackupArtilleryTurret(float tempHealth, Vector3 spawnPoint)
     {
         Rigidbody a = (Rigidbody)Instantiate(artilleryDropPod, spawnPoint, zeroRot);
         RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }
