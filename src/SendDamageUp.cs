@@ -8,10 +8,10 @@ using UnityEngine;
 public class SendDamageUp : MonoBehaviour
 {
 	/// <summary>
-	/// Lets a child collider pass damage to an ApplyDamage receiver on itself or its parents.
+	/// Lets a child collider pass damage to the ApplyDamage receivers on its parents.
 	/// </summary>
 	public virtual void ApplyDamage(float damage)
 	{
-		SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
+		transform.parent.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -28,9 +28,8 @@ public class TargetedTextUpdate : MonoBehaviour
 	public void Update()
 	{
 		Component upgradesComponent = upgrades.GetComponent(typeof(Upgrades));
-		// The member name is the literal string "upgradeToFind", not the value of this script's
-		// upgradeToFind field.
-		object value = UnityRuntimeServices.GetProperty(upgradesComponent, "upgradeToFind");
+		// The member read is the one named by this script's upgradeToFind field.
+		object value = UnityRuntimeServices.GetProperty(upgradesComponent, upgradeToFind);
 		object text = RuntimeServices.InvokeBinaryOperator("op_Addition", "$ ", value);
 		Component spriteText = gameObject.GetComponent(typeof(SpriteText));
 		RuntimeServices.SetProperty(spriteText, "Text", text);

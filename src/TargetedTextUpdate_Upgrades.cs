@@ -1,8 +1,10 @@
 using System;
+using Boo.Lang.Runtime;
 using UnityEngine;
+using UnityScript.Lang;
 
 /// <summary>
-/// Awake resolves upgrades, but Update does nothing, so this label is never changed.
+/// Shows "$&lt;cost&gt; Lvl&lt;level+1&gt;" for the upgrade that upgradeToFind names.
 /// </summary>
 [Serializable]
 public class TargetedTextUpdate_Upgrades : MonoBehaviour
@@ -21,12 +23,16 @@ public class TargetedTextUpdate_Upgrades : MonoBehaviour
 		
 	}
 	
-	/// <summary>
-	/// The label text is left as it is every frame.
-	/// </summary>
 	public void Update()
 	{
-		return;
+		object cost = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), upgradeToFind + "Cost");
+		object costText = RuntimeServices.InvokeBinaryOperator("op_Addition", "$", cost);
+		object level = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), upgradeToFind + "Level");
+		object nextLevel = RuntimeServices.InvokeBinaryOperator("op_Addition", level, 1);
+		object label = RuntimeServices.InvokeBinaryOperator("op_Addition", costText, " Lvl");
+		object text = RuntimeServices.InvokeBinaryOperator("op_Addition", label, nextLevel);
+		Component spriteText = gameObject.GetComponent(typeof(SpriteText));
+		RuntimeServices.SetProperty(spriteText, "Text", text);
 	}
 	
 	public void Main()

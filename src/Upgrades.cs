@@ -217,6 +217,8 @@ public class Upgrades:MonoBehaviour
 
 	public GameObject @base;
 
+	public GameObject factoryPrefab;
+
 	/// <summary>
 	/// These are default prices and step sizes. Unity runs this constructor before deserializing,
 	/// so any values saved in the Inspector replace these. Levels and stats start at zero, so every
@@ -649,5 +651,6 @@ public class Upgrades:MonoBehaviour
 	/// </summary>
 	public virtual void SpawnFactory()
 	{
+		Instantiate(factoryPrefab, @base.transform.position, @base.transform.rotation);
 	}
 }
