@@ -123,7 +123,7 @@ namespace UnityEngine
 		{
 			angle %= 360f;
 			if (angle < 0) angle += 360f;
-			return angle >= 360f ? 0 : angle;
+			return angle >= 360f ? 0 : angle + 0f;
 		}
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
