@@ -46,8 +46,13 @@ public abstract class SceneTest
 	protected static GameObject Ground(float top = 0)
 	{
 		GameObject ground = Make("Ground", "Terrain", 0, top - 0.5f);
-		ground.AddComponent<Collider>().size = new Vector3(1000, 1, 10);
+		ground.AddComponent<Collider>().size = new Vector3(4000, 1, 10);
 		return ground;
+	}
+
+	protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.001f)
+	{
+		Assert.True((expected - actual).magnitude < tolerance, "expected " + expected + " but was " + actual);
 	}
 
 	protected static void Hit(GameObject receiver, GameObject other, string message = "OnCollisionEnter")
