@@ -136,6 +136,7 @@ public class WeaponTests : SceneTest
 		PlayerMissileLauncher missiles = MissileLevel(upgrades);
 		Logic();
 		GameObject nearCursor = Make("NearCursor", "Enemy", 31, 30);
+		nearCursor.AddComponent<Collider>();
 		nearCursor.AddComponent<DamageReceiver_Simple>();
 		Make("NearChopper", "Enemy", 3, 10);
 		Host.Frame();
