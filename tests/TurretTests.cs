@@ -186,3 +186,105 @@ public class TurretTests : SceneTest
 		Near(new Vector3(10, 5, 0).normalized, barrel.transform.TransformDirection(Vector3.forward));
 	}
 }
+
+public class TurretHealthTests : SceneTest
+{
+	[Fact]
+	public void ATurretHasUpgradedHealthRegeneratesAndLeavesAPointerWhenItDies()
+	{
+		Logic_GUI logic = Logic();
+		logic.turrets = 3;
+		Upgrades upgrades = Upgrades();
+		upgrades.turretMaxHealth = 50;
+		upgrades.turretRegenRate = 2;
+		GameObject chopper = Make("Chopper", "Player", 100, 40);
+		GameObject pointer = Make("DeathPointer");
+		pointer.AddComponent<TurretDeathPointer>().targetTest = chopper.transform;
+		pointer.AddComponent<TurretDeathIcon_FollowCamera>();
+		GameObject turret = Make("MachineGunTurret", "Ally", 10, 0);
+		turret.AddComponent<Rigidbody>().useGravity = false;
+		Turret_Health health = turret.AddComponent<Turret_Health>();
+		health.deathPointer = Host.Prefab(pointer);
+		health.detonationDelay = 0.1f;
+		GameObject bar = Make("TurretBar");
+		bar.AddComponent<UIProgressBar>();
+		bar.AddComponent<Turret_Health_Bar>().rootObject = turret;
+		Host.Frame();
+		Assert.Equal(150, health.hitPoints);
+
+		turret.SendMessage("ApplyDamage", 75);
+		Host.Frame();
+		Assert.Equal(0.5f, bar.GetComponent<UIProgressBar>().Value);
+		Host.Run(2);
+		Assert.Equal(79, health.hitPoints);
+
+		turret.SendMessage("ApplyDamage", 100);
+		turret.SendMessage("ApplyDamage", 100);
+		Host.Run(0.2f);
+		Assert.False(turret);
+		Assert.Equal(2, logic.turrets);
+		GameObject left = GameObject.Find("DeathPointer(Clone)");
+		// The pointer turns its local y to the planar angle toward the chopper, and its icon is
+		// kept within 25 across and 20 below the chopper.
+		Near(new Vector3(75, 20, 0), left.transform.position);
+		Assert.Equal(Mathf.Atan2(20, 25) * Mathf.Rad2Deg, left.transform.localEulerAngles.y, 2);
+	}
+}
+
+public class ArtilleryTests : SceneTest
+{
+	[Fact]
+	public void TheRotatorTurnsTheGunsFollowAndShellsFlyWhileFireIsOn()
+	{
+		Logic();
+		Upgrades().turretFireRate = 0.1f;
+		GameObject shell = Make("Shell", "Shot");
+		shell.AddComponent<Rigidbody>().useGravity = false;
+		shell.AddComponent<Collider>();
+		Turret_RigidbodyShotDamage shellDamage = Host.Prefab(shell).AddComponent<Turret_RigidbodyShotDamage>();
+		ArtilleryRotatorScript rotator = Make("ArtilleryRotator").AddComponent<ArtilleryRotatorScript>();
+		GameObject gun = Make("ArtilleryGun");
+		gun.AddComponent<Collider>();
+		gun.AddComponent<ArtilleryRotateTo>();
+		gun.AddComponent<Turret_ArtilleryLauncher>().projectile = shellDamage;
+		Input.SetAxis("Artillery", 1);
+
+		Host.Run(0.2f);
+		Assert.Equal(7, rotator.transform.eulerAngles.z, 3);
+		Assert.Equal(7, gun.transform.eulerAngles.z, 3);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Shot"));
+
+		rotator.SendMessage("UpdateFire");
+		// One shell at once, the next after fireRate 0.5 less the 0.1 upgrade.
+		Host.Run(0.44f);
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Shot").Length);
+		rotator.SendMessage("UpdateFire");
+		Host.Run(1);
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Shot").Length);
+	}
+
+	[Fact]
+	public void Fire3FiresTheLaunchersUnderBothFireScripts()
+	{
+		Logic();
+		Upgrades();
+		GameObject shell = Make("Shell", "Shot");
+		shell.AddComponent<Rigidbody>();
+		shell.AddComponent<Collider>();
+		Turret_RigidbodyShotDamage shellDamage = Host.Prefab(shell).AddComponent<Turret_RigidbodyShotDamage>();
+		GameObject battery = Make("Battery");
+		battery.AddComponent<Collider>();
+		battery.AddComponent<ArtilleryFireScript>();
+		Child(battery, "Gun").AddComponent<Turret_RigidbodyLauncher>().projectile = shellDamage;
+		GameObject auto = Make("AutoBattery");
+		auto.AddComponent<Collider>();
+		auto.AddComponent<ArtilleryAutoFireScript>();
+		Child(auto, "Gun").AddComponent<Turret_RigidbodyLauncher>().projectile = shellDamage;
+
+		Host.Frame();
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Shot"));
+		Input.SetButton("Fire3", true);
+		Host.Frame();
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("Shot").Length);
+	}
+}
