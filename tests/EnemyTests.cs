@@ -51,7 +51,7 @@ public class EnemyTests : SceneTest
 		Assert.Equal(1, soldier.transform.position.y, 2);
 		Assert.Equal(180, body.localEulerAngles.y, 3);
 
-		soldier.BroadcastMessage("AquireTarget", player.transform);
+		soldier.BroadcastMessage("AquireTarget", player.transform, SendMessageOptions.RequireReceiver);
 		Assert.Equal(player.transform, ai.shootingTarget);
 		float x = soldier.transform.position.x;
 		for (int i = 0; i < 10; i++) {

@@ -59,7 +59,6 @@ namespace UnityEngine
 
 		public static float time { get { return (float)(inFixedStep ? fixedTime : frameTime); } }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
-		public static int frameCount { get { return Engine.frame; } }
 	}
 
 	/// <summary>

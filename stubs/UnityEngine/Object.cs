@@ -164,7 +164,6 @@ namespace UnityEngine
 
 		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		/// <summary>
 		/// Calls the method on every script of this object and of its active descendants.
@@ -182,9 +181,7 @@ namespace UnityEngine
 			return received;
 		}
 
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		/// <summary>
 		/// Calls the method on every script of this object and of each of its ancestors.
@@ -231,11 +228,8 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object value) { owner.BroadcastMessage(methodName, value); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName) { owner.SendMessageUpwards(methodName); }
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) { owner.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value) { owner.SendMessageUpwards(methodName, value); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { owner.SendMessageUpwards(methodName, value, options); }
 	}
 

@@ -22,11 +22,6 @@ namespace UnityEngine
 				.SelectMany(go => go.components.OfType<Collider>()).Where(c => !c.destroyed).ToList();
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
 			return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
@@ -51,7 +46,7 @@ namespace UnityEngine
 			return hit;
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
@@ -185,8 +180,6 @@ namespace UnityEngine
 
 		public bool useGravity = true;
 
-		public bool isKinematic;
-
 		Vector3 force;
 
 		public void AddForce(Vector3 force) { this.force += force; }
@@ -205,11 +198,9 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (!isKinematic) {
-				velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
-				transform.position += velocity * dt;
-				if (angularVelocity.sqrMagnitude > 0) transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
-			}
+			velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+			transform.position += velocity * dt;
+			if (angularVelocity.sqrMagnitude > 0) transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 			force = Vector3.zero;
 		}
 	}
