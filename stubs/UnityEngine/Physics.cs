@@ -58,12 +58,14 @@ namespace UnityEngine
 			return Raycast(start, end - start, out hitInfo, Vector3.Distance(start, end), DefaultRaycastLayers);
 		}
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
+		static Collider[] Overlap(Vector3 position, float radius, int layerMask)
 		{
-			return Colliders(DefaultRaycastLayers).Where(c => Vector3.Distance(c.ClosestPointOnBounds(position), position) <= radius).ToArray();
+			return Colliders(layerMask).Where(c => Vector3.Distance(c.ClosestPointOnBounds(position), position) <= radius).ToArray();
 		}
 
-		public static bool CheckSphere(Vector3 position, float radius) { return OverlapSphere(position, radius).Length > 0; }
+		public static Collider[] OverlapSphere(Vector3 position, float radius) { return Overlap(position, radius, ~0); }
+
+		public static bool CheckSphere(Vector3 position, float radius) { return Overlap(position, radius, DefaultRaycastLayers).Length > 0; }
 
 		public static void IgnoreCollision(Collider collider1, Collider collider2)
 		{
