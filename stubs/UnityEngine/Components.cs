@@ -67,6 +67,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
+
+		internal Renderer user;
 	}
 
 	public class Renderer : Component
@@ -74,12 +76,16 @@ namespace UnityEngine
 		Material materialValue;
 
 		/// <summary>
-		/// This renderer's own material, made on first use.
+		/// This renderer's own material: a copy made on first use, so a copied renderer does not
+		/// share its original's.
 		/// </summary>
 		public Material material
 		{
-			get { return materialValue ?? (materialValue = new Material()); }
-			set { materialValue = value; }
+			get
+			{
+				if (materialValue == null || materialValue.user != this) materialValue = new Material { color = materialValue == null ? Color.white : materialValue.color, user = this };
+				return materialValue;
+			}
 		}
 	}
 }
