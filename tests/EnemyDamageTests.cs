@@ -139,15 +139,24 @@ public class EnemyDamageJobTests : SceneTest
 		Assert.True(winText.active);
 	}
 
+	GameObject player, ally, enemy, treads, blades;
+
+	void ContactScene()
+	{
+		Logic();
+		player = Target("Chopper", "Player");
+		ally = Target("Turret", "Ally");
+		enemy = Target("Tank", "Enemy");
+		treads = Make("Treads", "Enemy");
+		treads.AddComponent<TankTreadDamage>();
+		blades = Make("Blades", "Player");
+		blades.AddComponent<ChopterBladeDamage>();
+	}
+
 	[Fact]
 	public void EachContactSendsItsDamageToTheRightObject()
 	{
-		Logic();
-		GameObject player = Target("Chopper", "Player");
-		GameObject ally = Target("Turret", "Ally");
-		GameObject enemy = Target("Tank", "Enemy");
-		GameObject treads = Make("Treads", "Enemy");
-		treads.AddComponent<TankTreadDamage>();
+		ContactScene();
 		GameObject gun = Make("EnemyGun", "Enemy");
 		ParticleEmitter emitter = gun.AddComponent<ParticleEmitter>();
 		emitter.rndVelocity = new Vector3(0, 3, 0);
@@ -164,8 +173,6 @@ public class EnemyDamageJobTests : SceneTest
 		rock.rigidbody.velocity = new Vector3(3, 0, 0);
 		rock.rigidbody.mass = 2;
 		rock.AddComponent<CrappyCollisionDamage_Velocity>();
-		GameObject blades = Make("Blades", "Player");
-		blades.AddComponent<ChopterBladeDamage>();
 		Host.Frame();
 
 		Touch(treads, player);
@@ -205,14 +212,7 @@ public class EnemyDamageJobTests : SceneTest
 	[Fact]
 	public void StayingContactHitsOncePerDelaySharedByAllColliders()
 	{
-		Logic();
-		GameObject player = Target("Chopper", "Player");
-		GameObject ally = Target("Turret", "Ally");
-		GameObject enemy = Target("Tank", "Enemy");
-		GameObject treads = Make("Treads", "Enemy");
-		treads.AddComponent<TankTreadDamage>();
-		GameObject blades = Make("Blades", "Player");
-		blades.AddComponent<ChopterBladeDamage>();
+		ContactScene();
 		Host.Frame();
 
 		Touch(treads, player, "OnTriggerStay");
