@@ -136,7 +136,6 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal double resumeAt;
 		internal int resumeFrame;
-		internal bool done;
 	}
 
 	internal static class Engine
@@ -232,7 +231,7 @@ namespace UnityEngine
 				Time.fixedTime += Time.fixedDeltaTime;
 				Time.inFixedStep = true;
 				CallAll("FixedUpdate");
-				Physics.Step(Live<Rigidbody>(), Time.fixedDeltaTime);
+				foreach (Rigidbody body in Live<Rigidbody>()) body.Step(Time.fixedDeltaTime);
 				Time.inFixedStep = false;
 			}
 			Time.frameTime = end;
@@ -257,7 +256,7 @@ namespace UnityEngine
 		static void Call(MonoBehaviour mb, string method)
 		{
 			MethodInfo m = Receiver(mb.GetType(), method, false);
-			if (m == null || m.GetParameters().Length != 0) return;
+			if (m == null) return;
 			try {
 				object result = m.Invoke(mb, null);
 				if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result);
@@ -347,14 +346,15 @@ namespace UnityEngine
 
 		static void Step(Coroutine co)
 		{
+			bool done;
 			try {
-				co.done = !co.routine.MoveNext();
+				done = !co.routine.MoveNext();
 			} catch (Exception e) {
-				co.done = true;
+				done = true;
 				Host.exceptions.Add(e);
 				Debug.LogError(e);
 			}
-			if (co.done) {
+			if (done) {
 				coroutines.Remove(co);
 				return;
 			}

@@ -74,11 +74,6 @@ namespace UnityEngine
 		}
 
 		public static bool GetIgnoreCollision(Collider collider1, Collider collider2) { return ignored.Contains(Tuple.Create(collider1, collider2)); }
-
-		internal static void Step(IEnumerable<Rigidbody> bodies, float dt)
-		{
-			foreach (Rigidbody body in bodies) body.Step(dt);
-		}
 	}
 
 	public class Collider : Component
