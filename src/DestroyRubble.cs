@@ -21,13 +21,12 @@ public class DestroyRubble : MonoBehaviour
 	public virtual System.Collections.IEnumerator Start()
 	{
 		// Emission stops after time seconds, and the object is destroyed maxTime seconds later.
-		// With an empty array, this script never destroys it.
 		yield return new WaitForSeconds(time);
 		for (int i = 0; i < particleEmitters.Length; i++)
 		{
 			particleEmitters[i].emit = false;
-			yield return new WaitForSeconds(maxTime);
-			UnityEngine.Object.Destroy(gameObject);
 		}
+		yield return new WaitForSeconds(maxTime);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 }

@@ -167,7 +167,7 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 	
 	public void RotateTowards(Vector3 position)
 	{
-		Vector3 searchThis = transform.position - position;
+		Vector3 searchThis = position - transform.position;
 		// The square root of magnitude squared is just magnitude, so this equals distance /
 		// projectileSpeed. For example, 10 / 20 is 0.5 s. The value is never used.
 		float timeToTarget = Mathf.Sqrt(searchThis.magnitude * searchThis.magnitude) / projectileSpeed;

@@ -17,12 +17,14 @@ public class EffectsTests : SceneTest
 		dust.time = 0.5f;
 		dust.maxTime = 1;
 		ParticleEmitter emitter = Child(rubble, "Dust").AddComponent<ParticleEmitter>();
-		dust.particleEmitters = new[] { emitter };
+		ParticleEmitter smoke = Child(rubble, "Smoke").AddComponent<ParticleEmitter>();
+		dust.particleEmitters = new[] { emitter, smoke };
 
 		Host.Run(0.98f);
 		Assert.NotNull(GameObject.Find("Debris"));
 		Assert.True(mine);
 		Assert.False(emitter.emit);
+		Assert.False(smoke.emit);
 		Host.Run(0.06f);
 		Assert.Null(GameObject.Find("Debris"));
 		Assert.False(mine);

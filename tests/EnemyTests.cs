@@ -164,8 +164,8 @@ public class EnemyTests : SceneTest
 		Host.Frame();
 		Assert.Equal(player.transform, simple.target);
 		Assert.True(simpleBarrel.emit);
-		// It aims along the offset from the target to itself.
-		Assert.Equal(180, simple.transform.eulerAngles.z, 3);
+		// It turns to face the Player.
+		Assert.Equal(0, simple.transform.eulerAngles.z, 3);
 	}
 
 	[Fact]
