@@ -38,7 +38,7 @@ public class ChopperCamera : MonoBehaviour
 		// Raise is half of distanceToGround, capped at maxHeight: 30 gives 15, clamped to 10.
 		raiseHeight = Mathf.Clamp(distanceToGround * .5f, 0, maxHeight);
 		targetOffset = target.position;
-		if ((bool)rigidbody) {
+		if ((bool)target.rigidbody) {
 			targetOffset.x = targetOffset.x + Mathf.Clamp(target.rigidbody.velocity.x * .2f, -25, 25);
 		}
 		targetOffset.y = targetOffset.y - raiseHeight;

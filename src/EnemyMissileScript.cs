@@ -20,7 +20,8 @@ public class EnemyMissileScript : MonoBehaviour
 	public virtual void Awake ()
 	{
 		// The target is chosen once at spawn and never re-picked.
-		closestTarget = FindClosestEnemy().transform;
+		if (FindClosestEnemy())
+			closestTarget = FindClosestEnemy().transform;
 	}
 	
 	public virtual void Update()

@@ -45,7 +45,7 @@ public class EnemySoldierAI : MonoBehaviour
 			if( firing && stopToShoot )
 				moveDirection = Vector3.zero;
 			else 
-				moveDirection  = transform.position-goal.position;
+				moveDirection  = goal ? transform.position-goal.position : Vector3.zero;
 			
 			// The direction is taken from goal to soldier, with x flipped and each axis clamped to
 			// one before scaling by speed.

@@ -26,6 +26,7 @@ public class FadeOverTime_Material : MonoBehaviour
 		
 		// Removed after life seconds, when the colour has reached zero from full.
 		if( Time.time > spawnTime + life ) {
+			Destroy(renderer.material);
 			Destroy(gameObject);
 		}
 	}

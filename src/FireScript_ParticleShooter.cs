@@ -36,7 +36,7 @@ public class FireScript_ParticleShooter:MonoBehaviour{
         // The pitch comes from clipPitch, not from a parameter.
         source.pitch=clipPitch;
         source.Play();
-    	Object.Destroy(go,clip.length);
+    	Object.Destroy(go,clip.length/clipPitch);
     	return source;
     }
 }

@@ -92,7 +92,7 @@ public class PlayerMissileLauncher : MonoBehaviour
         source.minDistance = 55;
         source.pitch = clipPitch;
         source.Play();
-        Object.Destroy(go, clip.length);
+        Object.Destroy(go, clip.length / clipPitch);
         return source;
     }
 

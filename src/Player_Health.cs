@@ -98,7 +98,7 @@ public class Player_Health : MonoBehaviour
 		{
 			// Armour subtracts flatly, but every hit costs at least 1 and never more than what is
 			// left, so hit points land exactly on 0 rather than below.
-			this.hitPoints -= Mathf.Clamp(damage - this.armorUpgrade, 1f, this.hitPoints);
+			this.hitPoints -= Mathf.Clamp(Mathf.Max(damage - this.armorUpgrade, 1f), 0f, this.hitPoints);
 			if (this.textDamage)
 			{
 				// The shown number is not capped by remaining health: 50 damage with 10 armour

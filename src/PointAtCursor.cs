@@ -57,8 +57,9 @@ public class PointAtCursor : MonoBehaviour
 		Vector3 localEulerAngles2;
 		localEulerAngles.z = num;
 		base.transform.localEulerAngles = localEulerAngles;
-		// Euler z reads back in 0..360, so a -10 degree aim becomes 350 and clamps to maxRotation.
-		num2 = Mathf.Clamp(base.transform.localEulerAngles.z, this.minRotation, this.maxRotation);
+		// Euler z reads back in 0..360, so it is taken back to -180..180 first: a -10 degree aim
+		// reads 350 and clamps as -10.
+		num2 = Mathf.Clamp(Mathf.DeltaAngle(0f, base.transform.localEulerAngles.z), this.minRotation, this.maxRotation);
 		localEulerAngles2 = base.transform.localEulerAngles;
 		localEulerAngles2.z = num2;
 		base.transform.localEulerAngles = localEulerAngles2;

@@ -15,8 +15,7 @@ public class PointAtTargetCursor : MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		// Points away from the target: the vector runs from target to self.
-		this.targetPosition = base.transform.position - this.targetTransform.position;
+		this.targetPosition = this.targetTransform.position - base.transform.position;
 		base.transform.rotation = Quaternion.LookRotation(this.targetPosition);
 	}
 

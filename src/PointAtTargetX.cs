@@ -45,8 +45,8 @@ public class PointAtTargetX : MonoBehaviour
 			// With no target the offset is zero, so it settles at 90 degrees plus rotOffset.
 			vector = Vector3.zero;
 		}
-		// Mirrored from PointAtCursorX: a target to the left turns toward 180.
-		this.targetRotation = Mathf.Clamp(vector.x * -1f + 0.5f, 0f, 1f) * 180f;
+		// As PointAtCursorX: a target to the right turns toward 180.
+		this.targetRotation = Mathf.Clamp(vector.x + 0.5f, 0f, 1f) * 180f;
 		float num = base.transform.localEulerAngles.y + Mathf.Clamp(this.targetRotation + this.rotOffset - base.transform.localEulerAngles.y, -this.turnSpeed, this.turnSpeed);
 		Vector3 localEulerAngles = base.transform.localEulerAngles;
 		localEulerAngles.y = num;

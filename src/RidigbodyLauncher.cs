@@ -51,7 +51,7 @@ public class RidigbodyLauncher : UnityEngine.MonoBehaviour {
         source.minDistance = (float) 45;
         source.pitch = this.clipPitch;
         source.Play();
-        UnityEngine.Object.Destroy(audioObject, clip.length);
+        UnityEngine.Object.Destroy(audioObject, clip.length / this.clipPitch);
         return source;
     }
 }

@@ -39,8 +39,10 @@ public virtual void Update ()
 {
 	// lastSearch is never updated, so this holds from the first frame on and the search runs every
 	// frame.
-	if (Time.time >= lastSearch + searchDelay)
+	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
 		target = FindClosestEnemy().transform;
+	if (!target)
+		return;
 	
 	RotateTowards(target.transform.position);
 

@@ -19,12 +19,16 @@ public float cameraRaise;
 
 
 public virtual void Awake () {
-	// Runs in Awake, so a Player tagged object must already exist when this component loads.
 	if (target == null && GameObject.FindWithTag("Player"))
 		target = GameObject.FindWithTag("Player").transform;
 }
 
 public virtual void Update () {
+	// Looks again while there is no Player, e.g. after the chopper is destroyed and respawned.
+	if (target == null && GameObject.FindWithTag("Player"))
+		target = GameObject.FindWithTag("Player").transform;
+	if (target == null)
+		return;
 	// Rotate on the Z axis to face the target
 	targetPosition = target.position - transform.position;
 	// Atan2 gives -180 to 180 degrees, measured from the +X axis.

@@ -38,8 +38,10 @@ public virtual void Start () {
 public virtual void Update ()
 {
 	// lastSearch is never updated, so the search runs every frame.
-	if (Time.time >= lastSearch + searchDelay)
+	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
 		target = FindClosestEnemy().transform;
+	if (!target)
+		return;
 	
 	RotateTowards(target.transform.position);
 

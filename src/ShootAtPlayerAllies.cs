@@ -62,12 +62,14 @@ public virtual void Update ()
     bool arcing = true;
     
 	// lastSearch is never updated, so the target is chosen again every frame.
-	if (Time.time >= lastSearch + searchDelay)
+	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
     {
 		target = FindClosestEnemy().transform;
         // Lets parent objects know which target this turret holds.
         SendMessageUpwards("AquireTarget", target, SendMessageOptions.DontRequireReceiver);
     }
+    if (!target)
+        return;
     
     // Must run before the lob choice below, which reads targetVisible.
     CanSeeTarget();
@@ -90,7 +92,10 @@ public virtual void Update ()
         BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
     }
     else
+    {
+		SendMessageUpwards("StopFire", SendMessageOptions.DontRequireReceiver);
         BroadcastMessage("StopFire", SendMessageOptions.DontRequireReceiver);
+    }
 }
 
 public virtual void CanSeeTarget () {
@@ -223,7 +228,7 @@ public virtual void RotateTowards (Vector3 position) {
             }
             else if (targetRotation < 0)
             {
-                targetRotation = 90 - .5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(distanceXZ.x * distanceXZ.x - distanceXZ.y * distanceXZ.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
+                targetRotation = 90 - .5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(distanceXZ.x * distanceXZ.x + distanceXZ.y * distanceXZ.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
             }
             else
             {

@@ -63,11 +63,13 @@ public virtual void Update ()
     bool arcing = true;
     
 	// lastSearch is never updated, so the target is chosen again every frame.
-	if (Time.time >= lastSearch + searchDelay)
+	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
     {
 		target = FindClosestEnemy().transform;
         SendMessageUpwards("AquireTarget", target, SendMessageOptions.DontRequireReceiver);
     }
+    if (!target)
+        return;
     
     // targetVisible is never set in this class, so it stays false and optionalLob forces lob on.
     if (optionalLob == arcing && !targetVisible)
@@ -87,7 +89,10 @@ public virtual void Update ()
         BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
     }
     else
+    {
+		SendMessageUpwards("StopFire", SendMessageOptions.DontRequireReceiver);
         BroadcastMessage("StopFire", SendMessageOptions.DontRequireReceiver);
+    }
 }
 
 public virtual GameObject FindClosestEnemy () {
@@ -184,7 +189,7 @@ public virtual void RotateTowards (Vector3 position) {
             }
             else if (targetRotation < 0)
             {
-                targetRotation = 90 - .5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(distanceXZ.x * distanceXZ.x - distanceXZ.y * distanceXZ.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
+                targetRotation = 90 - .5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(distanceXZ.x * distanceXZ.x + distanceXZ.y * distanceXZ.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
             }
             else
             {

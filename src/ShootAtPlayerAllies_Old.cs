@@ -49,16 +49,23 @@ public virtual void Start () {
 public virtual void Update ()
 {
 	// lastSearch is never updated, so the target is chosen again every frame.
-	if (Time.time >= lastSearch + searchDelay)
+	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
 		target = FindClosestEnemy().transform;
+	if (!target)
+		return;
 	
 	RotateTowards(target.transform.position);
 
-	// Fires in range with no visibility check and never sends StopFire.
-	if ((target.transform.position - transform.position).magnitude < shootRange)
+	// Fires in range when the target is in sight or the shot is lobbed; otherwise stops firing.
+	if ((target.transform.position - transform.position).magnitude < shootRange && (CanSeeTarget() || lob))
     {
 		SendMessageUpwards("Fire", SendMessageOptions.DontRequireReceiver);
         BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
+    }
+    else
+    {
+		SendMessageUpwards("StopFire", SendMessageOptions.DontRequireReceiver);
+        BroadcastMessage("StopFire", SendMessageOptions.DontRequireReceiver);
     }
 }
 
@@ -164,9 +171,8 @@ public virtual void RotateTowards (Vector3 position) {
         {
             if (targetRotation > 90 || targetRotation < -90)
             {
-                // Adds to the base angle instead of replacing it, so the result can pass 360
-                // degrees.
-                targetRotation += 180 - .5f * Mathf.Asin(Physics.gravity.magnitude * -1 * Mathf.Sqrt(distanceXZ.x * distanceXZ.x + distanceXZ.y * distanceXZ.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg + 90;
+                // Steep solution for a target behind: 90 plus the flat correction.
+                targetRotation = 90 - .5f * Mathf.Asin(Physics.gravity.magnitude * -1 * Mathf.Sqrt(distanceXZ.x * distanceXZ.x + distanceXZ.y * distanceXZ.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
             }
             else
             {

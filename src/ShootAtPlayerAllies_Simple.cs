@@ -44,11 +44,10 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 	public void Update()
 	{
 		//periodically search for targets and aim for them
-		if (Time.time >= lastSearch + searchDelay)
+		if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
 		{
-			// FindClosestEnemy can return null when there is no Base tag, and then .transform
-			// throws. lastSearch is never updated, so after the first frame this search runs every
-			// frame.
+			// FindClosestEnemy returns null when there is no Base tag; the target is then kept.
+			// lastSearch is never updated, so after the first frame this search runs every frame.
 			target = FindClosestEnemy().transform;
 		
 			// Both directions are sent so that parents and children can react to the new target.
@@ -58,8 +57,9 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 			
 		}
 		
-		// If target is still null here, from Start finding no Base and no search having run yet,
-		// this line throws.
+		// With no target found yet, or the last one gone, there is nothing to aim at.
+		if (!target)
+			return;
 		RotateTowards(target.transform.position);
 		
 		Vector3 distanceHack = target.transform.position - transform.position;
@@ -79,6 +79,7 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 		}
 		else
 		{
+			SendMessageUpwards("StopFire", SendMessageOptions.DontRequireReceiver);
 			BroadcastMessage("StopFire", SendMessageOptions.DontRequireReceiver);
 		}
 

@@ -59,8 +59,8 @@ public class Turret_ArtilleryLauncher : MonoBehaviour {
 		source.minDistance = 55.0f;
 		source.pitch = clipPitch;
 		source.Play();
-		// Removed once the clip finishes; clip length ignores pitch.
-		Destroy (go, clip.length);
+		// Removed once the clip finishes; at clipPitch it lasts clip.length / clipPitch.
+		Destroy (go, clip.length / clipPitch);
 		
 		return source;
 	}

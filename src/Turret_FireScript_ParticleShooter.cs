@@ -32,7 +32,7 @@ public class Turret_FireScript_ParticleShooter : MonoBehaviour {
 		source.pitch = clipPitch;
 		source.Play();
 		
-		Destroy(go, clip.length);
+		Destroy(go, clip.length / clipPitch);
 		
 		return source;
 	}

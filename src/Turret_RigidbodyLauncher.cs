@@ -66,8 +66,8 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays on a temporary object destroyed after the clip length, so the sound outlives this
-	/// turret.
+	/// Plays on a temporary object destroyed once the clip has played at clipPitch, so the sound
+	/// outlives this turret.
 	/// </summary>
 	public virtual AudioSource PlayAudioClip(AudioClip clip, Vector3 position, float volume)
 	{
@@ -79,7 +79,7 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 		audioSource.minDistance = 55f;
 		audioSource.pitch = clipPitch;
 		audioSource.Play();
-		UnityEngine.Object.Destroy((UnityEngine.Object)gameObject, clip.length);
+		UnityEngine.Object.Destroy((UnityEngine.Object)gameObject, clip.length / clipPitch);
 		return audioSource;
 	}
 }

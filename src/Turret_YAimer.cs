@@ -195,7 +195,7 @@ public class Turret_YAimer : MonoBehaviour
 				}
 				else if (!(num2 >= 0f))
 				{
-					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x - vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * 57.29578f;
+					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * 57.29578f;
 				}
 				else
 				{

@@ -42,8 +42,8 @@ public class AimTests : SceneTest
 		wall.AddComponent<Collider>().size = new Vector3(20, 20, 1);
 		GameObject reticule = Make("Reticule");
 		reticule.AddComponent<MouseCameraReticuleControl>();
-		GameObject awayFromCursor = Make("Away", "Untagged", 0, -3);
-		awayFromCursor.AddComponent<PointAtTargetCursor>().targetTransform = cursor.transform;
+		GameObject atCursor = Make("AtCursor", "Untagged", 0, -3);
+		atCursor.AddComponent<PointAtTargetCursor>().targetTransform = cursor.transform;
 		GameObject yawToCursor = Make("Yaw");
 		yawToCursor.AddComponent<PointAtCursorX_TargetCursor>().targetTransform = cursor.transform;
 		GameObject flip = Make("Flip");
@@ -62,7 +62,7 @@ public class AimTests : SceneTest
 		// The mouse is 30 pixels below and 120 right of centre: each fixed step pitches and yaws.
 		Quaternion step = Quaternion.Euler(-30 * 0.02f, 120 * 0.02f, 0);
 		Near(step * step * Vector3.forward, reticule.transform.TransformDirection(Vector3.forward));
-		Near((awayFromCursor.transform.position - cursor.transform.position).normalized, awayFromCursor.transform.TransformDirection(Vector3.forward));
+		Near((cursor.transform.position - atCursor.transform.position).normalized, atCursor.transform.TransformDirection(Vector3.forward));
 		// The cursor moves in Update, so the fixed-step yaw saw it only in the second frame.
 		Assert.Equal(5, yawToCursor.transform.localEulerAngles.y, 3);
 		Assert.Equal(0, flip.transform.localEulerAngles.z, 3);
@@ -74,7 +74,7 @@ public class AimTests : SceneTest
 		Level(0);
 		chopper.transform.position = new Vector3(0, 3, 0);
 		GameObject gun = Child(chopper, "Gun");
-		gun.AddComponent<PointAtCursor>();
+		gun.AddComponent<PointAtCursor>().minRotation = -30;
 		GameObject yawToCursor = Make("Yaw");
 		yawToCursor.AddComponent<PointAtCursorX_TargetCursor>().targetTransform = cursor.transform;
 		GameObject flip = Make("Flip");
@@ -85,9 +85,9 @@ public class AimTests : SceneTest
 		Host.Frame();
 
 		// -1 world is -4 below the chopper: the cursor keeps 0.6 under it at most when above,
-		// and an aim below level reads back near 360 and is clamped to maxRotation.
+		// and an aim below level is clamped to minRotation, not to maxRotation.
 		Near(new Vector3(-2, -1, 0), cursor.transform.position);
-		Assert.Equal(45, gun.transform.localEulerAngles.z, 3);
+		Assert.Equal(330, gun.transform.localEulerAngles.z, 3);
 		Assert.Equal(0, yawToCursor.transform.localEulerAngles.y, 3);
 		Assert.Equal(180, flip.transform.localEulerAngles.z, 3);
 

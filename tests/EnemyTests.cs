@@ -49,7 +49,7 @@ public class EnemyTests : SceneTest
 		Host.Run(1);
 		Assert.Equal(-6, soldier.transform.position.x, 1);
 		Assert.Equal(1, soldier.transform.position.y, 2);
-		Assert.Equal(180, body.localEulerAngles.y, 3);
+		Assert.Equal(0, body.localEulerAngles.y, 3);
 
 		soldier.BroadcastMessage("AquireTarget", player.transform, SendMessageOptions.RequireReceiver);
 		Assert.Equal(player.transform, ai.shootingTarget);
@@ -59,9 +59,9 @@ public class EnemyTests : SceneTest
 			Host.Frame();
 		}
 		Assert.Equal(x, soldier.transform.position.x, 3);
-		// The player is to the right: the body turns back toward 0 by 5 a frame, and the
+		// The player is to the right: the body turns toward 180 by 5 a frame, and the
 		// mirrored arm stays at 0.
-		Assert.Equal(130, body.localEulerAngles.y, 3);
+		Assert.Equal(50, body.localEulerAngles.y, 3);
 		Assert.Equal(0, arm.localEulerAngles.z, 3);
 		Host.Frame();
 		Assert.True(soldier.transform.position.x < x);
@@ -97,14 +97,15 @@ public class EnemyTests : SceneTest
 		return go;
 	}
 
-	static ParticleEmitter Barrel(GameObject gun)
+	static ParticleEmitter Shooter(GameObject go)
 	{
-		GameObject barrel = Child(gun, "Barrel");
-		ParticleEmitter emitter = barrel.AddComponent<ParticleEmitter>();
+		ParticleEmitter emitter = go.AddComponent<ParticleEmitter>();
 		emitter.emit = false;
-		barrel.AddComponent<Turret_FireScript_ParticleShooter>();
+		go.AddComponent<Turret_FireScript_ParticleShooter>();
 		return emitter;
 	}
+
+	static ParticleEmitter Barrel(GameObject gun) { return Shooter(Child(gun, "Barrel")); }
 
 	[Fact]
 	public void AnEnemyGunPicksItsTargetAimsABallisticShotAndFires()
@@ -169,6 +170,42 @@ public class EnemyTests : SceneTest
 	}
 
 	[Fact]
+	public void GunsWaitWithNothingToAimAtAndTheirTowersStopFiringWhenTheTargetLeaves()
+	{
+		ParticleEmitter oldTower = Shooter(Make("OldTower")), simpleTower = Shooter(Make("SimpleTower"));
+		Child(oldTower.gameObject, "Old").AddComponent<ShootAtPlayerAllies_Old>();
+		Child(simpleTower.gameObject, "Simple").AddComponent<ShootAtPlayerAllies_Simple>();
+		ShootAtPlayer2 second = Make("Second").AddComponent<ShootAtPlayer2>();
+		ShootAtPlayer plain = Make("Plain", "Untagged", 0, -10).AddComponent<ShootAtPlayer>();
+		Host.Frame();
+		Assert.Empty(Host.exceptions);
+
+		GameObject player = Body("Chopper", "Player", 10, 0);
+		GameObject wall = Body("Wall", "Untagged", 5, 0);
+		Host.Frame();
+		Assert.Equal(player.transform, second.target);
+		Assert.Equal(45, plain.transform.localEulerAngles.z, 3);
+		Assert.False(oldTower.emit);
+		Object.Destroy(wall);
+		Host.Frame();
+		Host.Frame();
+		Assert.True(oldTower.emit);
+		Assert.True(simpleTower.emit);
+
+		player.transform.position = new Vector3(40, 0, 0);
+		Host.Frame();
+		Assert.False(oldTower.emit);
+		Assert.False(simpleTower.emit);
+
+		Object.Destroy(player);
+		Host.Frame();
+		Body("Chopper", "Player", -10, 0);
+		Host.Frame();
+		Assert.Equal(135, plain.transform.localEulerAngles.z, 3);
+		Assert.Empty(Host.exceptions);
+	}
+
+	[Fact]
 	public void LobbedAndOutOfReachShotsAndTargetsBehind()
 	{
 		GameObject homeBase = Body("HomeBase", "Base", 10, 0);
@@ -176,6 +213,9 @@ public class EnemyTests : SceneTest
 		ShootAtPlayerAllies gun = Make("Gun").AddComponent<ShootAtPlayerAllies>();
 		gun.optionalLob = true;
 		Barrel(gun.gameObject);
+		ShootAtPlayerAllies_Boss boss = Make("Boss").AddComponent<ShootAtPlayerAllies_Boss>();
+		boss.shotPoint = boss.transform;
+		boss.lob = true;
 
 		Host.Frame();
 		Assert.True(gun.lob);
@@ -193,6 +233,15 @@ public class EnemyTests : SceneTest
 		homeBase.transform.position = new Vector3(60, 0, 0);
 		Host.Frame();
 		Assert.Equal(0, gun.targetRotation);
+
+		// A lob at a target further below than aside takes the full distance.
+		gun.optionalLob = false;
+		gun.lob = true;
+		homeBase.transform.position = new Vector3(3, -8, 0);
+		Host.Frame();
+		float steep = 90 - 0.5f * Mathf.Asin(9.81f * Mathf.Sqrt(73) / 400) * Mathf.Rad2Deg;
+		Assert.Equal(steep, gun.targetRotation, 2);
+		Assert.Equal(steep, boss.targetRotation, 2);
 	}
 
 	[Fact]

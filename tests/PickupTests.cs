@@ -160,6 +160,9 @@ public class JointTests : SceneTest
 		Assert.NotNull(second.GetComponent<HingeJoint>());
 		PressJump();
 		Assert.Null(second.GetComponent<HingeJoint>());
+		// Jump with the queue empty releases nothing.
+		PressJump();
+		Assert.Empty(Host.exceptions);
 	}
 
 	[Fact]
@@ -169,6 +172,7 @@ public class JointTests : SceneTest
 		chopper.AddComponent<ParentOnCollide_Hinge>().objectB = Load("Template", 50);
 		GameObject first = Load("First", 1), second = Load("Second", 2);
 		Host.Frame();
+		PressJump();
 
 		Hit(chopper, first);
 		Hit(chopper, second);
@@ -176,6 +180,7 @@ public class JointTests : SceneTest
 
 		Assert.NotNull(first.GetComponent<HingeJoint>());
 		Assert.Null(second.GetComponent<HingeJoint>());
+		Assert.Empty(Host.exceptions);
 	}
 
 	[Fact]
@@ -192,6 +197,9 @@ public class JointTests : SceneTest
 		magnet.AddComponent<ParentOnCollide_Fixed_Trigger>().objectB = GameObject.Find("Template");
 		GameObject first = Load("First", 1), second = Load("Second", 2), third = Load("Third", 3);
 		Host.Frame();
+		// Jump with nothing attached yet releases nothing.
+		PressJump();
+		Assert.Empty(Host.exceptions);
 
 		Hit(chopper, first);
 		Hit(crane, second);

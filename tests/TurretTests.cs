@@ -96,6 +96,11 @@ public class TurretTests : SceneTest
 		Assert.True(aimer.lob);
 		Assert.Equal(90 - 0.5f * Mathf.Asin(9.81f * 10 / (22 * 22)) * Mathf.Rad2Deg, aimer.transform.eulerAngles.z, 2);
 		Assert.True(emitter.emit);
+		// A lob at a target further below than aside takes the full distance.
+		aimer.optionalLob = false;
+		GameObject.Find("Tank").transform.position = new Vector3(3, -8, 0);
+		Host.Frame();
+		Assert.Equal(90 - 0.5f * Mathf.Asin(9.81f * Mathf.Sqrt(73) / (22 * 22)) * Mathf.Rad2Deg, aimer.transform.eulerAngles.z, 2);
 
 		Object.Destroy(GameObject.Find("Tank"));
 		Host.Frame();
@@ -184,6 +189,15 @@ public class TurretTests : SceneTest
 		Assert.Equal(Mathf.Atan2(9.81f * 0.125f, 10) * Mathf.Rad2Deg, catapult.transform.eulerAngles.z, 2);
 		Assert.True(catapult.GetComponentInChildren(typeof(ParticleEmitter)).particleEmitter.emit);
 		Near(new Vector3(10, 5, 0).normalized, barrel.transform.TransformDirection(Vector3.forward));
+
+		// With no enemy left the catapult waits for the next one.
+		Object.Destroy(tank);
+		Host.Frame();
+		Host.Frame();
+		Assert.Empty(Host.exceptions);
+		GameObject next = Enemy("NextTank", -10, 0);
+		Host.Frame();
+		Assert.Equal(next.transform, catapult.target);
 	}
 }
 

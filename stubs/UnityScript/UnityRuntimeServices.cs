@@ -63,6 +63,8 @@ namespace UnityScript.Lang
 	{
 		readonly List<object> items = new List<object>();
 
+		public int length { get { return items.Count; } }
+
 		public void Add(object value) { items.Add(value); }
 
 		public object Shift()
