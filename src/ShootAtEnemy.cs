@@ -39,8 +39,9 @@ public virtual void Update ()
 {
 	// lastSearch is never updated, so this holds from the first frame on and the search runs every
 	// frame.
-	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
-		target = FindClosestEnemy().transform;
+	GameObject closest = Time.time >= lastSearch + searchDelay ? FindClosestEnemy() : null;
+	if (closest)
+		target = closest.transform;
 	if (!target)
 		return;
 	

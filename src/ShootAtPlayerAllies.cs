@@ -62,9 +62,10 @@ public virtual void Update ()
     bool arcing = true;
     
 	// lastSearch is never updated, so the target is chosen again every frame.
-	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
+	GameObject closest = Time.time >= lastSearch + searchDelay ? FindClosestEnemy() : null;
+	if (closest)
     {
-		target = FindClosestEnemy().transform;
+		target = closest.transform;
         // Lets parent objects know which target this turret holds.
         SendMessageUpwards("AquireTarget", target, SendMessageOptions.DontRequireReceiver);
     }

@@ -63,9 +63,10 @@ public virtual void Update ()
     bool arcing = true;
     
 	// lastSearch is never updated, so the target is chosen again every frame.
-	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
+	GameObject closest = Time.time >= lastSearch + searchDelay ? FindClosestEnemy() : null;
+	if (closest)
     {
-		target = FindClosestEnemy().transform;
+		target = closest.transform;
         SendMessageUpwards("AquireTarget", target, SendMessageOptions.DontRequireReceiver);
     }
     if (!target)

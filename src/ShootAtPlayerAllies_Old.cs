@@ -49,8 +49,9 @@ public virtual void Start () {
 public virtual void Update ()
 {
 	// lastSearch is never updated, so the target is chosen again every frame.
-	if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
-		target = FindClosestEnemy().transform;
+	GameObject closest = Time.time >= lastSearch + searchDelay ? FindClosestEnemy() : null;
+	if (closest)
+		target = closest.transform;
 	if (!target)
 		return;
 	

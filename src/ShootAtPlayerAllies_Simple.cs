@@ -44,11 +44,12 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 	public void Update()
 	{
 		//periodically search for targets and aim for them
-		if (Time.time >= lastSearch + searchDelay && FindClosestEnemy())
+		GameObject closest = Time.time >= lastSearch + searchDelay ? FindClosestEnemy() : null;
+		if (closest)
 		{
 			// FindClosestEnemy returns null when there is no Base tag; the target is then kept.
 			// lastSearch is never updated, so after the first frame this search runs every frame.
-			target = FindClosestEnemy().transform;
+			target = closest.transform;
 		
 			// Both directions are sent so that parents and children can react to the new target.
 			// DontRequireReceiver keeps objects without the method from raising errors.
