@@ -50,7 +50,7 @@ public class ParentOnCollide_Fixed : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Input.GetButton("Jump") && arr.length > 0)
+        if (Input.GetButtonDown("Jump") && arr.length > 0)
         {
             // Turns on the object's AutoLevel before cutting the joint, so it levels itself once
             // free.

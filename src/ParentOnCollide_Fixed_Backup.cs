@@ -44,7 +44,7 @@ public class ParentOnCollide_Fixed_Backup : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Input.GetButton("Jump") && arr.length > 0)
+        if (Input.GetButtonDown("Jump") && arr.length > 0)
         {
             // Oldest attached object is released first; AutoLevel is enabled before its FixedJoint
             // goes.

@@ -35,7 +35,7 @@ public class ParentOnCollide_Fixed_Trigger : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Input.GetButton("Jump") && arr.length > 0)
+        if (Input.GetButtonDown("Jump") && arr.length > 0)
         {
             Destroy((Object)RuntimeServices.Coerce(RuntimeServices.Invoke(arr[0], "GetComponent", new object[] { typeof(FixedJoint) }), typeof(Object)));
             arr.Shift();

@@ -48,7 +48,7 @@ public class ParentOnCollide_Hinge : MonoBehaviour
 
     public virtual void Update()
     {
-        if (Input.GetButton("Jump") && arr.length > 0)
+        if (Input.GetButtonDown("Jump") && arr.length > 0)
         {
             // Destroys the newest object's hinge but shifts the oldest out of arr, so the two can
             // refer to different objects.

@@ -69,9 +69,9 @@ public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
         this.currentThrottle += UnityEngine.Mathf.Clamp(this.targetThrottle - this.currentThrottle, this.throttleReturnSpeed * -1, this.throttleUpSpeed);
         UnityEngine.RaycastHit hit;
         hit = default(UnityEngine.RaycastHit);
-        // Resets to 0 each step when the ray misses, which gives the full ground-effect boost in
-        // that case.
-        float groundDistance = default;
+        // Starts at groundEffectDistance each step, so a ray that misses gives no ground-effect
+        // boost.
+        float groundDistance = this.groundEffectDistance;
         if (UnityEngine.Physics.Raycast(((UnityEngine.Component) this).transform.position, -UnityEngine.Vector3.up, out hit, 100f)) groundDistance = hit.distance;
         this.torqueBoost = (1 - (UnityEngine.Mathf.Clamp(groundDistance, (float) 0, this.groundEffectDistance) / this.groundEffectDistance)) * this.groundEffectBoost;
         this.targetRotation = UnityEngine.Input.GetAxis("Horizontal") * this.maxRotation * 0.0085f;

@@ -123,9 +123,9 @@ public class FlightTests : SceneTest
 
 		Assert.Equal((0.08f * 160 - 19.98f) * 0.02f, basic.rigidbody.velocity.y, 4);
 		Assert.Equal(2, basic.rigidbody.angularVelocity.z, 4);
-		// Nothing below within 100: the ez controller takes the full ground boost and turns by
+		// Nothing below within 100: the ez controller takes no ground boost and turns by
 		// turnSpeed.
-		Assert.Equal((0.08f * 170 - 19.98f) * 0.02f, ez.rigidbody.velocity.y, 4);
+		Assert.Equal((0.08f * 150 - 19.98f) * 0.02f, ez.rigidbody.velocity.y, 4);
 		Assert.Equal(0.5f * 45 * 0.0085f * 10, ez.rigidbody.angularVelocity.z, 4);
 	}
 
