@@ -20,8 +20,9 @@ public class EnemyMissileScript : MonoBehaviour
 	public virtual void Awake ()
 	{
 		// The target is chosen once at spawn and never re-picked.
-		if (FindClosestEnemy())
-			closestTarget = FindClosestEnemy().transform;
+		GameObject closest = FindClosestEnemy();
+		if (closest)
+			closestTarget = closest.transform;
 	}
 	
 	public virtual void Update()

@@ -25,8 +25,7 @@ public virtual void Awake () {
 
 public virtual void Update () {
 	// Looks again while there is no Player, e.g. after the chopper is destroyed and respawned.
-	if (target == null && GameObject.FindWithTag("Player"))
-		target = GameObject.FindWithTag("Player").transform;
+	Awake();
 	if (target == null)
 		return;
 	// Rotate on the Z axis to face the target
