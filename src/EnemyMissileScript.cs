@@ -29,8 +29,8 @@ public class EnemyMissileScript : MonoBehaviour
 	{
 		if( closestTarget ) {
 			Vector3 targetVector = closestTarget.transform.position - leadingPoint.transform.position;
-			// Heading angle in degrees; 57.29578 converts radians to degrees.
-			targetRotation.z = Mathf.Atan2( targetVector.y, targetVector.x ) * 57.29578f;
+			// Heading angle in degrees; Rad2Deg converts radians to degrees.
+			targetRotation.z = Mathf.Atan2( targetVector.y, targetVector.x ) * Mathf.Rad2Deg;
 		}
 		else {
 			targetRotation.z = transform.eulerAngles.z;
@@ -48,8 +48,8 @@ public class EnemyMissileScript : MonoBehaviour
 	{
 		targetVelocity = new Vector3(0,0,0);
 		// Thrust of missileForce along the current heading in the XY plane.
-		targetVelocity.y = missileForce * Mathf.Sin( transform.eulerAngles.z/57.29578f );
-		targetVelocity.x = missileForce * Mathf.Cos( transform.eulerAngles.z/57.29578f );
+		targetVelocity.y = missileForce * Mathf.Sin( transform.eulerAngles.z/Mathf.Rad2Deg );
+		targetVelocity.x = missileForce * Mathf.Cos( transform.eulerAngles.z/Mathf.Rad2Deg );
 		
 		velocity = rigidbody.velocity;
 		// Per axis, computes the force needed to cancel speed above maxSpeed in one 0.02 second

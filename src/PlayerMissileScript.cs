@@ -49,7 +49,7 @@ public class PlayerMissileScript : MonoBehaviour
         {
             Vector3 relative = closestTarget.transform.position - leadingPoint.transform.position;
             // Heading angle in degrees on the XY plane, measured from the +X axis.
-            targetRotation.z = Mathf.Atan2(relative.y, relative.x) * 57.29578f;
+            targetRotation.z = Mathf.Atan2(relative.y, relative.x) * Mathf.Rad2Deg;
         }
         else
         {
@@ -69,10 +69,10 @@ public class PlayerMissileScript : MonoBehaviour
     public virtual void FixedUpdate()
     {
         targetVelocity = new Vector3(0, 0, 0);
-        // Thrust of missileForce along the current heading; dividing by 57.29578 converts the
+        // Thrust of missileForce along the current heading; dividing by Rad2Deg converts the
         // angle to radians.
-        targetVelocity.y = missileForce * Mathf.Sin(transform.eulerAngles.z / 57.29578f);
-        targetVelocity.x = missileForce * Mathf.Cos(transform.eulerAngles.z / 57.29578f);
+        targetVelocity.y = missileForce * Mathf.Sin(transform.eulerAngles.z / Mathf.Rad2Deg);
+        targetVelocity.x = missileForce * Mathf.Cos(transform.eulerAngles.z / Mathf.Rad2Deg);
         velocity = rigidbody.velocity;
         // The excess above maxSpeed on an axis becomes an opposing force sized to remove it in
         // 0.02 s; it is zero below maxSpeed.

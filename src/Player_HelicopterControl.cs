@@ -120,7 +120,7 @@ public class Player_HelicopterControl : MonoBehaviour
 		// is the smallest angle from horizontal, minus 1 degree margin. Mass 1, gravity 19.98,
 		// torque 150 gives asin(0.133) about 7.7, so maxRotation is about 81.3. If mass*gravity
 		// exceeds thrust, Asin returns NaN.
-		this.maxRotation = 90f - Mathf.Asin(base.rigidbody.mass * this.gravity / (this.torque + this.torqueUpgrade)) * 57.29578f - 1f;
+		this.maxRotation = 90f - Mathf.Asin(base.rigidbody.mass * this.gravity / (this.torque + this.torqueUpgrade)) * Mathf.Rad2Deg - 1f;
 		this.civilianCounter = (SpriteText)GameObject.Find("CivilianCounter").GetComponent(typeof(SpriteText));
 		this.cameraControl = (ChopperCamera)GameObject.Find("Main Camera").GetComponent(typeof(ChopperCamera));
 		this.ezFlight = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(this.upgrades.GetComponent(typeof(Upgrades)), "playerEZFlight"));
@@ -130,7 +130,7 @@ public class Player_HelicopterControl : MonoBehaviour
 	{
 		this.torqueUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(this.upgrades.GetComponent(typeof(Upgrades)), "playerTorque"));
 		this.turnSpeedUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(this.upgrades.GetComponent(typeof(Upgrades)), "playerTurningSpeed"));
-		this.maxRotation = 90f - Mathf.Asin(base.rigidbody.mass * this.gravity / (this.torque + this.torqueUpgrade)) * 57.29578f - 1f;
+		this.maxRotation = 90f - Mathf.Asin(base.rigidbody.mass * this.gravity / (this.torque + this.torqueUpgrade)) * Mathf.Rad2Deg - 1f;
 		this.ezFlight = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(this.upgrades.GetComponent(typeof(Upgrades)), "playerEZFlight"));
 	}
 
@@ -204,8 +204,8 @@ public class Player_HelicopterControl : MonoBehaviour
 			base.rigidbody.angularVelocity = angularVelocity2;
 		}
 		this.targetVelocity = new Vector3(0f, 0f, 0f);
-		this.targetVelocity.x = this.currentThrottle * -1f * (this.torque + this.torqueBoost + this.torqueUpgrade) * Mathf.Sin(base.transform.eulerAngles.z / 57.29578f);
-		this.targetVelocity.y = this.currentThrottle * (this.torque + this.torqueBoost + this.torqueUpgrade) * Mathf.Cos(base.transform.eulerAngles.z / 57.29578f);
+		this.targetVelocity.x = this.currentThrottle * -1f * (this.torque + this.torqueBoost + this.torqueUpgrade) * Mathf.Sin(base.transform.eulerAngles.z / Mathf.Rad2Deg);
+		this.targetVelocity.y = this.currentThrottle * (this.torque + this.torqueBoost + this.torqueUpgrade) * Mathf.Cos(base.transform.eulerAngles.z / Mathf.Rad2Deg);
 		this.velocity = base.rigidbody.velocity;
 		// Any speed over maxSpeed on an axis becomes an opposing force sized to remove the excess
 		// in one 0.02 s step; the last factor gives it the velocity's sign.

@@ -51,7 +51,7 @@ public class PointAtCursor : MonoBehaviour
 		this.targetPosition = vector - base.transform.position;
 		this.xzDistance = Mathf.Sqrt(this.targetPosition.x * this.targetPosition.x + this.targetPosition.z * this.targetPosition.z);
 		// Subtracting the parent's z tilt turns the world angle into a local one.
-		float num = Mathf.Atan2(this.targetPosition.y, this.targetPosition.x) * 57.29578f - base.transform.parent.eulerAngles.z;
+		float num = Mathf.Atan2(this.targetPosition.y, this.targetPosition.x) * Mathf.Rad2Deg - base.transform.parent.eulerAngles.z;
 		Vector3 localEulerAngles = base.transform.localEulerAngles;
 		float num2;
 		Vector3 localEulerAngles2;

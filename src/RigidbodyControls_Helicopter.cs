@@ -115,8 +115,8 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
         this.targetVelocity = new UnityEngine.Vector3((float) 0, (float) 0, (float) 0);
         // Lift along the body's up direction: a tilt to positive Z sends the force towards
         // negative X.
-        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(((UnityEngine.Component) this).transform.eulerAngles.z / 57.29578f);
-        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(((UnityEngine.Component) this).transform.eulerAngles.z / 57.29578f);
+        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(((UnityEngine.Component) this).transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
+        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(((UnityEngine.Component) this).transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
         this.velocity = ((UnityEngine.Component) this).rigidbody.velocity;
         // Above maxSpeed on X, this force removes the excess in one 0.02 second step; below it, it
         // is clamped to 0.

@@ -84,8 +84,8 @@ public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
         // Logs the roll rate on every physics step.
         UnityEngine.MonoBehaviour.print(((UnityEngine.Component) this).rigidbody.angularVelocity.z);
         this.targetVelocity = new UnityEngine.Vector3((float) 0, (float) 0, (float) 0);
-        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(((UnityEngine.Component) this).transform.eulerAngles.z / 57.29578f);
-        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(((UnityEngine.Component) this).transform.eulerAngles.z / 57.29578f);
+        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(((UnityEngine.Component) this).transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
+        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(((UnityEngine.Component) this).transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
         this.velocity = ((UnityEngine.Component) this).rigidbody.velocity;
         this.forceOver.x = ((UnityEngine.Mathf.Sqrt(this.velocity.x * this.velocity.x) - this.maxSpeed) / 0.02f) * ((UnityEngine.Component) this).rigidbody.mass;
         this.forceOver.x = UnityEngine.Mathf.Clamp(this.forceOver.x, (float) 0, (float) 1000000);

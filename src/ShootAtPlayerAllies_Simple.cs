@@ -181,7 +181,7 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 		}
 		
 		//attempt to just set rotation because i'm lazy
-		targetRotation = Mathf.Atan2(searchThis.y, searchThis.x) * 57.29578f;
+		targetRotation = Mathf.Atan2(searchThis.y, searchThis.x) * Mathf.Rad2Deg;
 		
 		Vector3 angles = transform.eulerAngles;
 		angles.z = targetRotation;

@@ -16,10 +16,10 @@ public class SineTest : MonoBehaviour
 	public void Update() {
 		// move transform in a sinewave
 		Vector3 position = transform.position;
-		// Dividing by 57.29578 turns degrees into radians. At a yaw of 90 the offset is +x by
+		// Dividing by Rad2Deg turns degrees into radians. At a yaw of 90 the offset is +x by
 		// distancez.
-		position.x = target.position.x + distancez * Mathf.Sin(target.eulerAngles.y/57.29578f);
-		position.z = target.position.z + distancez * Mathf.Cos(target.eulerAngles.y/57.29578f);
+		position.x = target.position.x + distancez * Mathf.Sin(target.eulerAngles.y/Mathf.Rad2Deg);
+		position.z = target.position.z + distancez * Mathf.Cos(target.eulerAngles.y/Mathf.Rad2Deg);
 		
 		position.y = target.position.y + height;
 		transform.position = position;

@@ -168,18 +168,18 @@ public class Turret_YAimer : MonoBehaviour
 		float num = Mathf.Sqrt(vector.magnitude * vector.magnitude) / projectileSpeed;
 		if (!(vector.magnitude < 0.1f))
 		{
-			float num2 = Mathf.Atan2(vector.y, vector.x) * 57.29578f;
+			float num2 = Mathf.Atan2(vector.y, vector.x) * Mathf.Rad2Deg;
 			if (ifGravity && !lob)
 			{
 				if (num2 > 90f || !(num2 >= -90f))
 				{
 					// Adds half the asin of g·d/v² as ballistic elevation; asin returns NaN past
 					// reach, when g·d exceeds v².
-					num2 += 0.5f * Mathf.Asin(Physics.gravity.magnitude * -1f * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * 57.29578f;
+					num2 += 0.5f * Mathf.Asin(Physics.gravity.magnitude * -1f * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				else
 				{
-					num2 += 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * 57.29578f;
+					num2 += 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				// Resets very negative angles to level.
 				if (!(num2 > -360f))
@@ -191,15 +191,15 @@ public class Turret_YAimer : MonoBehaviour
 			{
 				if (num2 > 90f || !(num2 >= -90f))
 				{
-					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * -1f * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * 57.29578f;
+					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * -1f * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				else if (!(num2 >= 0f))
 				{
-					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * 57.29578f;
+					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				else
 				{
-					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * 57.29578f;
+					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				// Angles beyond vertical ask the parent to flip the turret; others ask it to
 				// return.
