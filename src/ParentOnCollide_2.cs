@@ -26,34 +26,34 @@ public class ParentOnCollide_2 : MonoBehaviour
         {
             // Reuses an existing joint, so a second matching hit re-targets it instead of stacking
             // joints.
-            if (RuntimeServices.EqualityOperator(((Component)this).gameObject.GetComponent(typeof(CharacterJoint)), null))
-                ((Component)this).gameObject.AddComponent(typeof(CharacterJoint));
-            RuntimeServices.SetProperty(((Component)this).gameObject.GetComponent(typeof(CharacterJoint)), "connectedBody", UnityRuntimeServices.GetProperty(other.gameObject, "rigidbody"));
+            if (RuntimeServices.EqualityOperator(gameObject.GetComponent(typeof(CharacterJoint)), null))
+                gameObject.AddComponent(typeof(CharacterJoint));
+            RuntimeServices.SetProperty(gameObject.GetComponent(typeof(CharacterJoint)), "connectedBody", UnityRuntimeServices.GetProperty(other.gameObject, "rigidbody"));
 
             int a = 0;
 
             // axis and swingAxis are value types, so each edit is written back through
             // PropagateValueTypeChanges; without it the change stays on a copy. Result: axis x=0,
             // z=1; swingAxis y=1, z=0.
-            var b = (CharacterJoint)((Component)this).gameObject.GetComponent(typeof(CharacterJoint));
+            var b = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
             var g = UnityRuntimeServices.GetProperty(b, "axis");
             RuntimeServices.SetProperty(g, "x", a);
             UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(b, "axis", g) });
             int r = 1;
 
-            var x = (CharacterJoint)((Component)this).gameObject.GetComponent(typeof(CharacterJoint));
+            var x = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
             var y = UnityRuntimeServices.GetProperty(x, "axis");
             RuntimeServices.SetProperty(y, "z", r);
             UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(x, "axis", y) });
             int z = 1;
 
-            var @as = (CharacterJoint)((Component)this).gameObject.GetComponent(typeof(CharacterJoint));
+            var @as = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
             var by = UnityRuntimeServices.GetProperty(@as, "swingAxis");
             RuntimeServices.SetProperty(by, "y", z);
             UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(@as, "swingAxis", by) });
             int cf = 0;
 
-            var cg = (CharacterJoint)((Component)this).gameObject.GetComponent(typeof(CharacterJoint));
+            var cg = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
             var ch = UnityRuntimeServices.GetProperty(cg, "swingAxis");
             RuntimeServices.SetProperty(ch, "z", cf);
             UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(cg, "swingAxis", ch) });
@@ -65,7 +65,7 @@ public class ParentOnCollide_2 : MonoBehaviour
         // Checked every frame while held, so the joint is destroyed on the first frame of the
         // press.
         if (Input.GetButton("Jump"))
-            Destroy(((Component)this).gameObject.GetComponent(typeof(CharacterJoint)));
+            Destroy(gameObject.GetComponent(typeof(CharacterJoint)));
     }
 
     public virtual void Main()

@@ -26,7 +26,7 @@ public class ParentOnCollide_Fixed : MonoBehaviour
             // once.
             if (RuntimeServices.EqualityOperator(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }), null))
                 UnityRuntimeServices.Invoke(other.gameObject, "AddComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
-            RuntimeServices.SetProperty(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }), "connectedBody", ((Component)this).gameObject.rigidbody);
+            RuntimeServices.SetProperty(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }), "connectedBody", gameObject.rigidbody);
 
             int a = 0;
 

@@ -36,7 +36,7 @@ public class ParentOnCollide_Fixed_Backup : MonoBehaviour
 
             if (RuntimeServices.EqualityOperator(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(FixedJoint) }), null))
                 UnityRuntimeServices.Invoke(other.gameObject, "AddComponent", new object[] { typeof(FixedJoint) }, typeof(MonoBehaviour));
-            RuntimeServices.SetProperty(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(FixedJoint) }), "connectedBody", ((Component)this).gameObject.rigidbody);
+            RuntimeServices.SetProperty(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(FixedJoint) }), "connectedBody", gameObject.rigidbody);
             attachedObject = (GameObject)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), typeof(GameObject));
             arr.Add(other.gameObject);
         }

@@ -21,15 +21,15 @@ public class ParentOnCollide_Fixed_Trigger : MonoBehaviour
     public virtual void OnTriggerEnter(Collider other)
     {
         // Matches on objectB's tag, so objectB must be set in the scene.
-        if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(((Component)other).collider, "gameObject"), "tag"), objectB.tag))
+        if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), "tag"), objectB.tag))
         {
-            if (RuntimeServices.EqualityOperator(((Component)other).gameObject.GetComponent(typeof(FixedJoint)), null))
-                ((Component)other).gameObject.AddComponent(typeof(FixedJoint));
-            RuntimeServices.SetProperty(((Component)other).gameObject.GetComponent(typeof(FixedJoint)), "connectedBody", ((Component)this).gameObject.rigidbody);
-            attachedObject = (GameObject)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(((Component)other).collider, "gameObject"), typeof(GameObject));
+            if (RuntimeServices.EqualityOperator(other.gameObject.GetComponent(typeof(FixedJoint)), null))
+                other.gameObject.AddComponent(typeof(FixedJoint));
+            RuntimeServices.SetProperty(other.gameObject.GetComponent(typeof(FixedJoint)), "connectedBody", gameObject.rigidbody);
+            attachedObject = (GameObject)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), typeof(GameObject));
             // Release in Update pops arr from the front, so objects drop in the order they
             // entered.
-            arr.Add(((Component)other).gameObject);
+            arr.Add(other.gameObject);
         }
     }
 

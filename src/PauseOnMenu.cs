@@ -22,7 +22,7 @@ public class PauseOnMenu : MonoBehaviour
     public virtual void Update()
     {
         // Concatenating onto an empty string turns the State value into a string for comparison.
-        stateOfPanel1 = (string)RuntimeServices.Coerce(RuntimeServices.InvokeBinaryOperator("op_Addition", string.Empty, UnityRuntimeServices.GetProperty(((Component)this).gameObject.GetComponent(typeof(UIInteractivePanel)), "State")), typeof(string));
+        stateOfPanel1 = (string)RuntimeServices.Coerce(RuntimeServices.InvokeBinaryOperator("op_Addition", string.Empty, UnityRuntimeServices.GetProperty(gameObject.GetComponent(typeof(UIInteractivePanel)), "State")), typeof(string));
         stateOfPanel2 = (string)RuntimeServices.Coerce(RuntimeServices.InvokeBinaryOperator("op_Addition", string.Empty, UnityRuntimeServices.GetProperty(panel2.GetComponent(typeof(UIInteractivePanel)), "State")), typeof(string));
 
         // Both panels must read "NORMAL" for full speed; any other state on either panel applies

@@ -64,90 +64,90 @@ public class PickupBeamTrigger : MonoBehaviour
     {
         if (col.name == machineGunTurretName)
         {
-            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
             // Destroy is deferred to the end of the frame, so the turret's hitPoints and position
             // are still readable on the next line.
-            Destroy(((Component)((Component)col).transform).gameObject);
-            PackupMachineGunTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)((Component)col).transform).gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), ((Component)col).transform.position);
+            Destroy(col.transform.gameObject);
+            PackupMachineGunTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(col.transform.gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), col.transform.position);
         }
 
         object a;
 
         if (col.name == machineGunPodName)
         {
-            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
 
             // Vertical gap only; horizontal distance is ignored. Example: beam y 10, pod y 9 gives
             // 1 < 1.2, so it swaps.
-            if (!(((Component)this).transform.position.y - ((Component)col).transform.position.y >= pickupConnectDistance))
+            if (!(transform.position.y - col.transform.position.y >= pickupConnectDistance))
             {
                 // Health is read before Destroy so the pod's tempHealth survives into the new
                 // drop.
-                a = UnityRuntimeServices.GetProperty(((Component)col).gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
-                Destroy(((Component)col).gameObject);
+                a = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                Destroy(col.gameObject);
                 PickupMachineGunTurret(RuntimeServices.UnboxSingle(a));
             }
         }
 
         if (col.name == cannonTurretName)
         {
-            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
-            Destroy(((Component)((Component)col).transform).gameObject);
-            PackupCannonTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)((Component)col).transform).gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), ((Component)col).transform.position);
+            col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
+            Destroy(col.transform.gameObject);
+            PackupCannonTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(col.transform.gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), col.transform.position);
         }
 
         object b;
 
         if (col.name == cannonPodName)
         {
-            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
 
-            if (!(((Component)this).transform.position.y - ((Component)col).transform.position.y >= pickupConnectDistance))
+            if (!(transform.position.y - col.transform.position.y >= pickupConnectDistance))
             {
-                b = UnityRuntimeServices.GetProperty(((Component)col).gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
-                Destroy(((Component)col).gameObject);
+                b = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                Destroy(col.gameObject);
                 PickupCannonTurret(RuntimeServices.UnboxSingle(b));
             }
         }
 
         if (col.name == missileTurretName)
         {
-            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
-            Destroy(((Component)((Component)col).transform).gameObject);
-            PackupMissileTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)((Component)col).transform).gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), ((Component)col).transform.position);
+            col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
+            Destroy(col.transform.gameObject);
+            PackupMissileTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(col.transform.gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), col.transform.position);
         }
 
         object g;
 
         if (col.name == missilePodName)
         {
-            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
 
-            if (!(((Component)this).transform.position.y - ((Component)col).transform.position.y >= pickupConnectDistance))
+            if (!(transform.position.y - col.transform.position.y >= pickupConnectDistance))
             {
-                g = UnityRuntimeServices.GetProperty(((Component)col).gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
-                Destroy(((Component)col).gameObject);
+                g = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                Destroy(col.gameObject);
                 PickupMissileTurret(RuntimeServices.UnboxSingle(g));
             }
         }
 
         if (col.name == artilleryTurretName)
         {
-            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
-            Destroy(((Component)((Component)col).transform).gameObject);
-            PackupArtilleryTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)((Component)col).transform).gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), ((Component)col).transform.position);
+            col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
+            Destroy(col.transform.gameObject);
+            PackupArtilleryTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(col.transform.gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), col.transform.position);
         }
 
         object r;
 
         if (col.name == artilleryPodName)
         {
-            ((Component)col).rigidbody.AddForce((((Component)this).transform.position - ((Component)col).transform.position) * pickupBeamForce);
+            col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
 
-            if (!(((Component)this).transform.position.y - ((Component)col).transform.position.y >= pickupConnectDistance))
+            if (!(transform.position.y - col.transform.position.y >= pickupConnectDistance))
             {
-                r = UnityRuntimeServices.GetProperty(((Component)col).gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
-                Destroy(((Component)col).gameObject);
+                r = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                Destroy(col.gameObject);
                 PickupArtilleryTurret(RuntimeServices.UnboxSingle(r));
             }
         }
@@ -159,10 +159,10 @@ public class PickupBeamTrigger : MonoBehaviour
     /// </summary>
     public virtual void PickupMachineGunTurret(float healthFromTurret)
     {
-        Rigidbody a = (Rigidbody)Instantiate(machineGunDrop, spawnLocation.position, ((Component)this).transform.rotation);
-        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        Rigidbody a = (Rigidbody)Instantiate(machineGunDrop, spawnLocation.position, transform.rotation);
+        RuntimeServices.SetProperty(a.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
         // GetComponentInChildren, since the drop prefab keeps TurretDropPod on a child.
-        RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+        RuntimeServices.SetProperty(a.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
     /// <summary>
@@ -172,46 +172,46 @@ public class PickupBeamTrigger : MonoBehaviour
     public virtual void PackupMachineGunTurret(float tempHealth, Vector3 spawnPoint)
     {
         Rigidbody a = (Rigidbody)Instantiate(machineGunDropPod, spawnPoint, zeroRot);
-        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+        RuntimeServices.SetProperty(a.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
     public virtual void PickupCannonTurret(float healthFromTurret)
     {
-        Rigidbody a = (Rigidbody)Instantiate(cannonDrop, spawnLocation.position, ((Component)this).transform.rotation);
-        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
-        RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+        Rigidbody a = (Rigidbody)Instantiate(cannonDrop, spawnLocation.position, transform.rotation);
+        RuntimeServices.SetProperty(a.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(a.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
     public virtual void PackupCannonTurret(float tempHealth, Vector3 spawnPoint)
     {
         Rigidbody a = (Rigidbody)Instantiate(cannonDropPod, spawnPoint, zeroRot);
-        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+        RuntimeServices.SetProperty(a.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
     public virtual void PickupMissileTurret(float healthFromTurret)
     {
-        Rigidbody a = (Rigidbody)Instantiate(missileDrop, spawnLocation.position, ((Component)this).transform.rotation);
-        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
-        RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+        Rigidbody a = (Rigidbody)Instantiate(missileDrop, spawnLocation.position, transform.rotation);
+        RuntimeServices.SetProperty(a.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(a.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
     public virtual void PackupMissileTurret(float tempHealth, Vector3 spawnPoint)
     {
         Rigidbody a = (Rigidbody)Instantiate(missileDropPod, spawnPoint, zeroRot);
-        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+        RuntimeServices.SetProperty(a.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
     public virtual void PickupArtilleryTurret(float healthFromTurret)
     {
-        Rigidbody a = (Rigidbody)Instantiate(artilleryDrop, spawnLocation.position, ((Component)this).transform.rotation);
-        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
-        RuntimeServices.SetProperty(((Component)a).GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+        Rigidbody a = (Rigidbody)Instantiate(artilleryDrop, spawnLocation.position, transform.rotation);
+        RuntimeServices.SetProperty(a.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(a.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
     public virtual void PackupArtilleryTurret(float tempHealth, Vector3 spawnPoint)
     {
         Rigidbody a = (Rigidbody)Instantiate(artilleryDropPod, spawnPoint, zeroRot);
-        RuntimeServices.SetProperty(((Component)a).GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+        RuntimeServices.SetProperty(a.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
     public virtual void Main()

@@ -26,13 +26,13 @@ public class PlayerCannonDamage_Particles : MonoBehaviour
         baseSpread = 
         		(System.Single) UnityRuntimeServices.GetProperty(
         			UnityRuntimeServices.GetProperty(
-        				((Component)(gameObject.GetComponent(typeof(ParticleEmitter)))).gameObject.GetComponent(typeof(ParticleEmitter)), "rndVelocity")
+        				gameObject.GetComponent(typeof(ParticleEmitter)).gameObject.GetComponent(typeof(ParticleEmitter)), "rndVelocity")
         			, "y");
         // The base fire rate is taken from maxEmission only; minEmission is overwritten to match
         // in UpdateUpgrades.
         baseFireRate = 
         		(System.Single) UnityRuntimeServices.GetProperty(
-        				((Component)(gameObject.GetComponent(typeof(ParticleEmitter)))).gameObject.GetComponent(typeof(ParticleEmitter)),
+        				gameObject.GetComponent(typeof(ParticleEmitter)).gameObject.GetComponent(typeof(ParticleEmitter)),
         					"maxEmission");
         UpdateUpgrades();
     }
@@ -49,7 +49,7 @@ public class PlayerCannonDamage_Particles : MonoBehaviour
 
 		// Example: base 6 with an upgrade of 2 gives a spread of 4.
 		float val = baseSpread - upgradeSpread;
-		object typedRef = ((Component)(this.gameObject.GetComponent(typeof(ParticleEmitter)))).gameObject.GetComponent(typeof(ParticleEmitter));
+		object typedRef = this.gameObject.GetComponent(typeof(ParticleEmitter)).gameObject.GetComponent(typeof(ParticleEmitter));
 		object typedTarget =  UnityRuntimeServices.GetProperty(typedRef, "rndVelocity");
 		RuntimeServices.SetProperty(typedTarget, "y", (object)val);
 		// rndVelocity is a Vector3 value type, so the edited copy has to be written back to the

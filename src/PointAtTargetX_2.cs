@@ -25,15 +25,15 @@ public class PointAtTargetX_2 : UnityEngine.MonoBehaviour {
     public virtual void AquireTarget(UnityEngine.Transform aquiredTarget) => this.target = aquiredTarget;
 
     public virtual void Update() {
-        UnityEngine.Vector3 offset = this.target.position - ((UnityEngine.Component) this).transform.position;
+        UnityEngine.Vector3 offset = this.target.position - this.transform.position;
         // Maps horizontal offset to 0..180 degrees: offset.x of -0.5 or less gives 0, 0.5 or more
         // gives 180, 0 gives 90.
         this.targetRotation = UnityEngine.Mathf.Clamp(offset.x + 0.5f, (float) 0, (float) 1) * 180;
         // The step is clamped to plus or minus turnSpeed, so a 90 degree change at turnSpeed 5
         // takes 18 frames.
-        float newY = ((UnityEngine.Component) this).transform.localEulerAngles.y + UnityEngine.Mathf.Clamp(this.targetRotation + this.rotOffset - ((UnityEngine.Component) this).transform.localEulerAngles.y, -this.turnSpeed, this.turnSpeed);
-        UnityEngine.Vector3 euler = ((UnityEngine.Component) this).transform.localEulerAngles;
+        float newY = this.transform.localEulerAngles.y + UnityEngine.Mathf.Clamp(this.targetRotation + this.rotOffset - this.transform.localEulerAngles.y, -this.turnSpeed, this.turnSpeed);
+        UnityEngine.Vector3 euler = this.transform.localEulerAngles;
         euler.y = newY;
-        ((UnityEngine.Component) this).transform.localEulerAngles = euler;
+        this.transform.localEulerAngles = euler;
     }
 }

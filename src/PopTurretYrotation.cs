@@ -25,14 +25,14 @@ public class PopTurretYrotation : UnityEngine.MonoBehaviour {
     public virtual void Update() {
         if (this.setupComplete) {
             // Update dereferences target once setupComplete is set, so target must exist by then.
-            this.targetPosition = this.target.position - ((UnityEngine.Component) this).transform.position;
+            this.targetPosition = this.target.position - this.transform.position;
             this.xzDistance = UnityEngine.Mathf.Sqrt((this.targetPosition.x * this.targetPosition.x) + (this.targetPosition.z * this.targetPosition.z));
             // Elevation angle in degrees from height over horizontal distance; negated so a higher
             // target gives a negative Z. Example: y 1, xz 1 gives 45, set as -45.
             float pitch = UnityEngine.Mathf.Atan2(this.targetPosition.y, this.xzDistance) * UnityEngine.Mathf.Rad2Deg * -1;
-            UnityEngine.Vector3 euler = ((UnityEngine.Component) this).transform.localEulerAngles;
+            UnityEngine.Vector3 euler = this.transform.localEulerAngles;
             euler.z = pitch;
-            ((UnityEngine.Component) this).transform.localEulerAngles = euler;
+            this.transform.localEulerAngles = euler;
         }
     }
 }

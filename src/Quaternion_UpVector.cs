@@ -6,7 +6,7 @@ public class Quaternion_UpVector : UnityEngine.MonoBehaviour {
     public UnityEngine.Transform forwardTurret;
 
     public virtual void Update() {
-        UnityEngine.Vector3 direction = this.forwardTurret.position - ((UnityEngine.Component) this).transform.position;
-        ((UnityEngine.Component) this).transform.rotation = UnityEngine.Quaternion.LookRotation(direction);
+        UnityEngine.Vector3 direction = this.forwardTurret.position - this.transform.position;
+        this.transform.rotation = UnityEngine.Quaternion.LookRotation(direction);
     }
 }

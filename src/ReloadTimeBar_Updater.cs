@@ -14,7 +14,7 @@ public class ReloadTimeBar_Updater : UnityEngine.MonoBehaviour {
     /// <summary>
     /// The bar starts empty until Reload is called.
     /// </summary>
-    public virtual void Awake() => Boo.Lang.Runtime.RuntimeServices.SetProperty(((UnityEngine.Component) this).gameObject.GetComponent(typeof(UIProgressBar)), "Value", 0);
+    public virtual void Awake() => Boo.Lang.Runtime.RuntimeServices.SetProperty(this.gameObject.GetComponent(typeof(UIProgressBar)), "Value", 0);
 
     public virtual void Reload() {
         this.currentValue = 1f;
@@ -25,6 +25,6 @@ public class ReloadTimeBar_Updater : UnityEngine.MonoBehaviour {
         // Runs per physics step, with no lower bound, so the value keeps going below zero after it
         // empties.
         this.currentValue -= 0.005f;
-        Boo.Lang.Runtime.RuntimeServices.SetProperty(((UnityEngine.Component) this).gameObject.GetComponent(typeof(UIProgressBar)), "Value", this.currentValue);
+        Boo.Lang.Runtime.RuntimeServices.SetProperty(this.gameObject.GetComponent(typeof(UIProgressBar)), "Value", this.currentValue);
     }
 }

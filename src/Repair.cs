@@ -29,12 +29,12 @@ public class Repair : UnityEngine.MonoBehaviour {
     public virtual void OnTriggerStay(UnityEngine.Collider other) {
         // Heals only when the time has passed lastRepair and the player's hitPoints is below
         // maxHitPoints; both are read late-bound from DamageReceiver_Player.
-        if (((UnityEngine.Component) other).gameObject.tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair) && Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Component) other).GetComponent(typeof(DamageReceiver_Player)), "hitPoints"), UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Component) other).GetComponent(typeof(DamageReceiver_Player)), "maxHitPoints")))) {
+        if (other.gameObject.tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair) && Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityScript.Lang.UnityRuntimeServices.GetProperty(other.GetComponent(typeof(DamageReceiver_Player)), "hitPoints"), UnityScript.Lang.UnityRuntimeServices.GetProperty(other.GetComponent(typeof(DamageReceiver_Player)), "maxHitPoints")))) {
             // The new hitPoints is clamped to 0..maxHitPoints, so with 5 added 98 of 100 becomes
             // 100.
-            Boo.Lang.Runtime.RuntimeServices.SetProperty(((UnityEngine.Component) other).GetComponent(typeof(DamageReceiver_Player)), "hitPoints", UnityEngine.Mathf.Clamp(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Component) other).GetComponent(typeof(DamageReceiver_Player)), "hitPoints"), this.repairAmount)), 0, Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Component) other).GetComponent(typeof(DamageReceiver_Player)), "maxHitPoints"))));
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(other.GetComponent(typeof(DamageReceiver_Player)), "hitPoints", UnityEngine.Mathf.Clamp(Boo.Lang.Runtime.RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityScript.Lang.UnityRuntimeServices.GetProperty(other.GetComponent(typeof(DamageReceiver_Player)), "hitPoints"), this.repairAmount)), 0, Boo.Lang.Runtime.RuntimeServices.UnboxInt32(UnityScript.Lang.UnityRuntimeServices.GetProperty(other.GetComponent(typeof(DamageReceiver_Player)), "maxHitPoints"))));
             // Copies the healed value to the GUI's armor display so both agree.
-            Boo.Lang.Runtime.RuntimeServices.SetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "armor", UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Component) other).GetComponent(typeof(DamageReceiver_Player)), "hitPoints"));
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "armor", UnityScript.Lang.UnityRuntimeServices.GetProperty(other.GetComponent(typeof(DamageReceiver_Player)), "hitPoints"));
             // lastRepair holds the next permitted time, not the last repair time.
             this.lastRepair = UnityEngine.Time.time + this.repairRate;
         }
@@ -47,11 +47,11 @@ public class Repair : UnityEngine.MonoBehaviour {
     public virtual System.Collections.IEnumerator Respawn() {
         if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "money"), this.respawnCost))) {
             yield return new UnityEngine.WaitForSeconds((float) 1);
-            ((UnityEngine.Component) this).BroadcastMessage("Respawn");
+            this.BroadcastMessage("Respawn");
         } else {
             // Money is subtracted before the chopper is created, at respawnCost of 25 by default.
             Boo.Lang.Runtime.RuntimeServices.SetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "money", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "money"), this.respawnCost));
-            UnityEngine.Object.Instantiate(this.chopperPrefab, ((UnityEngine.Component) this).transform.position, ((UnityEngine.Component) this).transform.rotation);
+            UnityEngine.Object.Instantiate(this.chopperPrefab, this.transform.position, this.transform.rotation);
         }
     }
 }

@@ -38,8 +38,8 @@ public class RepairPad : UnityEngine.MonoBehaviour {
     public virtual void OnTriggerEnter(UnityEngine.Collider col) {
         // Only colliders with a Rigidbody tagged Player heal, and only once repairRate seconds
         // have passed since lastRepair.
-        if ((bool) (UnityEngine.Object) col.attachedRigidbody && ((UnityEngine.Component) col).tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair + this.repairRate)) {
-            ((UnityEngine.Component) col).gameObject.BroadcastMessage("ApplyHeal", this.repairAmount + this.repairUpgrade, UnityEngine.SendMessageOptions.DontRequireReceiver);
+        if ((bool) (UnityEngine.Object) col.attachedRigidbody && col.tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair + this.repairRate)) {
+            col.gameObject.BroadcastMessage("ApplyHeal", this.repairAmount + this.repairUpgrade, UnityEngine.SendMessageOptions.DontRequireReceiver);
             this.lastRepair = UnityEngine.Time.time;
         }
     }
@@ -48,8 +48,8 @@ public class RepairPad : UnityEngine.MonoBehaviour {
     /// Repeats the enter check so a player who stays keeps healing on each cooldown.
     /// </summary>
     public virtual void OnTriggerStay(UnityEngine.Collider col) {
-        if ((bool) (UnityEngine.Object) col.attachedRigidbody && ((UnityEngine.Component) col).tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair + this.repairRate)) {
-            ((UnityEngine.Component) col).gameObject.BroadcastMessage("ApplyHeal", this.repairAmount + this.repairUpgrade, UnityEngine.SendMessageOptions.DontRequireReceiver);
+        if ((bool) (UnityEngine.Object) col.attachedRigidbody && col.tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair + this.repairRate)) {
+            col.gameObject.BroadcastMessage("ApplyHeal", this.repairAmount + this.repairUpgrade, UnityEngine.SendMessageOptions.DontRequireReceiver);
             this.lastRepair = UnityEngine.Time.time;
         }
     }
@@ -61,6 +61,6 @@ public class RepairPad : UnityEngine.MonoBehaviour {
     public virtual void Respawn() {
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "money", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "money"), this.respawnCost));
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "deaths", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "deaths"), 1));
-        UnityEngine.Object.Instantiate(this.chopperPrefab, ((UnityEngine.Component) this).transform.position, ((UnityEngine.Component) this).transform.rotation);
+        UnityEngine.Object.Instantiate(this.chopperPrefab, this.transform.position, this.transform.rotation);
     }
 }

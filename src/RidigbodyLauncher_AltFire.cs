@@ -32,8 +32,8 @@ public class RidigbodyLauncher_AltFire : UnityEngine.MonoBehaviour {
     /// </summary>
     public virtual System.Collections.IEnumerator AltFire() {
         if (!(UnityEngine.Time.time <= this.fireRate + this.lastShot) && this.ammoCount > 0) {
-            UnityEngine.Rigidbody instantiatedProjectile = (UnityEngine.Rigidbody) UnityEngine.Object.Instantiate(this.projectile, ((UnityEngine.Component) this).transform.position, ((UnityEngine.Component) this).transform.rotation);
-            instantiatedProjectile.velocity = ((UnityEngine.Component) this).transform.TransformDirection(new UnityEngine.Vector3((float) 0, (float) 0, this.initialSpeed));
+            UnityEngine.Rigidbody instantiatedProjectile = (UnityEngine.Rigidbody) UnityEngine.Object.Instantiate(this.projectile, this.transform.position, this.transform.rotation);
+            instantiatedProjectile.velocity = this.transform.TransformDirection(new UnityEngine.Vector3((float) 0, (float) 0, this.initialSpeed));
             this.lastShot = UnityEngine.Time.time;
             // checked makes an underflow throw, though the ammo test above keeps the count at zero
             // or more.

@@ -80,7 +80,7 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
     /// <summary>
     /// Gravity is applied by hand as a force below, so the built-in gravity is turned off.
     /// </summary>
-    public virtual void Awake() => ((UnityEngine.Component) this).rigidbody.useGravity = false;
+    public virtual void Awake() => this.rigidbody.useGravity = false;
 
     public virtual void FixedUpdate() {
         this.targetThrottle = UnityEngine.Input.GetAxis("Vertical");
@@ -89,7 +89,7 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
         UnityEngine.RaycastHit hit;
         hit = default(UnityEngine.RaycastHit);
         // distanceToGround keeps its old value when the ray finds nothing within 100 units.
-        if (UnityEngine.Physics.Raycast(((UnityEngine.Component) this).transform.position, -UnityEngine.Vector3.up, out hit, 100f, 9)) this.distanceToGround = hit.distance;
+        if (UnityEngine.Physics.Raycast(this.transform.position, -UnityEngine.Vector3.up, out hit, 100f, 9)) this.distanceToGround = hit.distance;
         // Lift bonus grows near the ground: 0 at groundEffectDistance or above, the full 20 at
         // contact, 10 at 2.5 units.
         this.torqueBoost = (1 - (UnityEngine.Mathf.Clamp(this.distanceToGround, (float) 0, this.groundEffectDistance) / this.groundEffectDistance)) * this.groundEffectBoost;
@@ -101,48 +101,48 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
             // degree roll.
             this.targetRotation = UnityEngine.Input.GetAxis("Horizontal") * this.maxRotation * 0.0085f;
             // Error against the quaternion's z component, times 10, used as angular velocity.
-            this.targetRotation = (this.targetRotation - ((UnityEngine.Component) this).transform.rotation.z) * 10;
+            this.targetRotation = (this.targetRotation - this.transform.rotation.z) * 10;
             float angularZ = UnityEngine.Mathf.Clamp(this.targetRotation, -this.turnSpeedResult, this.turnSpeedResult);
-            UnityEngine.Vector3 angular = ((UnityEngine.Component) this).rigidbody.angularVelocity;
+            UnityEngine.Vector3 angular = this.rigidbody.angularVelocity;
             angular.z = angularZ;
-            ((UnityEngine.Component) this).rigidbody.angularVelocity = angular;
+            this.rigidbody.angularVelocity = angular;
         } else if (UnityEngine.Input.GetAxis("Horizontal") != 0) {
             float angularZ = this.turnSpeedResult * UnityEngine.Input.GetAxis("Horizontal");
-            UnityEngine.Vector3 angular = ((UnityEngine.Component) this).rigidbody.angularVelocity;
+            UnityEngine.Vector3 angular = this.rigidbody.angularVelocity;
             angular.z = angularZ;
-            ((UnityEngine.Component) this).rigidbody.angularVelocity = angular;
+            this.rigidbody.angularVelocity = angular;
         }
         this.targetVelocity = new UnityEngine.Vector3((float) 0, (float) 0, (float) 0);
         // Lift along the body's up direction: a tilt to positive Z sends the force towards
         // negative X.
-        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(((UnityEngine.Component) this).transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
-        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(((UnityEngine.Component) this).transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
-        this.velocity = ((UnityEngine.Component) this).rigidbody.velocity;
+        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(this.transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
+        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(this.transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
+        this.velocity = this.rigidbody.velocity;
         // Above maxSpeed on X, this force removes the excess in one 0.02 second step; below it, it
         // is clamped to 0.
-        this.forceOver.x = ((UnityEngine.Mathf.Sqrt(this.velocity.x * this.velocity.x) - this.maxSpeed) / 0.02f) * ((UnityEngine.Component) this).rigidbody.mass;
+        this.forceOver.x = ((UnityEngine.Mathf.Sqrt(this.velocity.x * this.velocity.x) - this.maxSpeed) / 0.02f) * this.rigidbody.mass;
         this.forceOver.x = UnityEngine.Mathf.Clamp(this.forceOver.x, (float) 0, (float) 1000000);
         // Clamping velocity to -1..1 gives the sign, so the force opposes motion and fades near
         // zero speed.
         this.forceOver.x = this.forceOver.x * UnityEngine.Mathf.Clamp(this.velocity.x, (float) (-1), (float) 1);
-        this.forceOver.y = ((UnityEngine.Mathf.Sqrt(this.velocity.y * this.velocity.y) - this.maxSpeed) / 0.02f) * ((UnityEngine.Component) this).rigidbody.mass;
+        this.forceOver.y = ((UnityEngine.Mathf.Sqrt(this.velocity.y * this.velocity.y) - this.maxSpeed) / 0.02f) * this.rigidbody.mass;
         this.forceOver.y = UnityEngine.Mathf.Clamp(this.forceOver.y, (float) 0, (float) 1000000);
         this.forceOver.y = this.forceOver.y * UnityEngine.Mathf.Clamp(this.velocity.y, (float) (-1), (float) 1);
         this.forceAdded = this.targetVelocity;
         this.forceAdded.x = this.forceAdded.x - this.forceOver.x;
         // Gravity force is gravity times mass, 19.98 per unit of mass by default.
-        this.forceAdded.y = (this.forceAdded.y + ((-this.gravity) * ((UnityEngine.Component) this).rigidbody.mass)) - this.forceOver.y;
+        this.forceAdded.y = (this.forceAdded.y + ((-this.gravity) * this.rigidbody.mass)) - this.forceOver.y;
         this.forceAdded.z = 0;
-        UnityEngine.Quaternion rotation = ((UnityEngine.Component) this).transform.rotation;
+        UnityEngine.Quaternion rotation = this.transform.rotation;
         // Zeroing the quaternion's x and y keeps the body rolling only about Z, without
         // renormalising.
         rotation.x = 0;
-        ((UnityEngine.Component) this).transform.rotation = rotation;
-        rotation = ((UnityEngine.Component) this).transform.rotation;
+        this.transform.rotation = rotation;
+        rotation = this.transform.rotation;
         // Read again after the write, as the transform may have changed the stored rotation.
         rotation.y = 0;
-        ((UnityEngine.Component) this).transform.rotation = rotation;
-        ((UnityEngine.Component) this).rigidbody.AddForce(this.forceAdded);
-        ((UnityEngine.Component) this).transform.position = UnityEngine.Vector3.Lerp(((UnityEngine.Component) this).transform.position, new UnityEngine.Vector3(((UnityEngine.Component) this).transform.position.x, ((UnityEngine.Component) this).transform.position.y, (float) 0), (float) 1);
+        this.transform.rotation = rotation;
+        this.rigidbody.AddForce(this.forceAdded);
+        this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, new UnityEngine.Vector3(this.transform.position.x, this.transform.position.y, (float) 0), (float) 1);
     }
 }

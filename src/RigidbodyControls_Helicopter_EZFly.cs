@@ -62,7 +62,7 @@ public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
         this.down = UnityEngine.Vector3.up * ((float) (-1));
     }
 
-    public virtual void Awake() => ((UnityEngine.Component) this).rigidbody.useGravity = false;
+    public virtual void Awake() => this.rigidbody.useGravity = false;
 
     public virtual void FixedUpdate() {
         this.targetThrottle = UnityEngine.Input.GetAxis("Vertical");
@@ -72,38 +72,38 @@ public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
         // Starts at groundEffectDistance each step, so a ray that misses gives no ground-effect
         // boost.
         float groundDistance = this.groundEffectDistance;
-        if (UnityEngine.Physics.Raycast(((UnityEngine.Component) this).transform.position, -UnityEngine.Vector3.up, out hit, 100f)) groundDistance = hit.distance;
+        if (UnityEngine.Physics.Raycast(this.transform.position, -UnityEngine.Vector3.up, out hit, 100f)) groundDistance = hit.distance;
         this.torqueBoost = (1 - (UnityEngine.Mathf.Clamp(groundDistance, (float) 0, this.groundEffectDistance) / this.groundEffectDistance)) * this.groundEffectBoost;
         this.targetRotation = UnityEngine.Input.GetAxis("Horizontal") * this.maxRotation * 0.0085f;
-        this.targetRotation = (this.targetRotation - ((UnityEngine.Component) this).transform.rotation.z) * 10;
+        this.targetRotation = (this.targetRotation - this.transform.rotation.z) * 10;
         // The limit is turnSpeed, so turning works even on the ground.
         float angularZ = UnityEngine.Mathf.Clamp(this.targetRotation, -this.turnSpeed, this.turnSpeed);
-        UnityEngine.Vector3 angular = ((UnityEngine.Component) this).rigidbody.angularVelocity;
+        UnityEngine.Vector3 angular = this.rigidbody.angularVelocity;
         angular.z = angularZ;
-        ((UnityEngine.Component) this).rigidbody.angularVelocity = angular;
+        this.rigidbody.angularVelocity = angular;
         // Logs the roll rate on every physics step.
-        UnityEngine.MonoBehaviour.print(((UnityEngine.Component) this).rigidbody.angularVelocity.z);
+        UnityEngine.MonoBehaviour.print(this.rigidbody.angularVelocity.z);
         this.targetVelocity = new UnityEngine.Vector3((float) 0, (float) 0, (float) 0);
-        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(((UnityEngine.Component) this).transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
-        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(((UnityEngine.Component) this).transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
-        this.velocity = ((UnityEngine.Component) this).rigidbody.velocity;
-        this.forceOver.x = ((UnityEngine.Mathf.Sqrt(this.velocity.x * this.velocity.x) - this.maxSpeed) / 0.02f) * ((UnityEngine.Component) this).rigidbody.mass;
+        this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(this.transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
+        this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(this.transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
+        this.velocity = this.rigidbody.velocity;
+        this.forceOver.x = ((UnityEngine.Mathf.Sqrt(this.velocity.x * this.velocity.x) - this.maxSpeed) / 0.02f) * this.rigidbody.mass;
         this.forceOver.x = UnityEngine.Mathf.Clamp(this.forceOver.x, (float) 0, (float) 1000000);
         this.forceOver.x = this.forceOver.x * UnityEngine.Mathf.Clamp(this.velocity.x, (float) (-1), (float) 1);
-        this.forceOver.y = ((UnityEngine.Mathf.Sqrt(this.velocity.y * this.velocity.y) - this.maxSpeed) / 0.02f) * ((UnityEngine.Component) this).rigidbody.mass;
+        this.forceOver.y = ((UnityEngine.Mathf.Sqrt(this.velocity.y * this.velocity.y) - this.maxSpeed) / 0.02f) * this.rigidbody.mass;
         this.forceOver.y = UnityEngine.Mathf.Clamp(this.forceOver.y, (float) 0, (float) 1000000);
         this.forceOver.y = this.forceOver.y * UnityEngine.Mathf.Clamp(this.velocity.y, (float) (-1), (float) 1);
         this.forceAdded = this.targetVelocity;
         this.forceAdded.x = this.forceAdded.x - this.forceOver.x;
-        this.forceAdded.y = (this.forceAdded.y + ((-this.gravity) * ((UnityEngine.Component) this).rigidbody.mass)) - this.forceOver.y;
+        this.forceAdded.y = (this.forceAdded.y + ((-this.gravity) * this.rigidbody.mass)) - this.forceOver.y;
         this.forceAdded.z = 0;
-        UnityEngine.Quaternion rotation = ((UnityEngine.Component) this).transform.rotation;
+        UnityEngine.Quaternion rotation = this.transform.rotation;
         rotation.x = 0;
-        ((UnityEngine.Component) this).transform.rotation = rotation;
-        rotation = ((UnityEngine.Component) this).transform.rotation;
+        this.transform.rotation = rotation;
+        rotation = this.transform.rotation;
         rotation.y = 0;
-        ((UnityEngine.Component) this).transform.rotation = rotation;
-        ((UnityEngine.Component) this).rigidbody.AddForce(this.forceAdded);
-        ((UnityEngine.Component) this).transform.position = UnityEngine.Vector3.Lerp(((UnityEngine.Component) this).transform.position, new UnityEngine.Vector3(((UnityEngine.Component) this).transform.position.x, ((UnityEngine.Component) this).transform.position.y, (float) 0), (float) 1);
+        this.transform.rotation = rotation;
+        this.rigidbody.AddForce(this.forceAdded);
+        this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, new UnityEngine.Vector3(this.transform.position.x, this.transform.position.y, (float) 0), (float) 1);
     }
 }

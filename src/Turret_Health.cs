@@ -87,7 +87,7 @@ public class Turret_Health : MonoBehaviour
 			{
 				return;
 			}
-			UnityEngine.Object obj = ((MonoBehaviour)this).GetComponentInChildren(typeof(ParticleEmitter));
+			UnityEngine.Object obj = GetComponentInChildren(typeof(ParticleEmitter));
 			if (obj != null)
 			{
 				((ParticleEmitter)obj).emit = true;
@@ -125,7 +125,7 @@ public class Turret_Health : MonoBehaviour
 
 	public virtual void DelayedDetonate()
 	{
-		((MonoBehaviour)this).BroadcastMessage((string)"Detonate");
+		BroadcastMessage((string)"Detonate");
 	}
 
 	public virtual void Detonate()
@@ -137,40 +137,40 @@ public class Turret_Health : MonoBehaviour
 		RuntimeServices.SetProperty(obj, (string)"turrets", RuntimeServices.InvokeBinaryOperator((string)"op_Subtraction", property, (object)1));
 		if (explosion != null)
 		{
-			UnityEngine.Object.Instantiate((UnityEngine.Object)explosion, ((MonoBehaviour)this).transform.position, new Quaternion(0f, 0f, 0f, 0f));
+			UnityEngine.Object.Instantiate((UnityEngine.Object)explosion, transform.position, new Quaternion(0f, 0f, 0f, 0f));
 		}
 		// Each wreck inherits this body's linear and angular velocity so debris continues the
 		// turret's motion.
 		if (deadReplacement != null)
 		{
-			Rigidbody rigidbody = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement, ((MonoBehaviour)this).transform.position, ((MonoBehaviour)this).transform.rotation);
-			rigidbody.rigidbody.velocity = ((MonoBehaviour)this).rigidbody.velocity;
-			rigidbody.angularVelocity = ((MonoBehaviour)this).rigidbody.angularVelocity;
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement, transform.position, transform.rotation);
+			clone.rigidbody.velocity = rigidbody.velocity;
+			clone.angularVelocity = rigidbody.angularVelocity;
 		}
 		if (deadReplacement2 != null)
 		{
-			Rigidbody rigidbody2 = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement2, ((MonoBehaviour)this).transform.position, ((MonoBehaviour)this).transform.rotation);
-			rigidbody2.rigidbody.velocity = ((MonoBehaviour)this).rigidbody.velocity;
-			rigidbody2.angularVelocity = ((MonoBehaviour)this).rigidbody.angularVelocity;
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement2, transform.position, transform.rotation);
+			clone.rigidbody.velocity = rigidbody.velocity;
+			clone.angularVelocity = rigidbody.angularVelocity;
 		}
 		if (deadReplacement3 != null)
 		{
-			Rigidbody rigidbody3 = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement3, ((MonoBehaviour)this).transform.position, ((MonoBehaviour)this).transform.rotation);
-			rigidbody3.rigidbody.velocity = ((MonoBehaviour)this).rigidbody.velocity;
-			rigidbody3.angularVelocity = ((MonoBehaviour)this).rigidbody.angularVelocity;
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement3, transform.position, transform.rotation);
+			clone.rigidbody.velocity = rigidbody.velocity;
+			clone.angularVelocity = rigidbody.angularVelocity;
 		}
 		if (deathPointer != null)
 		{
-			UnityEngine.Object.Instantiate((UnityEngine.Object)deathPointer, ((MonoBehaviour)this).transform.position, zeroRot);
+			UnityEngine.Object.Instantiate((UnityEngine.Object)deathPointer, transform.position, zeroRot);
 		}
 		// The emitter is stopped and unparented so particles already alive are not destroyed with
 		// the turret.
-		UnityEngine.Object obj2 = ((MonoBehaviour)this).GetComponentInChildren(typeof(ParticleEmitter));
+		UnityEngine.Object obj2 = GetComponentInChildren(typeof(ParticleEmitter));
 		if (obj2 != null)
 		{
 			((ParticleEmitter)obj2).emit = false;
 			((Component)obj2).transform.parent = null;
 		}
-		UnityEngine.Object.Destroy((UnityEngine.Object)((MonoBehaviour)this).gameObject);
+		UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
 	}
 }

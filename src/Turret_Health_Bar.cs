@@ -14,7 +14,7 @@ public class Turret_Health_Bar : MonoBehaviour
 
 	public virtual void Update()
 	{
-		UnityEngine.Object obj = ((MonoBehaviour)this).gameObject.GetComponent(typeof(UIProgressBar));
+		UnityEngine.Object obj = gameObject.GetComponent(typeof(UIProgressBar));
 		object property = UnityRuntimeServices.GetProperty(rootObject.GetComponent(typeof(Turret_Health)), (string)"hitPointPercent");
 		RuntimeServices.SetProperty(obj, (string)"Value", property);
 	}

@@ -34,10 +34,10 @@ public class Turret_ParticleDamage : MonoBehaviour
 		}
 		// The emitter's own settings become the base values, overriding the field defaults; only
 		// baseSpeed keeps its inspector value.
-		baseSpread = ((MonoBehaviour)this).gameObject.GetComponent<ParticleEmitter>().rndVelocity.y;
-		baseFireRate = ((MonoBehaviour)this).gameObject.GetComponent<ParticleEmitter>().maxEmission;
+		baseSpread = gameObject.GetComponent<ParticleEmitter>().rndVelocity.y;
+		baseFireRate = gameObject.GetComponent<ParticleEmitter>().maxEmission;
 		float num = baseSpeed;
-		object component = ((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter));
+		object component = gameObject.GetComponent(typeof(ParticleEmitter));
 		object property = UnityRuntimeServices.GetProperty(component, (string)"localVelocity");
 		RuntimeServices.SetProperty(property, (string)"z", num);
 		// localVelocity is a struct, so the changed copy has to be written back to the emitter for
@@ -62,7 +62,7 @@ public class Turret_ParticleDamage : MonoBehaviour
 		// Each range point narrows spread by 0.1 and adds 0.1 speed: a range of 20 gives 6 - 2 = 4
 		// spread and 35 + 2 = 37 speed.
 		float num = baseSpread - upgradeFireRange * 0.1f;
-		object component = ((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter));
+		object component = gameObject.GetComponent(typeof(ParticleEmitter));
 		object property = UnityRuntimeServices.GetProperty(component, (string)"rndVelocity");
 		RuntimeServices.SetProperty(property, (string)"y", num);
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
@@ -70,7 +70,7 @@ public class Turret_ParticleDamage : MonoBehaviour
 			new UnityRuntimeServices.MemberValueTypeChange(component, (string)"rndVelocity", property)
 		});
 		float num2 = baseSpeed + upgradeFireRange * 0.1f;
-		object component2 = ((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter));
+		object component2 = gameObject.GetComponent(typeof(ParticleEmitter));
 		object property2 = UnityRuntimeServices.GetProperty(component2, (string)"localVelocity");
 		RuntimeServices.SetProperty(property2, (string)"z", num2);
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
@@ -78,8 +78,8 @@ public class Turret_ParticleDamage : MonoBehaviour
 			new UnityRuntimeServices.MemberValueTypeChange(component2, (string)"localVelocity", property2)
 		});
 		// Min and max are set equal so the emission rate is fixed at base plus upgrade.
-		RuntimeServices.SetProperty(((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter)), (string)"minEmission", baseFireRate + upgradeFireRate);
-		RuntimeServices.SetProperty(((MonoBehaviour)this).gameObject.GetComponent(typeof(ParticleEmitter)), (string)"maxEmission", baseFireRate + upgradeFireRate);
+		RuntimeServices.SetProperty(gameObject.GetComponent(typeof(ParticleEmitter)), (string)"minEmission", baseFireRate + upgradeFireRate);
+		RuntimeServices.SetProperty(gameObject.GetComponent(typeof(ParticleEmitter)), (string)"maxEmission", baseFireRate + upgradeFireRate);
 	}
 
 	public virtual void OnParticleCollision(GameObject col)

@@ -52,15 +52,15 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 		{
 			if (clip != null)
 			{
-				PlayAudioClip(clip, ((MonoBehaviour)this).transform.position, 0.3f);
+				PlayAudioClip(clip, transform.position, 0.3f);
 				lastShot = Time.time;
 			}
-			Turret_RigidbodyShotDamage turret_RigidbodyShotDamage = (Turret_RigidbodyShotDamage)UnityEngine.Object.Instantiate((UnityEngine.Object)projectile, ((MonoBehaviour)this).transform.position, ((MonoBehaviour)this).transform.rotation);
+			Turret_RigidbodyShotDamage turret_RigidbodyShotDamage = (Turret_RigidbodyShotDamage)UnityEngine.Object.Instantiate((UnityEngine.Object)projectile, transform.position, transform.rotation);
 			// The shot is given the upgrade value here because it never reads Upgrades itself.
 			turret_RigidbodyShotDamage.damageUpgrade = damageUpgrade;
-			((MonoBehaviour)turret_RigidbodyShotDamage).rigidbody.velocity = ((MonoBehaviour)this).transform.TransformDirection(new Vector3(0f, 0f, initialSpeed + 0.1f * fireRangeUpgrade));
+			turret_RigidbodyShotDamage.rigidbody.velocity = transform.TransformDirection(new Vector3(0f, 0f, initialSpeed + 0.1f * fireRangeUpgrade));
 			// Stops the shot from colliding with the turret's own root collider at spawn.
-			Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(((MonoBehaviour)turret_RigidbodyShotDamage).collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(((Component)((MonoBehaviour)this).transform.root).collider, typeof(Collider)));
+			Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(turret_RigidbodyShotDamage.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(transform.root.collider, typeof(Collider)));
 			lastShot = Time.time;
 		}
 	}
@@ -71,15 +71,15 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 	/// </summary>
 	public virtual AudioSource PlayAudioClip(AudioClip clip, Vector3 position, float volume)
 	{
-		GameObject gameObject = new GameObject((string)"One shot audio");
-		gameObject.transform.position = position;
-		AudioSource audioSource = (AudioSource)gameObject.AddComponent(typeof(AudioSource));
+		GameObject go = new GameObject((string)"One shot audio");
+		go.transform.position = position;
+		AudioSource audioSource = (AudioSource)go.AddComponent(typeof(AudioSource));
 		audioSource.clip = clip;
 		audioSource.volume = volume;
 		audioSource.minDistance = 55f;
 		audioSource.pitch = clipPitch;
 		audioSource.Play();
-		UnityEngine.Object.Destroy((UnityEngine.Object)gameObject, clip.length / clipPitch);
+		UnityEngine.Object.Destroy((UnityEngine.Object)go, clip.length / clipPitch);
 		return audioSource;
 	}
 }

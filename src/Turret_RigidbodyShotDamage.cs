@@ -17,6 +17,6 @@ public class Turret_RigidbodyShotDamage : MonoBehaviour
 	public virtual void OnCollisionEnter(Collision col)
 	{
 		UnityRuntimeServices.Invoke(col.gameObject, (string)"BroadcastMessage", new object[3] { (string)"ApplyDamage", damage + damageUpgrade, SendMessageOptions.DontRequireReceiver }, typeof(MonoBehaviour));
-		((MonoBehaviour)this).BroadcastMessage((string)"ApplyDamage", selfDamage, SendMessageOptions.DontRequireReceiver);
+		BroadcastMessage((string)"ApplyDamage", selfDamage, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -86,8 +86,8 @@ public class Turret_YAimer : MonoBehaviour
 				return;
 			}
 			target = closestEnemy.transform;
-			((MonoBehaviour)this).BroadcastMessage((string)"TargetEnemy", target, SendMessageOptions.DontRequireReceiver);
-			((MonoBehaviour)this).SendMessageUpwards((string)"AquireTarget", target, SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage((string)"TargetEnemy", target, SendMessageOptions.DontRequireReceiver);
+			SendMessageUpwards((string)"AquireTarget", target, SendMessageOptions.DontRequireReceiver);
 		}
 		CanSeeTarget();
 		if (optionalLob && !targetVisible)
@@ -99,23 +99,23 @@ public class Turret_YAimer : MonoBehaviour
 			lob = false;
 		}
 		RotateTowards(target.transform.position);
-		Vector3 vector = target.transform.position - ((MonoBehaviour)this).transform.position;
+		Vector3 vector = target.transform.position - transform.position;
 		// Fires only inside shootRange plus upgrade, and then when the target is visible, when
 		// lobbing, or when sight is not required.
 		if ((!(vector.magnitude >= shootRange + fireRangeUpgrade) && targetVisible == flag) || (!(vector.magnitude >= shootRange + fireRangeUpgrade) && lob == flag) || (!(vector.magnitude >= shootRange + fireRangeUpgrade) && !needToSee))
 		{
-			((MonoBehaviour)this).BroadcastMessage((string)"Fire", SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage((string)"Fire", SendMessageOptions.DontRequireReceiver);
 		}
 		else
 		{
-			((MonoBehaviour)this).BroadcastMessage((string)"StopFire", SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage((string)"StopFire", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
 	public virtual void CanSeeTarget()
 	{
 		RaycastHit hitInfo = default(RaycastHit);
-		Vector3 vector = target.position - ((MonoBehaviour)this).transform.position;
+		Vector3 vector = target.position - transform.position;
 		int num = 131072;
 		int num2 = 4;
 		int num3 = 8192;
@@ -123,10 +123,10 @@ public class Turret_YAimer : MonoBehaviour
 		// Layers 2, 13, 14 and 17 are excluded so the sight ray passes through them.
 		int layerMask = num | num2 | num3 | num4;
 		layerMask = ~layerMask;
-		if (Physics.Raycast(((MonoBehaviour)this).transform.position, vector, out hitInfo, float.PositiveInfinity, layerMask))
+		if (Physics.Raycast(transform.position, vector, out hitInfo, float.PositiveInfinity, layerMask))
 		{
 			// Visibility is only updated on a hit; with no hit the previous value stays.
-			targetVisible = (((Component)hitInfo.transform).transform == target ? true : false);
+			targetVisible = hitInfo.transform == target;
 		}
 	}
 
@@ -136,7 +136,7 @@ public class Turret_YAimer : MonoBehaviour
 		array = GameObject.FindGameObjectsWithTag((string)"Enemy");
 		GameObject result = null;
 		float num = float.PositiveInfinity;
-		Vector3 position = ((MonoBehaviour)this).transform.position;
+		Vector3 position = transform.position;
 		int num2 = 0;
 		GameObject[] array2 = array;
 		// Compares squared distances to avoid a square root per enemy.
@@ -155,15 +155,15 @@ public class Turret_YAimer : MonoBehaviour
 
 	public virtual void Shoot()
 	{
-		((MonoBehaviour)this).BroadcastMessage((string)"Fire");
+		BroadcastMessage((string)"Fire");
 	}
 
 	public virtual void RotateTowards(Vector3 position)
 	{
-		compensatedPosition = ((MonoBehaviour)this).transform.position;
-		compensatedPosition.x = ((MonoBehaviour)this).transform.position.x + barrelCompensationX;
-		compensatedPosition.y = ((MonoBehaviour)this).transform.position.y + barrelCompensationY;
-		((MonoBehaviour)this).SendMessage((string)"TargetAquired", 0f, SendMessageOptions.DontRequireReceiver);
+		compensatedPosition = transform.position;
+		compensatedPosition.x = transform.position.x + barrelCompensationX;
+		compensatedPosition.y = transform.position.y + barrelCompensationY;
+		SendMessage((string)"TargetAquired", 0f, SendMessageOptions.DontRequireReceiver);
 		Vector3 vector = position - compensatedPosition;
 		float num = Mathf.Sqrt(vector.magnitude * vector.magnitude) / projectileSpeed;
 		if (!(vector.magnitude < 0.1f))
@@ -205,18 +205,18 @@ public class Turret_YAimer : MonoBehaviour
 				// return.
 				if (num2 > 90f || !(num2 >= -90f))
 				{
-					((MonoBehaviour)this).SendMessageUpwards((string)"Flip", SendMessageOptions.DontRequireReceiver);
+					SendMessageUpwards((string)"Flip", SendMessageOptions.DontRequireReceiver);
 				}
 				else
 				{
-					((MonoBehaviour)this).SendMessageUpwards((string)"Return", SendMessageOptions.DontRequireReceiver);
+					SendMessageUpwards((string)"Return", SendMessageOptions.DontRequireReceiver);
 				}
 				if (!(num2 > -360f))
 				{
 					num2 = 0f;
 				}
 			}
-			((MonoBehaviour)this).transform.eulerAngles = new Vector3(0f, 0f, num2);
+			transform.eulerAngles = new Vector3(0f, 0f, num2);
 		}
 	}
 }

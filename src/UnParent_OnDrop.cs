@@ -15,8 +15,8 @@ public class UnParent_OnDrop : MonoBehaviour
 	{
 		if (Input.GetButton((string)"Jump"))
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)((MonoBehaviour)this).gameObject.GetComponent(typeof(HingeJoint)));
-			((MonoBehaviour)this).gameObject.SendMessage((string)"Activate");
+			UnityEngine.Object.Destroy((UnityEngine.Object)gameObject.GetComponent(typeof(HingeJoint)));
+			gameObject.SendMessage((string)"Activate");
 			if (attachedObject != null)
 			{
 				UnityEngine.Object.Destroy((UnityEngine.Object)attachedObject.GetComponent(typeof(HingeJoint)));
