@@ -19,7 +19,7 @@ public class ArtilleryRotateTo : MonoBehaviour
 	public virtual void Main ()
 	{
 		// The lookup runs only when no target is assigned, so an inspector choice is kept.
-		if ((targetRotation == null) && (bool)GameObject.Find("ArtilleryRotator")) {
+		if ((targetRotation == null) && GameObject.Find("ArtilleryRotator")) {
 			targetRotation = GameObject.Find("ArtilleryRotator").transform;
 		}
 	}

@@ -87,7 +87,7 @@ public class Base_Health : MonoBehaviour
 		hitPointPercent = hitPoints / (maxHitPoints + healthUpgrade);
 		if (!(hitPoints > 0)) {
 			ParticleEmitter particleEmitter = ((ParticleEmitter)(GetComponentInChildren(typeof(ParticleEmitter))));
-			if ((bool)particleEmitter) {
+			if (particleEmitter) {
 				particleEmitter.emit = true;
 			}
 			// Detonation goes through a broadcast, so Detonate handlers on children run too.
@@ -110,13 +110,13 @@ public class Base_Health : MonoBehaviour
 	{
 		// Destroy takes effect after this frame, so the rest of this method still runs.
 		UnityEngine.Object.Destroy(gameObject);
-		if ((bool)explosion) {
+		if (explosion) {
 			UnityEngine.Object.Instantiate(explosion, transform.position, transform.rotation);
 		}
 		// activateOnDeath must be assigned.
 		activateOnDeath.SetActiveRecursively(true);
 		ParticleEmitter particleEmitter = ((ParticleEmitter)(GetComponentInChildren(typeof(ParticleEmitter))));
-		if ((bool)particleEmitter) {
+		if (particleEmitter) {
 			particleEmitter.emit = false;
 			// Unparenting keeps the emitter alive after this object is destroyed.
 			particleEmitter.transform.parent = null;

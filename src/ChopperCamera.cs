@@ -32,13 +32,13 @@ public class ChopperCamera : MonoBehaviour
 		if (((GameObject.FindWithTag("Player") == null) || (target == null))) {
 			target = GameObject.FindWithTag("Base").transform;
 		}
-		if ((target.gameObject.tag == "Base" && (bool)GameObject.FindWithTag("Player"))) {
+		if ((target.gameObject.tag == "Base" && GameObject.FindWithTag("Player"))) {
 			target = GameObject.FindWithTag("Player").transform;
 		}
 		// Raise is half of distanceToGround, capped at maxHeight: 30 gives 15, clamped to 10.
 		raiseHeight = Mathf.Clamp(distanceToGround * .5f, 0, maxHeight);
 		targetOffset = target.position;
-		if ((bool)target.rigidbody) {
+		if (target.rigidbody) {
 			targetOffset.x = targetOffset.x + Mathf.Clamp(target.rigidbody.velocity.x * .2f, -25, 25);
 		}
 		targetOffset.y = targetOffset.y - raiseHeight;

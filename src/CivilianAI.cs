@@ -75,7 +75,7 @@ public class CivilianAI : MonoBehaviour
 	{
 		// If there is no Player, or it is searchRadius or more away, goal falls back to this
 		// transform.
-		if ((bool)GameObject.FindWithTag("Player") && !(Vector3.Distance(GameObject.FindWithTag("Player").transform.position, transform.position) >= searchRadius)) {
+		if (GameObject.FindWithTag("Player") && !(Vector3.Distance(GameObject.FindWithTag("Player").transform.position, transform.position) >= searchRadius)) {
 			goal = GameObject.FindWithTag("Player").transform;
 		} else {
 			goal = transform;

@@ -32,7 +32,7 @@ public class CivilianChopperAI : MonoBehaviour
 	public virtual void Awake ()
 	{
 		// Inspector-set goal and logic take precedence; the lookups run only when these are null.
-		if ((goal == null) && (bool)GameObject.FindWithTag("Base")) {
+		if ((goal == null) && GameObject.FindWithTag("Base")) {
 			goal = GameObject.FindWithTag("Base").transform;
 		}
 		if (logic == null) {

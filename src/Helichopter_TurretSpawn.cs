@@ -106,7 +106,7 @@ public class Helichopter_TurretSpawn:MonoBehaviour{
     /// and a discount of 30 that is 70, and money must be strictly more than that.
     /// </summary>
     public void SpawnMachineGunTurret(){
-        costUpgrade=(float) ((Upgrades)upgrades.GetComponent(typeof(Upgrades))).turretCost;
+        costUpgrade=((Upgrades)upgrades.GetComponent(typeof(Upgrades))).turretCost;
         // Four checks must all pass: enough money, the local limit, the global turret limit kept
         // in Logic_GUI, and the chopper being higher above the ground than
         // distanceFromGroundToSpawn.
@@ -140,7 +140,7 @@ public class Helichopter_TurretSpawn:MonoBehaviour{
     /// Same rules as the machine gun turret, with cannonCost.
     /// </summary>
     public void SpawnCannonTurret(){
-        costUpgrade=(float) ((Upgrades)upgrades.GetComponent(typeof(Upgrades))).turretCost;
+        costUpgrade=((Upgrades)upgrades.GetComponent(typeof(Upgrades))).turretCost;
         if (((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).money > Mathf.Clamp (cannonCost - costUpgrade, 25, Mathf.Infinity) &&            turretsSpawned<maxTurrets && ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).turrets < ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).maxTurrets && ((Player_HelicopterControl)chopperRoot.gameObject.GetComponent (typeof(Player_HelicopterControl))).distanceToGround > distanceFromGroundToSpawn){
             turretsSpawned+=1;
             ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).turrets += 1;
@@ -154,7 +154,7 @@ public class Helichopter_TurretSpawn:MonoBehaviour{
     /// Same rules as the machine gun turret, with missileCost.
     /// </summary>
     public void SpawnMissileTurret(){
-        costUpgrade=(float) ((Upgrades)upgrades.GetComponent(typeof(Upgrades))).turretCost;
+        costUpgrade=((Upgrades)upgrades.GetComponent(typeof(Upgrades))).turretCost;
         if (((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).money > Mathf.Clamp (missileCost - costUpgrade, 25, Mathf.Infinity) &&            turretsSpawned<maxTurrets && ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).turrets < ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).maxTurrets && ((Player_HelicopterControl)chopperRoot.gameObject.GetComponent (typeof(Player_HelicopterControl))).distanceToGround > distanceFromGroundToSpawn){
             turretsSpawned+=1;
             ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).turrets += 1;
@@ -168,7 +168,7 @@ public class Helichopter_TurretSpawn:MonoBehaviour{
     /// Same rules as the machine gun turret, with artilleryCost.
     /// </summary>
     public void SpawnArtilleryTurret(){
-        costUpgrade=(float) ((Upgrades)upgrades.GetComponent(typeof(Upgrades))).turretCost;
+        costUpgrade=((Upgrades)upgrades.GetComponent(typeof(Upgrades))).turretCost;
         if (((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).money > Mathf.Clamp (artilleryCost - costUpgrade, 25, Mathf.Infinity) &&            turretsSpawned<maxTurrets && ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).turrets < ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).maxTurrets && ((Player_HelicopterControl)chopperRoot.gameObject.GetComponent (typeof(Player_HelicopterControl))).distanceToGround > distanceFromGroundToSpawn){
             turretsSpawned+=1;
             ((Logic_GUI)logic.GetComponent (typeof(Logic_GUI))).turrets += 1;

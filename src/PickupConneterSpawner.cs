@@ -25,18 +25,18 @@ public class PickupConneterSpawner : MonoBehaviour
         {
             // Sets deathTime before activated, so the countdown starts from the release time plus
             // connectionLifeAfterDisconnect.
-            RuntimeServices.SetProperty((object)attachedObject.GetComponent(typeof(DieAfterTime_Activated)), "deathTime", ((object)(Time.time + connectionLifeAfterDisconnect)));
-            RuntimeServices.SetProperty((object)attachedObject.GetComponent(typeof(DieAfterTime_Activated)), "activated", ((object)(true)));
+            RuntimeServices.SetProperty(attachedObject.GetComponent(typeof(DieAfterTime_Activated)), "deathTime", Time.time + connectionLifeAfterDisconnect);
+            RuntimeServices.SetProperty(attachedObject.GetComponent(typeof(DieAfterTime_Activated)), "activated", true);
             // Removing the hinge frees the pickup; it stays in the scene until its timed death.
-            Object.Destroy((Object)attachedObject.GetComponent(typeof(HingeJoint)));
+            Object.Destroy(attachedObject.GetComponent(typeof(HingeJoint)));
             spawned = false;
         }
         else if (Input.GetButtonDown("Jump") && !spawned)
         {
-            Rigidbody instantiatedProjectile = (Rigidbody)(Object)Object.Instantiate((Object)projectile, spawnLocation.position, transform.rotation);
+            Rigidbody instantiatedProjectile = (Rigidbody)Object.Instantiate(projectile, spawnLocation.position, transform.rotation);
             // Hinges the new pickup to this object's rigidbody so it follows the player until
             // released.
-            RuntimeServices.SetProperty((object)instantiatedProjectile.GetComponent(typeof(HingeJoint)), "connectedBody", ((object)(rigidbody)));
+            RuntimeServices.SetProperty(instantiatedProjectile.GetComponent(typeof(HingeJoint)), "connectedBody", rigidbody);
             attachedObject = instantiatedProjectile;
             spawned = true;
         }

@@ -19,7 +19,7 @@ public class PlayerCannonDamage_Particles : MonoBehaviour
     /// </summary>
     public virtual void Awake()
     {
-        if ((Object)upgrades == (Object)null)
+        if (upgrades == null)
             upgrades = GameObject.Find("Upgrades");
         // rndVelocity.y is the vertical random spread of the particles; a larger upgradeSpread
         // narrows it.
@@ -51,22 +51,22 @@ public class PlayerCannonDamage_Particles : MonoBehaviour
 		float val = baseSpread - upgradeSpread;
 		object typedRef = this.gameObject.GetComponent(typeof(ParticleEmitter)).gameObject.GetComponent(typeof(ParticleEmitter));
 		object typedTarget =  UnityRuntimeServices.GetProperty(typedRef, "rndVelocity");
-		RuntimeServices.SetProperty(typedTarget, "y", (object)val);
+		RuntimeServices.SetProperty(typedTarget, "y", val);
 		// rndVelocity is a Vector3 value type, so the edited copy has to be written back to the
 		// emitter or the change is lost.
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(typedRef, "rndVelocity", typedTarget) });
 		
         // Min and max emission are set equal to give a steady rate: base 7 plus upgrade 3 emits
         // 10.
-        RuntimeServices.SetProperty((object)this.gameObject.GetComponent(typeof(ParticleEmitter)), "minEmission", (object)(baseFireRate + upgradeFireRate));
-        RuntimeServices.SetProperty((object)this.gameObject.GetComponent(typeof(ParticleEmitter)), "maxEmission", (object)(baseFireRate + upgradeFireRate));
+        RuntimeServices.SetProperty(this.gameObject.GetComponent(typeof(ParticleEmitter)), "minEmission", baseFireRate + upgradeFireRate);
+        RuntimeServices.SetProperty(this.gameObject.GetComponent(typeof(ParticleEmitter)), "maxEmission", baseFireRate + upgradeFireRate);
     }
 
     public virtual void OnParticleCollision(GameObject col)
     {
         // Sent as a float, since the int damage is added to the float upgrade; 10 plus 2.5 sends
         // 12.5.
-        col.BroadcastMessage("ApplyDamage", ((object)(damage+upgradeDamage)), SendMessageOptions.DontRequireReceiver);
+        col.BroadcastMessage("ApplyDamage", damage+upgradeDamage, SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void Main()

@@ -38,7 +38,7 @@ public class PlayerMissileExplosion : MonoBehaviour
 		{
 			Collider h = enumerator[i];
 			Vector3 closestPoint = h.ClosestPointOnBounds(explosionPosition);
-			System.Single distance = Vector3.Distance(closestPoint, explosionPosition);
+			float distance = Vector3.Distance(closestPoint, explosionPosition);
 			// Distance is measured to the nearest point of the collider's bounds. Example: radius
 			// 5, distance 4, damage 100, upgrade 0 gives 0.2 * 100 = 20.
 			float hitPoints = 1.0f - Mathf.Clamp01(distance / explosionRadius);

@@ -24,15 +24,15 @@ public class PlayerMissileLauncher : MonoBehaviour
 
     public virtual void Awake()
     {
-        if ((Object)upgrades == (Object)null)
+        if (upgrades == null)
             upgrades = GameObject.Find("Upgrades");
         clipUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty((upgrades.GetComponent(typeof(Upgrades))), "playerMissileClipCapacity"));
         reloadUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty((upgrades.GetComponent(typeof(Upgrades))), "playerMissileReloadRate"));
-        if ((Object)missileText == (Object)null)
+        if (missileText == null)
             missileText = GameObject.Find("MissilesText");
-        if ((Object)reloadBar == (Object)null)
+        if (reloadBar == null)
             reloadBar = GameObject.Find("ReloadBar");
-        RuntimeServices.SetProperty((object)missileText.GetComponent(typeof(SpriteText)), "Text", ((object)((("x ") + (((System.Int32)(ammoCount)))))));
+        RuntimeServices.SetProperty(missileText.GetComponent(typeof(SpriteText)), "Text", "x " + ammoCount);
     }
 
     public virtual void UpdateUpgrades()
@@ -48,16 +48,16 @@ public class PlayerMissileLauncher : MonoBehaviour
     public virtual System.Collections.IEnumerator AltFire()
     {
         // The shot is allowed only once Time.time is strictly past lastShot + fireRate.
-        if ((!((double)(Time.time) <= ((double)(fireRate + lastShot)))) && ammoCount > 0)
+        if (!(Time.time <= fireRate + lastShot) && ammoCount > 0)
         {
-            if ((bool) clip)
+            if (clip)
                 PlayAudioClip(clip, transform.position, 0.3f);
             // The clamp keeps ammo within 0 to the upgraded capacity before decrementing; ammo
             // never goes below 0 here, since the branch needs ammoCount > 0.
-            ammoCount = ((System.Int32)Mathf.Clamp(((System.Single)(ammoCount)), ((System.Single)(0)), clipCapacity + clipUpgrade));
+            ammoCount = (int)Mathf.Clamp(ammoCount, 0, clipCapacity + clipUpgrade);
             ammoCount -= 1;
-            RuntimeServices.SetProperty((object)missileText.GetComponent(typeof(SpriteText)), "Text", ((object)((("x ") + (((System.Int32)(ammoCount)))))));
-            Rigidbody instantiatedProjectile = (Rigidbody)(Object)Object.Instantiate((Object)projectile, transform.position, transform.rotation);
+            RuntimeServices.SetProperty(missileText.GetComponent(typeof(SpriteText)), "Text", "x " + ammoCount);
+            Rigidbody instantiatedProjectile = (Rigidbody)Object.Instantiate(projectile, transform.position, transform.rotation);
             instantiatedProjectile.velocity = transform.TransformDirection(new Vector3(0, 0, initialSpeed));
             // Stops the missile from colliding with the firing root object as it spawns.
             Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(instantiatedProjectile.collider, typeof(Collider)), (Collider) RuntimeServices.Coerce(transform.root.collider, typeof(Collider)));
@@ -72,8 +72,8 @@ public class PlayerMissileLauncher : MonoBehaviour
             // Resetting lastShot also applies the fire-rate delay right after a reload.
             lastShot = Time.time;
             // The float capacity is truncated to int: 2 + 1.5 refills to 3.
-            ammoCount = (System.Int32)(clipCapacity + clipUpgrade);
-            RuntimeServices.SetProperty((object)missileText.GetComponent(typeof(SpriteText)), "Text", ((object)((("x ") + (((System.Int32)(ammoCount)))))));
+            ammoCount = (int)(clipCapacity + clipUpgrade);
+            RuntimeServices.SetProperty(missileText.GetComponent(typeof(SpriteText)), "Text", "x " + ammoCount);
             isReloading = false;
         }
     }

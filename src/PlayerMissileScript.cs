@@ -33,9 +33,9 @@ public class PlayerMissileScript : MonoBehaviour
         // nearest the missile.
         targetTransform = GameObject.Find("ShootingCursor").transform;
         GameObject closestEnemy = FindClosestEnemy();
-        if ((Object)closestEnemy != (Object)null)
+        if (closestEnemy != null)
             closestTarget = closestEnemy.transform;
-        if ((Object)upgrades == (Object)null)
+        if (upgrades == null)
             upgrades = GameObject.Find("Upgrades");
         // Guidance upgrades reduce the smoothing time, so the missile turns faster: 2 minus 0.5
         // gives 1.5.
@@ -130,10 +130,10 @@ public class PlayerMissileScript : MonoBehaviour
 
     public virtual void OnCollisionEnter(Collision col)
     {
-        col.gameObject.BroadcastMessage("ApplyDamage", ((object)(damage + upgradeDamage)), SendMessageOptions.DontRequireReceiver);
+        col.gameObject.BroadcastMessage("ApplyDamage", damage + upgradeDamage, SendMessageOptions.DontRequireReceiver);
         // The missile also sends the damage to itself, so its own ApplyDamage receivers can react
         // to the hit.
-        BroadcastMessage("ApplyDamage", (object)(damage + upgradeDamage), SendMessageOptions.DontRequireReceiver);
+        BroadcastMessage("ApplyDamage", damage + upgradeDamage, SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void Main()

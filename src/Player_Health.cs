@@ -169,7 +169,7 @@ public class Player_Health : MonoBehaviour
 	{
 		// Gives a found "PickupConnecterTest(Clone)" three more seconds before its
 		// DieAfterTime_Activated removes it.
-		if ((bool)GameObject.Find("PickupConnecterTest(Clone)"))
+		if (GameObject.Find("PickupConnecterTest(Clone)"))
 		{
 			RuntimeServices.SetProperty(
 				GameObject

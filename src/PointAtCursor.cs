@@ -31,7 +31,7 @@ public class PointAtCursor : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (this.cameraTarget == null && (bool)GameObject.FindWithTag("MainCamera"))
+		if (this.cameraTarget == null && GameObject.FindWithTag("MainCamera"))
 		{
 			this.cameraTarget = GameObject.FindWithTag("MainCamera").camera;
 		}

@@ -30,7 +30,7 @@ public class PointAtCursor_2 : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (this.cameraTarget == null && (bool)GameObject.FindWithTag("MainCamera"))
+		if (this.cameraTarget == null && GameObject.FindWithTag("MainCamera"))
 		{
 			this.cameraTarget = GameObject.FindWithTag("MainCamera").camera;
 		}

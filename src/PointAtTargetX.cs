@@ -36,7 +36,7 @@ public class PointAtTargetX : MonoBehaviour
 	public virtual void Update()
 	{
 		Vector3 vector;
-		if ((bool)this.target)
+		if (this.target)
 		{
 			vector = this.target.position - base.transform.position;
 		}

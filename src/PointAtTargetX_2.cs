@@ -19,7 +19,7 @@ public class PointAtTargetX_2 : UnityEngine.MonoBehaviour {
     public virtual void Awake() {
         // Falls back to the object tagged "Base"; FindWithTag returns null when none exists, so
         // this line then throws.
-        if ((UnityEngine.Object) this.target == (UnityEngine.Object) null) this.target = UnityEngine.GameObject.FindWithTag("Base").transform;
+        if (this.target == null) this.target = UnityEngine.GameObject.FindWithTag("Base").transform;
     }
 
     public virtual void AquireTarget(UnityEngine.Transform aquiredTarget) => this.target = aquiredTarget;
@@ -28,7 +28,7 @@ public class PointAtTargetX_2 : UnityEngine.MonoBehaviour {
         UnityEngine.Vector3 offset = this.target.position - this.transform.position;
         // Maps horizontal offset to 0..180 degrees: offset.x of -0.5 or less gives 0, 0.5 or more
         // gives 180, 0 gives 90.
-        this.targetRotation = UnityEngine.Mathf.Clamp(offset.x + 0.5f, (float) 0, (float) 1) * 180;
+        this.targetRotation = UnityEngine.Mathf.Clamp(offset.x + 0.5f, 0, 1) * 180;
         // The step is clamped to plus or minus turnSpeed, so a 90 degree change at turnSpeed 5
         // takes 18 frames.
         float newY = this.transform.localEulerAngles.y + UnityEngine.Mathf.Clamp(this.targetRotation + this.rotOffset - this.transform.localEulerAngles.y, -this.turnSpeed, this.turnSpeed);

@@ -22,7 +22,7 @@ public class PointAtTarget_ArmFlip : UnityEngine.MonoBehaviour {
         UnityEngine.Vector3 offset = this.target.position - this.transform.position;
         // Negating offset.x means a target 0.5 or more to the left gives 180 and one to the right
         // gives 0.
-        this.targetRotation = UnityEngine.Mathf.Clamp((offset.x * -1) + 0.5f, (float) 0, (float) 1) * 180;
+        this.targetRotation = UnityEngine.Mathf.Clamp((offset.x * -1) + 0.5f, 0, 1) * 180;
         float newZ = this.transform.localEulerAngles.z + UnityEngine.Mathf.Clamp(this.targetRotation + this.rotOffset - this.transform.localEulerAngles.z, -this.turnSpeed, this.turnSpeed);
         UnityEngine.Vector3 euler = this.transform.localEulerAngles;
         euler.z = newZ;

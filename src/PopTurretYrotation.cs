@@ -17,7 +17,7 @@ public class PopTurretYrotation : UnityEngine.MonoBehaviour {
     public virtual void Awake() {
         // Checks the tag first so a scene without a Player leaves target null here rather than
         // throwing.
-        if ((UnityEngine.Object) this.target == (UnityEngine.Object) null && (bool) (UnityEngine.Object) UnityEngine.GameObject.FindWithTag("Player")) this.target = UnityEngine.GameObject.FindWithTag("Player").transform;
+        if (this.target == null && UnityEngine.GameObject.FindWithTag("Player")) this.target = UnityEngine.GameObject.FindWithTag("Player").transform;
     }
 
     public virtual void SearchForTarget() => this.setupComplete = true;

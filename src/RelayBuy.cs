@@ -8,23 +8,23 @@ public class RelayBuy : UnityEngine.MonoBehaviour {
     public virtual void SpawnMachineGunTurret() {
         // Looked up lazily and cached; if no object is named TurretSpawner the SendMessage call
         // throws.
-        if ((UnityEngine.Object) this.targetScriptObject == (UnityEngine.Object) null) this.targetScriptObject = UnityEngine.GameObject.Find("TurretSpawner");
+        if (this.targetScriptObject == null) this.targetScriptObject = UnityEngine.GameObject.Find("TurretSpawner");
         // SendMessage reaches every component on the target with a matching method name.
         this.targetScriptObject.SendMessage("SpawnMachineGunTurret");
     }
 
     public virtual void SpawnCannonTurret() {
-        if ((UnityEngine.Object) this.targetScriptObject == (UnityEngine.Object) null) this.targetScriptObject = UnityEngine.GameObject.Find("TurretSpawner");
+        if (this.targetScriptObject == null) this.targetScriptObject = UnityEngine.GameObject.Find("TurretSpawner");
         this.targetScriptObject.SendMessage("SpawnCannonTurret");
     }
 
     public virtual void SpawnMissileTurret() {
-        if ((UnityEngine.Object) this.targetScriptObject == (UnityEngine.Object) null) this.targetScriptObject = UnityEngine.GameObject.Find("TurretSpawner");
+        if (this.targetScriptObject == null) this.targetScriptObject = UnityEngine.GameObject.Find("TurretSpawner");
         this.targetScriptObject.SendMessage("SpawnMissileTurret");
     }
 
     public virtual void SpawnArtilleryTurret() {
-        if ((UnityEngine.Object) this.targetScriptObject == (UnityEngine.Object) null) this.targetScriptObject = UnityEngine.GameObject.Find("TurretSpawner");
+        if (this.targetScriptObject == null) this.targetScriptObject = UnityEngine.GameObject.Find("TurretSpawner");
         this.targetScriptObject.SendMessage("SpawnArtilleryTurret");
     }
 }

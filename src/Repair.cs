@@ -23,7 +23,7 @@ public class Repair : UnityEngine.MonoBehaviour {
     }
 
     public virtual void Awake() {
-        if ((UnityEngine.Object) this.logic == (UnityEngine.Object) null) this.logic = UnityEngine.GameObject.Find("GameLogic");
+        if (this.logic == null) this.logic = UnityEngine.GameObject.Find("GameLogic");
     }
 
     public virtual void OnTriggerStay(UnityEngine.Collider other) {
@@ -46,7 +46,7 @@ public class Repair : UnityEngine.MonoBehaviour {
     /// </summary>
     public virtual System.Collections.IEnumerator Respawn() {
         if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", UnityScript.Lang.UnityRuntimeServices.GetProperty(this.logic.GetComponent(typeof(Logic_GUI)), "money"), this.respawnCost))) {
-            yield return new UnityEngine.WaitForSeconds((float) 1);
+            yield return new UnityEngine.WaitForSeconds(1);
             this.BroadcastMessage("Respawn");
         } else {
             // Money is subtracted before the chopper is created, at respawnCost of 25 by default.

@@ -26,8 +26,8 @@ public class RepairPad : UnityEngine.MonoBehaviour {
     }
 
     public virtual void Awake() {
-        if ((UnityEngine.Object) this.logic == (UnityEngine.Object) null) this.logic = UnityEngine.GameObject.Find("GameLogic");
-        if ((UnityEngine.Object) this.upgrades == (UnityEngine.Object) null) this.upgrades = UnityEngine.GameObject.Find("Upgrades");
+        if (this.logic == null) this.logic = UnityEngine.GameObject.Find("GameLogic");
+        if (this.upgrades == null) this.upgrades = UnityEngine.GameObject.Find("Upgrades");
         // The upgrade bonus is read once here; UpdateUpgrades must be called to take in later
         // changes.
         this.repairUpgrade = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.upgrades.GetComponent(typeof(Upgrades)), "baseRepairRate"));
@@ -38,7 +38,7 @@ public class RepairPad : UnityEngine.MonoBehaviour {
     public virtual void OnTriggerEnter(UnityEngine.Collider col) {
         // Only colliders with a Rigidbody tagged Player heal, and only once repairRate seconds
         // have passed since lastRepair.
-        if ((bool) (UnityEngine.Object) col.attachedRigidbody && col.tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair + this.repairRate)) {
+        if (col.attachedRigidbody && col.tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair + this.repairRate)) {
             col.gameObject.BroadcastMessage("ApplyHeal", this.repairAmount + this.repairUpgrade, UnityEngine.SendMessageOptions.DontRequireReceiver);
             this.lastRepair = UnityEngine.Time.time;
         }
@@ -48,7 +48,7 @@ public class RepairPad : UnityEngine.MonoBehaviour {
     /// Repeats the enter check so a player who stays keeps healing on each cooldown.
     /// </summary>
     public virtual void OnTriggerStay(UnityEngine.Collider col) {
-        if ((bool) (UnityEngine.Object) col.attachedRigidbody && col.tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair + this.repairRate)) {
+        if (col.attachedRigidbody && col.tag == "Player" && !(UnityEngine.Time.time <= this.lastRepair + this.repairRate)) {
             col.gameObject.BroadcastMessage("ApplyHeal", this.repairAmount + this.repairUpgrade, UnityEngine.SendMessageOptions.DontRequireReceiver);
             this.lastRepair = UnityEngine.Time.time;
         }

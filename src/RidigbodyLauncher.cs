@@ -30,10 +30,10 @@ public class RidigbodyLauncher : UnityEngine.MonoBehaviour {
         // Needs more than reloadTime since the last shot and ammo above zero; ammoCount is never
         // lowered here.
         if (!(UnityEngine.Time.time <= this.reloadTime + this.lastShot) && this.ammoCount > 0) {
-            if ((bool) (UnityEngine.Object) this.clip) this.PlayAudioClip(this.clip, this.transform.position, 0.3f);
+            if (this.clip) this.PlayAudioClip(this.clip, this.transform.position, 0.3f);
             UnityEngine.Rigidbody instantiatedProjectile = (UnityEngine.Rigidbody) UnityEngine.Object.Instantiate(this.projectile, this.transform.position, this.transform.rotation);
             // Speed is set along local Z, turned into world space.
-            instantiatedProjectile.velocity = this.transform.TransformDirection(new UnityEngine.Vector3((float) 0, (float) 0, this.initialSpeed));
+            instantiatedProjectile.velocity = this.transform.TransformDirection(new UnityEngine.Vector3(0, 0, this.initialSpeed));
             this.lastShot = UnityEngine.Time.time;
         }
     }
@@ -48,7 +48,7 @@ public class RidigbodyLauncher : UnityEngine.MonoBehaviour {
         source.clip = clip;
         source.volume = volume;
         // A minDistance of 45 keeps the sound loud over a wide area.
-        source.minDistance = (float) 45;
+        source.minDistance = 45;
         source.pitch = this.clipPitch;
         source.Play();
         UnityEngine.Object.Destroy(audioObject, clip.length / this.clipPitch);

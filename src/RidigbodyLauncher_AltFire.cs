@@ -33,7 +33,7 @@ public class RidigbodyLauncher_AltFire : UnityEngine.MonoBehaviour {
     public virtual System.Collections.IEnumerator AltFire() {
         if (!(UnityEngine.Time.time <= this.fireRate + this.lastShot) && this.ammoCount > 0) {
             UnityEngine.Rigidbody instantiatedProjectile = (UnityEngine.Rigidbody) UnityEngine.Object.Instantiate(this.projectile, this.transform.position, this.transform.rotation);
-            instantiatedProjectile.velocity = this.transform.TransformDirection(new UnityEngine.Vector3((float) 0, (float) 0, this.initialSpeed));
+            instantiatedProjectile.velocity = this.transform.TransformDirection(new UnityEngine.Vector3(0, 0, this.initialSpeed));
             this.lastShot = UnityEngine.Time.time;
             // checked makes an underflow throw, though the ammo test above keeps the count at zero
             // or more.
@@ -41,7 +41,7 @@ public class RidigbodyLauncher_AltFire : UnityEngine.MonoBehaviour {
         }
         // Reached after the last shot or on any call made with an empty clip.
         if (this.ammoCount == 0) {
-            yield return new UnityEngine.WaitForSeconds((float) this.reloadTime);
+            yield return new UnityEngine.WaitForSeconds(this.reloadTime);
             this.ammoCount = this.clipCapacity;
         }
     }

@@ -74,7 +74,7 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
         this.velocity = UnityEngine.Vector3.zero;
         this.forceOver = UnityEngine.Vector3.zero;
         this.forceAdded = UnityEngine.Vector3.zero;
-        this.down = UnityEngine.Vector3.up * ((float) (-1));
+        this.down = UnityEngine.Vector3.up * -1;
     }
 
     /// <summary>
@@ -92,10 +92,10 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
         if (UnityEngine.Physics.Raycast(this.transform.position, -UnityEngine.Vector3.up, out hit, 100f, 9)) this.distanceToGround = hit.distance;
         // Lift bonus grows near the ground: 0 at groundEffectDistance or above, the full 20 at
         // contact, 10 at 2.5 units.
-        this.torqueBoost = (1 - (UnityEngine.Mathf.Clamp(this.distanceToGround, (float) 0, this.groundEffectDistance) / this.groundEffectDistance)) * this.groundEffectBoost;
+        this.torqueBoost = (1 - (UnityEngine.Mathf.Clamp(this.distanceToGround, 0, this.groundEffectDistance) / this.groundEffectDistance)) * this.groundEffectBoost;
         // Turning is disabled on the ground. With turnSpeedDistance 1, full turnSpeed is reached
         // at 1.4 units high.
-        this.turnSpeedResult = UnityEngine.Mathf.Clamp(this.distanceToGround - (0.4f / this.turnSpeedDistance), (float) 0, (float) 1) * this.turnSpeed;
+        this.turnSpeedResult = UnityEngine.Mathf.Clamp(this.distanceToGround - (0.4f / this.turnSpeedDistance), 0, 1) * this.turnSpeed;
         if (this.ezFlight) {
             // 0.0085 scales 45 degrees of input to about 0.38, close to the quaternion z of a 45
             // degree roll.
@@ -112,7 +112,7 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
             angular.z = angularZ;
             this.rigidbody.angularVelocity = angular;
         }
-        this.targetVelocity = new UnityEngine.Vector3((float) 0, (float) 0, (float) 0);
+        this.targetVelocity = new UnityEngine.Vector3(0, 0, 0);
         // Lift along the body's up direction: a tilt to positive Z sends the force towards
         // negative X.
         this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(this.transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
@@ -121,13 +121,13 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
         // Above maxSpeed on X, this force removes the excess in one 0.02 second step; below it, it
         // is clamped to 0.
         this.forceOver.x = ((UnityEngine.Mathf.Sqrt(this.velocity.x * this.velocity.x) - this.maxSpeed) / 0.02f) * this.rigidbody.mass;
-        this.forceOver.x = UnityEngine.Mathf.Clamp(this.forceOver.x, (float) 0, (float) 1000000);
+        this.forceOver.x = UnityEngine.Mathf.Clamp(this.forceOver.x, 0, 1000000);
         // Clamping velocity to -1..1 gives the sign, so the force opposes motion and fades near
         // zero speed.
-        this.forceOver.x = this.forceOver.x * UnityEngine.Mathf.Clamp(this.velocity.x, (float) (-1), (float) 1);
+        this.forceOver.x = this.forceOver.x * UnityEngine.Mathf.Clamp(this.velocity.x, -1, 1);
         this.forceOver.y = ((UnityEngine.Mathf.Sqrt(this.velocity.y * this.velocity.y) - this.maxSpeed) / 0.02f) * this.rigidbody.mass;
-        this.forceOver.y = UnityEngine.Mathf.Clamp(this.forceOver.y, (float) 0, (float) 1000000);
-        this.forceOver.y = this.forceOver.y * UnityEngine.Mathf.Clamp(this.velocity.y, (float) (-1), (float) 1);
+        this.forceOver.y = UnityEngine.Mathf.Clamp(this.forceOver.y, 0, 1000000);
+        this.forceOver.y = this.forceOver.y * UnityEngine.Mathf.Clamp(this.velocity.y, -1, 1);
         this.forceAdded = this.targetVelocity;
         this.forceAdded.x = this.forceAdded.x - this.forceOver.x;
         // Gravity force is gravity times mass, 19.98 per unit of mass by default.
@@ -143,6 +143,6 @@ public class RigidbodyControls_Helicopter : UnityEngine.MonoBehaviour {
         rotation.y = 0;
         this.transform.rotation = rotation;
         this.rigidbody.AddForce(this.forceAdded);
-        this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, new UnityEngine.Vector3(this.transform.position.x, this.transform.position.y, (float) 0), (float) 1);
+        this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, new UnityEngine.Vector3(this.transform.position.x, this.transform.position.y, 0), 1);
     }
 }

@@ -59,7 +59,7 @@ public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
         this.velocity = UnityEngine.Vector3.zero;
         this.forceOver = UnityEngine.Vector3.zero;
         this.forceAdded = UnityEngine.Vector3.zero;
-        this.down = UnityEngine.Vector3.up * ((float) (-1));
+        this.down = UnityEngine.Vector3.up * -1;
     }
 
     public virtual void Awake() => this.rigidbody.useGravity = false;
@@ -73,7 +73,7 @@ public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
         // boost.
         float groundDistance = this.groundEffectDistance;
         if (UnityEngine.Physics.Raycast(this.transform.position, -UnityEngine.Vector3.up, out hit, 100f)) groundDistance = hit.distance;
-        this.torqueBoost = (1 - (UnityEngine.Mathf.Clamp(groundDistance, (float) 0, this.groundEffectDistance) / this.groundEffectDistance)) * this.groundEffectBoost;
+        this.torqueBoost = (1 - (UnityEngine.Mathf.Clamp(groundDistance, 0, this.groundEffectDistance) / this.groundEffectDistance)) * this.groundEffectBoost;
         this.targetRotation = UnityEngine.Input.GetAxis("Horizontal") * this.maxRotation * 0.0085f;
         this.targetRotation = (this.targetRotation - this.transform.rotation.z) * 10;
         // The limit is turnSpeed, so turning works even on the ground.
@@ -83,16 +83,16 @@ public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
         this.rigidbody.angularVelocity = angular;
         // Logs the roll rate on every physics step.
         UnityEngine.MonoBehaviour.print(this.rigidbody.angularVelocity.z);
-        this.targetVelocity = new UnityEngine.Vector3((float) 0, (float) 0, (float) 0);
+        this.targetVelocity = new UnityEngine.Vector3(0, 0, 0);
         this.targetVelocity.x = (this.currentThrottle * -1 * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Sin(this.transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
         this.targetVelocity.y = (this.currentThrottle * (this.torque + this.torqueBoost)) * UnityEngine.Mathf.Cos(this.transform.eulerAngles.z / UnityEngine.Mathf.Rad2Deg);
         this.velocity = this.rigidbody.velocity;
         this.forceOver.x = ((UnityEngine.Mathf.Sqrt(this.velocity.x * this.velocity.x) - this.maxSpeed) / 0.02f) * this.rigidbody.mass;
-        this.forceOver.x = UnityEngine.Mathf.Clamp(this.forceOver.x, (float) 0, (float) 1000000);
-        this.forceOver.x = this.forceOver.x * UnityEngine.Mathf.Clamp(this.velocity.x, (float) (-1), (float) 1);
+        this.forceOver.x = UnityEngine.Mathf.Clamp(this.forceOver.x, 0, 1000000);
+        this.forceOver.x = this.forceOver.x * UnityEngine.Mathf.Clamp(this.velocity.x, -1, 1);
         this.forceOver.y = ((UnityEngine.Mathf.Sqrt(this.velocity.y * this.velocity.y) - this.maxSpeed) / 0.02f) * this.rigidbody.mass;
-        this.forceOver.y = UnityEngine.Mathf.Clamp(this.forceOver.y, (float) 0, (float) 1000000);
-        this.forceOver.y = this.forceOver.y * UnityEngine.Mathf.Clamp(this.velocity.y, (float) (-1), (float) 1);
+        this.forceOver.y = UnityEngine.Mathf.Clamp(this.forceOver.y, 0, 1000000);
+        this.forceOver.y = this.forceOver.y * UnityEngine.Mathf.Clamp(this.velocity.y, -1, 1);
         this.forceAdded = this.targetVelocity;
         this.forceAdded.x = this.forceAdded.x - this.forceOver.x;
         this.forceAdded.y = (this.forceAdded.y + ((-this.gravity) * this.rigidbody.mass)) - this.forceOver.y;
@@ -104,6 +104,6 @@ public class RigidbodyControls_Helicopter_EZFly : UnityEngine.MonoBehaviour {
         rotation.y = 0;
         this.transform.rotation = rotation;
         this.rigidbody.AddForce(this.forceAdded);
-        this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, new UnityEngine.Vector3(this.transform.position.x, this.transform.position.y, (float) 0), (float) 1);
+        this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, new UnityEngine.Vector3(this.transform.position.x, this.transform.position.y, 0), 1);
     }
 }

@@ -32,7 +32,7 @@ public class TargetedTextUpdate_Buy : MonoBehaviour
 		object price = RuntimeServices.InvokeBinaryOperator("op_Subtraction", cost, discount);
 		// The clamp keeps the price at 25 or more. For example, 100 - 90 gives 10, which is shown
 		// as "$ 25".
-		object text = RuntimeServices.op_Addition("$ ", (object)Mathf.Clamp(RuntimeServices.UnboxSingle(price), 25.0f, Mathf.Infinity));
+		object text = RuntimeServices.op_Addition("$ ", Mathf.Clamp(RuntimeServices.UnboxSingle(price), 25.0f, Mathf.Infinity));
 		Component spriteText = gameObject.GetComponent(typeof(SpriteText));
 		RuntimeServices.SetProperty(spriteText, "Text", text);
 	}

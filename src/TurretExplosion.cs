@@ -37,7 +37,7 @@ public class TurretExplosion : MonoBehaviour
 		{
 			Collider h = enumerator[i];
 			Vector3 closestPoint = h.ClosestPointOnBounds(explosionPosition);
-			System.Single distance = Vector3.Distance(closestPoint, explosionPosition);
+			float distance = Vector3.Distance(closestPoint, explosionPosition);
 			// Distance is measured to the nearest point of the collider's bounds, not its center.
 			// Example: radius 5, distance 2, damage 100, upgrade 20, rate 1 gives (1 - 0.4) * 120
 			// = 72.

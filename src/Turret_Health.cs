@@ -53,11 +53,11 @@ public class Turret_Health : MonoBehaviour
 	{
 		if (upgrades == null)
 		{
-			upgrades = GameObject.Find((string)"Upgrades");
+			upgrades = GameObject.Find("Upgrades");
 		}
 		if (logic == null)
 		{
-			logic = GameObject.Find((string)"GameLogic");
+			logic = GameObject.Find("GameLogic");
 		}
 		// Both upgrade values are read by property name at run time; renaming the field on
 		// Upgrades fails only when a turret wakes, not at compile time.
@@ -94,15 +94,15 @@ public class Turret_Health : MonoBehaviour
 			}
 			// Detonation goes through BroadcastMessage after the delay, so any component on this
 			// object or its children with a Detonate method also runs then.
-			Invoke((string)"DelayedDetonate", detonationDelay);
+			Invoke("DelayedDetonate", detonationDelay);
 		}
 	}
 
 	public virtual void SpawnDamageText(float damage)
 	{
-		UnityEngine.Object obj = UnityEngine.Object.Instantiate((UnityEngine.Object)textDamage, numberSpawnLocation.position, numberRot);
-		object obj2 = RuntimeServices.Invoke(obj, (string)"GetComponent", new object[1] { typeof(SpriteText) });
-		RuntimeServices.SetProperty(obj2, (string)"Text", RuntimeServices.op_Addition(string.Empty, (object)damage));
+		UnityEngine.Object obj = UnityEngine.Object.Instantiate(textDamage, numberSpawnLocation.position, numberRot);
+		object obj2 = RuntimeServices.Invoke(obj, "GetComponent", new object[1] { typeof(SpriteText) });
+		RuntimeServices.SetProperty(obj2, "Text", RuntimeServices.op_Addition(string.Empty, damage));
 	}
 
 	public virtual void Update()
@@ -125,43 +125,43 @@ public class Turret_Health : MonoBehaviour
 
 	public virtual void DelayedDetonate()
 	{
-		BroadcastMessage((string)"Detonate");
+		BroadcastMessage("Detonate");
 	}
 
 	public virtual void Detonate()
 	{
 		UnityEngine.Object obj = logic.GetComponent(typeof(Logic_GUI));
-		object property = UnityRuntimeServices.GetProperty(logic.GetComponent(typeof(Logic_GUI)), (string)"turrets");
+		object property = UnityRuntimeServices.GetProperty(logic.GetComponent(typeof(Logic_GUI)), "turrets");
 		// Decrements the turret count kept on Logic_GUI; it must run exactly once per turret,
 		// which the dead-check in ApplyDamage ensures.
-		RuntimeServices.SetProperty(obj, (string)"turrets", RuntimeServices.InvokeBinaryOperator((string)"op_Subtraction", property, (object)1));
+		RuntimeServices.SetProperty(obj, "turrets", RuntimeServices.InvokeBinaryOperator("op_Subtraction", property, 1));
 		if (explosion != null)
 		{
-			UnityEngine.Object.Instantiate((UnityEngine.Object)explosion, transform.position, new Quaternion(0f, 0f, 0f, 0f));
+			UnityEngine.Object.Instantiate(explosion, transform.position, new Quaternion(0f, 0f, 0f, 0f));
 		}
 		// Each wreck inherits this body's linear and angular velocity so debris continues the
 		// turret's motion.
 		if (deadReplacement != null)
 		{
-			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement, transform.position, transform.rotation);
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate(deadReplacement, transform.position, transform.rotation);
 			clone.rigidbody.velocity = rigidbody.velocity;
 			clone.angularVelocity = rigidbody.angularVelocity;
 		}
 		if (deadReplacement2 != null)
 		{
-			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement2, transform.position, transform.rotation);
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate(deadReplacement2, transform.position, transform.rotation);
 			clone.rigidbody.velocity = rigidbody.velocity;
 			clone.angularVelocity = rigidbody.angularVelocity;
 		}
 		if (deadReplacement3 != null)
 		{
-			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate((UnityEngine.Object)deadReplacement3, transform.position, transform.rotation);
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate(deadReplacement3, transform.position, transform.rotation);
 			clone.rigidbody.velocity = rigidbody.velocity;
 			clone.angularVelocity = rigidbody.angularVelocity;
 		}
 		if (deathPointer != null)
 		{
-			UnityEngine.Object.Instantiate((UnityEngine.Object)deathPointer, transform.position, zeroRot);
+			UnityEngine.Object.Instantiate(deathPointer, transform.position, zeroRot);
 		}
 		// The emitter is stopped and unparented so particles already alive are not destroyed with
 		// the turret.
@@ -171,6 +171,6 @@ public class Turret_Health : MonoBehaviour
 			((ParticleEmitter)obj2).emit = false;
 			((Component)obj2).transform.parent = null;
 		}
-		UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+		UnityEngine.Object.Destroy(gameObject);
 	}
 }

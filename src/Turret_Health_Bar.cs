@@ -15,7 +15,7 @@ public class Turret_Health_Bar : MonoBehaviour
 	public virtual void Update()
 	{
 		UnityEngine.Object obj = gameObject.GetComponent(typeof(UIProgressBar));
-		object property = UnityRuntimeServices.GetProperty(rootObject.GetComponent(typeof(Turret_Health)), (string)"hitPointPercent");
-		RuntimeServices.SetProperty(obj, (string)"Value", property);
+		object property = UnityRuntimeServices.GetProperty(rootObject.GetComponent(typeof(Turret_Health)), "hitPointPercent");
+		RuntimeServices.SetProperty(obj, "Value", property);
 	}
 }

@@ -30,7 +30,7 @@ public class Turret_ParticleDamage : MonoBehaviour
 	{
 		if (upgrades == null)
 		{
-			upgrades = GameObject.Find((string)"Upgrades");
+			upgrades = GameObject.Find("Upgrades");
 		}
 		// The emitter's own settings become the base values, overriding the field defaults; only
 		// baseSpeed keeps its inspector value.
@@ -38,13 +38,13 @@ public class Turret_ParticleDamage : MonoBehaviour
 		baseFireRate = gameObject.GetComponent<ParticleEmitter>().maxEmission;
 		float num = baseSpeed;
 		object component = gameObject.GetComponent(typeof(ParticleEmitter));
-		object property = UnityRuntimeServices.GetProperty(component, (string)"localVelocity");
-		RuntimeServices.SetProperty(property, (string)"z", num);
+		object property = UnityRuntimeServices.GetProperty(component, "localVelocity");
+		RuntimeServices.SetProperty(property, "z", num);
 		// localVelocity is a struct, so the changed copy has to be written back to the emitter for
 		// the edit to take effect.
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 		{
-			new UnityRuntimeServices.MemberValueTypeChange(component, (string)"localVelocity", property)
+			new UnityRuntimeServices.MemberValueTypeChange(component, "localVelocity", property)
 		});
 		// Can be called again later to apply newly bought upgrades; it always starts from the
 		// stored base values, so repeated calls do not compound.
@@ -53,39 +53,39 @@ public class Turret_ParticleDamage : MonoBehaviour
 
 	public virtual void UpdateUpgrades()
 	{
-		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretDamage");
+		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretDamage");
 		upgradeDamage = RuntimeServices.UnboxSingle(obj);
-		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRange");
+		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRange");
 		upgradeFireRange = RuntimeServices.UnboxSingle(obj2);
-		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRate");
+		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRate");
 		upgradeFireRate = RuntimeServices.UnboxSingle(obj3);
 		// Each range point narrows spread by 0.1 and adds 0.1 speed: a range of 20 gives 6 - 2 = 4
 		// spread and 35 + 2 = 37 speed.
 		float num = baseSpread - upgradeFireRange * 0.1f;
 		object component = gameObject.GetComponent(typeof(ParticleEmitter));
-		object property = UnityRuntimeServices.GetProperty(component, (string)"rndVelocity");
-		RuntimeServices.SetProperty(property, (string)"y", num);
+		object property = UnityRuntimeServices.GetProperty(component, "rndVelocity");
+		RuntimeServices.SetProperty(property, "y", num);
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 		{
-			new UnityRuntimeServices.MemberValueTypeChange(component, (string)"rndVelocity", property)
+			new UnityRuntimeServices.MemberValueTypeChange(component, "rndVelocity", property)
 		});
 		float num2 = baseSpeed + upgradeFireRange * 0.1f;
 		object component2 = gameObject.GetComponent(typeof(ParticleEmitter));
-		object property2 = UnityRuntimeServices.GetProperty(component2, (string)"localVelocity");
-		RuntimeServices.SetProperty(property2, (string)"z", num2);
+		object property2 = UnityRuntimeServices.GetProperty(component2, "localVelocity");
+		RuntimeServices.SetProperty(property2, "z", num2);
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 		{
-			new UnityRuntimeServices.MemberValueTypeChange(component2, (string)"localVelocity", property2)
+			new UnityRuntimeServices.MemberValueTypeChange(component2, "localVelocity", property2)
 		});
 		// Min and max are set equal so the emission rate is fixed at base plus upgrade.
-		RuntimeServices.SetProperty(gameObject.GetComponent(typeof(ParticleEmitter)), (string)"minEmission", baseFireRate + upgradeFireRate);
-		RuntimeServices.SetProperty(gameObject.GetComponent(typeof(ParticleEmitter)), (string)"maxEmission", baseFireRate + upgradeFireRate);
+		RuntimeServices.SetProperty(gameObject.GetComponent(typeof(ParticleEmitter)), "minEmission", baseFireRate + upgradeFireRate);
+		RuntimeServices.SetProperty(gameObject.GetComponent(typeof(ParticleEmitter)), "maxEmission", baseFireRate + upgradeFireRate);
 	}
 
 	public virtual void OnParticleCollision(GameObject col)
 	{
 		// Upgrade damage is added per particle hit; receivers lacking ApplyDamage are skipped
 		// silently.
-		col.BroadcastMessage((string)"ApplyDamage", damage + upgradeDamage, SendMessageOptions.DontRequireReceiver);
+		col.BroadcastMessage("ApplyDamage", damage + upgradeDamage, SendMessageOptions.DontRequireReceiver);
 	}
 }

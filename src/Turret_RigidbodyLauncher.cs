@@ -34,13 +34,13 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 	{
 		if (upgrades == null)
 		{
-			upgrades = GameObject.Find((string)"Upgrades");
+			upgrades = GameObject.Find("Upgrades");
 		}
-		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretDamage");
+		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretDamage");
 		damageUpgrade = RuntimeServices.UnboxSingle(obj);
-		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRate");
+		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRate");
 		fireRateUpgrade = RuntimeServices.UnboxSingle(obj2);
-		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRange");
+		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRange");
 		fireRangeUpgrade = RuntimeServices.UnboxSingle(obj3);
 	}
 
@@ -55,7 +55,7 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 				PlayAudioClip(clip, transform.position, 0.3f);
 				lastShot = Time.time;
 			}
-			Turret_RigidbodyShotDamage turret_RigidbodyShotDamage = (Turret_RigidbodyShotDamage)UnityEngine.Object.Instantiate((UnityEngine.Object)projectile, transform.position, transform.rotation);
+			Turret_RigidbodyShotDamage turret_RigidbodyShotDamage = (Turret_RigidbodyShotDamage)UnityEngine.Object.Instantiate(projectile, transform.position, transform.rotation);
 			// The shot is given the upgrade value here because it never reads Upgrades itself.
 			turret_RigidbodyShotDamage.damageUpgrade = damageUpgrade;
 			turret_RigidbodyShotDamage.rigidbody.velocity = transform.TransformDirection(new Vector3(0f, 0f, initialSpeed + 0.1f * fireRangeUpgrade));
@@ -71,7 +71,7 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 	/// </summary>
 	public virtual AudioSource PlayAudioClip(AudioClip clip, Vector3 position, float volume)
 	{
-		GameObject go = new GameObject((string)"One shot audio");
+		GameObject go = new GameObject("One shot audio");
 		go.transform.position = position;
 		AudioSource audioSource = (AudioSource)go.AddComponent(typeof(AudioSource));
 		audioSource.clip = clip;
@@ -79,7 +79,7 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 		audioSource.minDistance = 55f;
 		audioSource.pitch = clipPitch;
 		audioSource.Play();
-		UnityEngine.Object.Destroy((UnityEngine.Object)go, clip.length / clipPitch);
+		UnityEngine.Object.Destroy(go, clip.length / clipPitch);
 		return audioSource;
 	}
 }

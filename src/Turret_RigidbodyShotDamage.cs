@@ -16,7 +16,7 @@ public class Turret_RigidbodyShotDamage : MonoBehaviour
 	/// </summary>
 	public virtual void OnCollisionEnter(Collision col)
 	{
-		UnityRuntimeServices.Invoke(col.gameObject, (string)"BroadcastMessage", new object[3] { (string)"ApplyDamage", damage + damageUpgrade, SendMessageOptions.DontRequireReceiver }, typeof(MonoBehaviour));
-		BroadcastMessage((string)"ApplyDamage", selfDamage, SendMessageOptions.DontRequireReceiver);
+		UnityRuntimeServices.Invoke(col.gameObject, "BroadcastMessage", new object[3] { "ApplyDamage", damage + damageUpgrade, SendMessageOptions.DontRequireReceiver }, typeof(MonoBehaviour));
+		BroadcastMessage("ApplyDamage", selfDamage, SendMessageOptions.DontRequireReceiver);
 	}
 }

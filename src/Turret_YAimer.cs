@@ -56,9 +56,9 @@ public class Turret_YAimer : MonoBehaviour
 	{
 		if (upgrades == null)
 		{
-			upgrades = GameObject.Find((string)"Upgrades");
+			upgrades = GameObject.Find("Upgrades");
 		}
-		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), (string)"turretFireRange");
+		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRange");
 		fireRangeUpgrade = RuntimeServices.UnboxSingle(obj);
 		// Range upgrades raise the assumed projectile speed by the same 0.1 per point the
 		// launchers use, keeping aim and shot consistent.
@@ -67,9 +67,9 @@ public class Turret_YAimer : MonoBehaviour
 
 	public virtual void Start()
 	{
-		if (target == null && GameObject.FindWithTag((string)"Enemy") != null)
+		if (target == null && GameObject.FindWithTag("Enemy") != null)
 		{
-			target = GameObject.FindWithTag((string)"Enemy").transform;
+			target = GameObject.FindWithTag("Enemy").transform;
 		}
 	}
 
@@ -86,8 +86,8 @@ public class Turret_YAimer : MonoBehaviour
 				return;
 			}
 			target = closestEnemy.transform;
-			BroadcastMessage((string)"TargetEnemy", target, SendMessageOptions.DontRequireReceiver);
-			SendMessageUpwards((string)"AquireTarget", target, SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage("TargetEnemy", target, SendMessageOptions.DontRequireReceiver);
+			SendMessageUpwards("AquireTarget", target, SendMessageOptions.DontRequireReceiver);
 		}
 		CanSeeTarget();
 		if (optionalLob && !targetVisible)
@@ -104,11 +104,11 @@ public class Turret_YAimer : MonoBehaviour
 		// lobbing, or when sight is not required.
 		if ((!(vector.magnitude >= shootRange + fireRangeUpgrade) && targetVisible == flag) || (!(vector.magnitude >= shootRange + fireRangeUpgrade) && lob == flag) || (!(vector.magnitude >= shootRange + fireRangeUpgrade) && !needToSee))
 		{
-			BroadcastMessage((string)"Fire", SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		}
 		else
 		{
-			BroadcastMessage((string)"StopFire", SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage("StopFire", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -132,8 +132,8 @@ public class Turret_YAimer : MonoBehaviour
 
 	public virtual GameObject FindClosestEnemy()
 	{
-		GameObject[] array = (GameObject[])null;
-		array = GameObject.FindGameObjectsWithTag((string)"Enemy");
+		GameObject[] array = null;
+		array = GameObject.FindGameObjectsWithTag("Enemy");
 		GameObject result = null;
 		float num = float.PositiveInfinity;
 		Vector3 position = transform.position;
@@ -155,7 +155,7 @@ public class Turret_YAimer : MonoBehaviour
 
 	public virtual void Shoot()
 	{
-		BroadcastMessage((string)"Fire");
+		BroadcastMessage("Fire");
 	}
 
 	public virtual void RotateTowards(Vector3 position)
@@ -163,7 +163,7 @@ public class Turret_YAimer : MonoBehaviour
 		compensatedPosition = transform.position;
 		compensatedPosition.x = transform.position.x + barrelCompensationX;
 		compensatedPosition.y = transform.position.y + barrelCompensationY;
-		SendMessage((string)"TargetAquired", 0f, SendMessageOptions.DontRequireReceiver);
+		SendMessage("TargetAquired", 0f, SendMessageOptions.DontRequireReceiver);
 		Vector3 vector = position - compensatedPosition;
 		float num = Mathf.Sqrt(vector.magnitude * vector.magnitude) / projectileSpeed;
 		if (!(vector.magnitude < 0.1f))
@@ -205,11 +205,11 @@ public class Turret_YAimer : MonoBehaviour
 				// return.
 				if (num2 > 90f || !(num2 >= -90f))
 				{
-					SendMessageUpwards((string)"Flip", SendMessageOptions.DontRequireReceiver);
+					SendMessageUpwards("Flip", SendMessageOptions.DontRequireReceiver);
 				}
 				else
 				{
-					SendMessageUpwards((string)"Return", SendMessageOptions.DontRequireReceiver);
+					SendMessageUpwards("Return", SendMessageOptions.DontRequireReceiver);
 				}
 				if (!(num2 > -360f))
 				{

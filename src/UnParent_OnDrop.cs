@@ -13,13 +13,13 @@ public class UnParent_OnDrop : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (Input.GetButton((string)"Jump"))
+		if (Input.GetButton("Jump"))
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)gameObject.GetComponent(typeof(HingeJoint)));
-			gameObject.SendMessage((string)"Activate");
+			UnityEngine.Object.Destroy(gameObject.GetComponent(typeof(HingeJoint)));
+			gameObject.SendMessage("Activate");
 			if (attachedObject != null)
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)attachedObject.GetComponent(typeof(HingeJoint)));
+				UnityEngine.Object.Destroy(attachedObject.GetComponent(typeof(HingeJoint)));
 				attachedObject.transform.parent = null;
 			}
 		}

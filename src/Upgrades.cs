@@ -311,7 +311,7 @@ public class Upgrades:MonoBehaviour
 		// Every priced upgrade follows one pattern: charge the current cost, raise the level,
 		// reprice, recompute the stat, then broadcast. Money must strictly exceed the cost, so a
 		// balance exactly equal to the price buys nothing.
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerCannonDamageCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerCannonDamageCost)
 		{
 			// Money is deducted before the cost is raised, so the player pays the old price and
 			// the new price applies to the next purchase.
@@ -330,7 +330,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerCannonSpread()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerCannonSpreadCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerCannonSpreadCost)
 		{
 			// Each spread level adds 0.25 by default, so four purchases give 1.0.
 			logic.GetComponent<Logic_GUI>().money -= playerCannonSpreadCost;
@@ -343,7 +343,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerCannonFireRate()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerCannonFireRateCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerCannonFireRateCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerCannonFireRateCost;
 			playerCannonFireRateLevel++;
@@ -355,7 +355,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerMaxHealth()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerMaxHealthCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerMaxHealthCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerMaxHealthCost;
 			playerMaxHealthLevel++;
@@ -368,7 +368,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerArmorRating()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerArmorRatingCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerArmorRatingCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerArmorRatingCost;
 			playerArmorRatingLevel++;
@@ -383,7 +383,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerRegenRate()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerRegenRateCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerRegenRateCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerRegenRateCost;
 			playerRegenRateLevel++;
@@ -395,7 +395,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerMissileDamage()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerMissileDamageCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerMissileDamageCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerMissileDamageCost;
 			playerMissileDamageLevel++;
@@ -407,7 +407,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerMissileClipCapacity()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerMissileClipCapacityCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerMissileClipCapacityCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerMissileClipCapacityCost;
 			playerMissileClipCapacityLevel++;
@@ -419,7 +419,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerMissileReloadRate()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerMissileReloadRateCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerMissileReloadRateCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerMissileReloadRateCost;
 			playerMissileReloadRateLevel++;
@@ -431,7 +431,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerMissileGuidance()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerMissileGuidanceCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerMissileGuidanceCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerMissileGuidanceCost;
 			playerMissileGuidanceLevel++;
@@ -443,7 +443,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerTurningSpeed()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerTurningSpeedCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerTurningSpeedCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerTurningSpeedCost;
 			playerTurningSpeedLevel++;
@@ -455,7 +455,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void PlayerTorque()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > playerTorqueCost)
+		if (logic.GetComponent<Logic_GUI>().money > playerTorqueCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= playerTorqueCost;
 			playerTorqueLevel++;
@@ -467,7 +467,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void TurretMaxHealth()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > turretMaxHealthCost)
+		if (logic.GetComponent<Logic_GUI>().money > turretMaxHealthCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= turretMaxHealthCost;
 			turretMaxHealthLevel++;
@@ -479,7 +479,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void TurretDamage()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > turretDamageCost)
+		if (logic.GetComponent<Logic_GUI>().money > turretDamageCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= turretDamageCost;
 			turretDamageLevel++;
@@ -491,7 +491,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void TurretCost()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > turretCostCost)
+		if (logic.GetComponent<Logic_GUI>().money > turretCostCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= turretCostCost;
 			turretCostLevel++;
@@ -505,7 +505,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void TurretFireRate()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > turretFireRateCost)
+		if (logic.GetComponent<Logic_GUI>().money > turretFireRateCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= turretFireRateCost;
 			turretFireRateLevel++;
@@ -517,7 +517,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void TurretFireRange()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > turretFireRangeCost)
+		if (logic.GetComponent<Logic_GUI>().money > turretFireRangeCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= turretFireRangeCost;
 			turretFireRangeLevel++;
@@ -529,7 +529,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void TurretRegenRate()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > turretRegenRateCost)
+		if (logic.GetComponent<Logic_GUI>().money > turretRegenRateCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= turretRegenRateCost;
 			turretRegenRateLevel++;
@@ -541,7 +541,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void BaseHealth()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > baseHealthCost)
+		if (logic.GetComponent<Logic_GUI>().money > baseHealthCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= baseHealthCost;
 			baseHealthLevel++;
@@ -553,7 +553,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void BaseArmor()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > baseArmorCost)
+		if (logic.GetComponent<Logic_GUI>().money > baseArmorCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= baseArmorCost;
 			baseArmorLevel++;
@@ -565,7 +565,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void BaseRepairRate()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > baseRepairRateCost)
+		if (logic.GetComponent<Logic_GUI>().money > baseRepairRateCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= baseRepairRateCost;
 			baseRepairRateLevel++;
@@ -577,7 +577,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void FactoryManufactureSpeed()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > factoryManufactureSpeedCost)
+		if (logic.GetComponent<Logic_GUI>().money > factoryManufactureSpeedCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= factoryManufactureSpeedCost;
 			factoryManufactureSpeedLevel++;
@@ -589,7 +589,7 @@ public class Upgrades:MonoBehaviour
 
 	public virtual void FactoryPileSize()
 	{
-		if ((float)logic.GetComponent<Logic_GUI>().money > factoryPileSizeCost)
+		if (logic.GetComponent<Logic_GUI>().money > factoryPileSizeCost)
 		{
 			logic.GetComponent<Logic_GUI>().money -= factoryPileSizeCost;
 			factoryPileSizeLevel++;
@@ -603,7 +603,7 @@ public class Upgrades:MonoBehaviour
 	{
 		// The factory is a one-time purchase. The flag blocks a second charge even when money
 		// allows it. Its int cost is widened to float for both the check and the subtraction.
-		if ((float)logic.GetComponent<Logic_GUI>().money > (float)factoryCost && !factory)
+		if (logic.GetComponent<Logic_GUI>().money > factoryCost && !factory)
 		{
 			// The factory flag is set before SpawnFactory is called.
 			logic.GetComponent<Logic_GUI>().money -= factoryCost;
@@ -618,7 +618,7 @@ public class Upgrades:MonoBehaviour
 	{
 		// This is a one-time unlock with a fixed price. Unlike the leveled upgrades, the cost is
 		// not raised after buying.
-		if ((float)logic.GetComponent<Logic_GUI>().money > player3DFlightCost && !player3DFlight)
+		if (logic.GetComponent<Logic_GUI>().money > player3DFlightCost && !player3DFlight)
 		{
 			logic.GetComponent<Logic_GUI>().money -= player3DFlightCost;
 			player3DFlight = true;
