@@ -45,16 +45,16 @@ public class AutoLevel : MonoBehaviour
 		// impactTime refreshes while higher than 2, so leveling switches off only after setupTime
 		// seconds within 2 units, with no collision.
 		if (!(distanceToGround <= 2)) {
-			impactTime = global::UnityEngine.Time.time;
+			impactTime = Time.time;
 		}
-		if (!(global::UnityEngine.Time.time <= impactTime + setupTime) && !(distanceToGround >= 2)) {
+		if (!(Time.time <= impactTime + setupTime) && !(distanceToGround >= 2)) {
 			autoActive = false;
 		}
 	}
 	
 	public virtual void OnCollisionEnter ()
 	{
-		impactTime = global::UnityEngine.Time.time;
+		impactTime = Time.time;
 	}
 	
 	public virtual void Main ()

@@ -43,9 +43,9 @@ public class Base_Health : MonoBehaviour
 	{
 		// Heals regenUpgrade at most once a second, only while below the upgraded maximum and with
 		// positive regen.
-		if (((!(global::UnityEngine.Time.time <= lastRepair + 1) && !(hitPoints >= maxHitPoints + healthUpgrade)) && !(regenUpgrade <= 0))) {
+		if (((!(Time.time <= lastRepair + 1) && !(hitPoints >= maxHitPoints + healthUpgrade)) && !(regenUpgrade <= 0))) {
 			ApplyHeal(regenUpgrade);
-			lastRepair = global::UnityEngine.Time.time;
+			lastRepair = Time.time;
 		}
 	}
 	

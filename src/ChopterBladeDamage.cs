@@ -24,9 +24,9 @@ public class ChopterBladeDamage : MonoBehaviour
 	{
 		// Staying contact hits at most every damgeDelay (0.1 s), shared across all Enemy
 		// colliders. Entering always hits and leaves the timer as it is.
-		if (!(global::UnityEngine.Time.time <= lastDamage + damgeDelay) && col.tag == "Enemy") {
+		if (!(Time.time <= lastDamage + damgeDelay) && col.tag == "Enemy") {
 			col.gameObject.BroadcastMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
-			lastDamage = global::UnityEngine.Time.time;
+			lastDamage = Time.time;
 		}
 	}
 	

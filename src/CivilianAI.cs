@@ -46,9 +46,9 @@ public class CivilianAI : MonoBehaviour
 	{
 		// Picks a new goal at most every checkForNewTargetPeriod seconds (1.5 by default) and
 		// sends it to children as AquireTarget.
-		if (!(global::UnityEngine.Time.time <= lastSearch + checkForNewTargetPeriod)) {
+		if (!(Time.time <= lastSearch + checkForNewTargetPeriod)) {
 			FindPlayerTarget();
-			lastSearch = global::UnityEngine.Time.time;
+			lastSearch = Time.time;
 			BroadcastMessage("AquireTarget", goal, SendMessageOptions.DontRequireReceiver);
 		}
 		CharacterController controller = ((CharacterController)(GetComponent(typeof(CharacterController))));
@@ -67,8 +67,8 @@ public class CivilianAI : MonoBehaviour
 			}
 		}
 		// Gravity also builds while airborne; moveDirection is reset only when grounded.
-		moveDirection.y = moveDirection.y - (gravity * global::UnityEngine.Time.deltaTime);
-		controller.Move(moveDirection * global::UnityEngine.Time.deltaTime);
+		moveDirection.y = moveDirection.y - (gravity * Time.deltaTime);
+		controller.Move(moveDirection * Time.deltaTime);
 	}
 	
 	public virtual void FindPlayerTarget ()

@@ -58,8 +58,8 @@ public class CivilianChopperAI : MonoBehaviour
 			}
 		}
 		// Gravity builds while airborne and is reset only when grounded.
-		moveDirection.y = moveDirection.y - (gravity * global::UnityEngine.Time.deltaTime);
-		controller.Move(moveDirection * global::UnityEngine.Time.deltaTime);
+		moveDirection.y = moveDirection.y - (gravity * Time.deltaTime);
+		controller.Move(moveDirection * Time.deltaTime);
 	}
 	
 	public virtual void OnTriggerEnter (Collider col)

@@ -38,9 +38,9 @@ public class CivilianSpawner : MonoBehaviour
 	{
 		// Releases one civilian per civilianSpawnTime while the Player stays inside, until
 		// totalCivilians reaches 0.
-		if ((other.gameObject.tag == "Player" && !(global::UnityEngine.Time.time <= lastCivilianSpawn)) && totalCivilians > 0) {
+		if ((other.gameObject.tag == "Player" && !(Time.time <= lastCivilianSpawn)) && totalCivilians > 0) {
 			UnityEngine.Object.Instantiate(civilianPrefab, spawnPosition.position, spawnPosition.rotation);
-			lastCivilianSpawn = global::UnityEngine.Time.time + civilianSpawnTime;
+			lastCivilianSpawn = Time.time + civilianSpawnTime;
 			totalCivilians = checked(totalCivilians - 1);
 		}
 	}

@@ -44,9 +44,9 @@ public class CiviliansOnBoard : MonoBehaviour
 	{
 		// Drops one civilian per civilianSpawnTime while resting on a HeliPad. lastCivilianSpawn
 		// holds the next allowed time, not the last one.
-		if (RuntimeServices.EqualityOperator(col.gameObject.tag, "HeliPad") == true && !(global::UnityEngine.Time.time <= lastCivilianSpawn) && civiliansOnBoard > 0) {
+		if (RuntimeServices.EqualityOperator(col.gameObject.tag, "HeliPad") == true && !(Time.time <= lastCivilianSpawn) && civiliansOnBoard > 0) {
 			UnityEngine.Object.Instantiate(civilianPrefab, spawnPosition.position, zeroRot);
-			lastCivilianSpawn = global::UnityEngine.Time.time + civilianSpawnTime;
+			lastCivilianSpawn = Time.time + civilianSpawnTime;
 			civiliansOnBoard = checked(civiliansOnBoard - 1);
 			civilianCounter.Text = RuntimeServices.op_Addition("x ", civiliansOnBoard);
 		}

@@ -61,8 +61,8 @@ public class Turret_Health : MonoBehaviour
 		}
 		// Both upgrade values are read by property name at run time; renaming the field on
 		// Upgrades fails only when a turret wakes, not at compile time.
-		healthUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretMaxHealth"));
-		regenUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretRegenRate"));
+		healthUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretMaxHealth"));
+		regenUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretRegenRate"));
 		hitPoints = maxHitPoints + healthUpgrade;
 		// Kept as the divisor for hitPointPercent, so the bar shows 1 at full upgraded health:
 		// with 100 base and 50 upgrade, 75 left gives 0.5.

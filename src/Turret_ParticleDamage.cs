@@ -53,11 +53,11 @@ public class Turret_ParticleDamage : MonoBehaviour
 
 	public virtual void UpdateUpgrades()
 	{
-		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretDamage");
+		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretDamage");
 		upgradeDamage = RuntimeServices.UnboxSingle(obj);
-		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRange");
+		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRange");
 		upgradeFireRange = RuntimeServices.UnboxSingle(obj2);
-		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRate");
+		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRate");
 		upgradeFireRate = RuntimeServices.UnboxSingle(obj3);
 		// Each range point narrows spread by 0.1 and adds 0.1 speed: a range of 20 gives 6 - 2 = 4
 		// spread and 35 + 2 = 37 speed.

@@ -36,11 +36,11 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 		{
 			upgrades = GameObject.Find("Upgrades");
 		}
-		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretDamage");
+		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretDamage");
 		damageUpgrade = RuntimeServices.UnboxSingle(obj);
-		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRate");
+		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRate");
 		fireRateUpgrade = RuntimeServices.UnboxSingle(obj2);
-		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(global::Upgrades)), "turretFireRange");
+		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRange");
 		fireRangeUpgrade = RuntimeServices.UnboxSingle(obj3);
 	}
 
