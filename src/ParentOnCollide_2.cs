@@ -30,33 +30,28 @@ public class ParentOnCollide_2 : MonoBehaviour
                 gameObject.AddComponent(typeof(CharacterJoint));
             RuntimeServices.SetProperty(gameObject.GetComponent(typeof(CharacterJoint)), "connectedBody", UnityRuntimeServices.GetProperty(other.gameObject, "rigidbody"));
 
-            int a = 0;
-
             // axis and swingAxis are value types, so each edit is written back through
             // PropagateValueTypeChanges; without it the change stays on a copy. Result: axis x=0,
             // z=1; swingAxis y=1, z=0.
-            var b = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
-            var g = UnityRuntimeServices.GetProperty(b, "axis");
-            RuntimeServices.SetProperty(g, "x", a);
-            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(b, "axis", g) });
-            int r = 1;
+            var joint = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
+            var axis = UnityRuntimeServices.GetProperty(joint, "axis");
+            RuntimeServices.SetProperty(axis, "x", 0);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(joint, "axis", axis) });
 
-            var x = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
-            var y = UnityRuntimeServices.GetProperty(x, "axis");
-            RuntimeServices.SetProperty(y, "z", r);
-            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(x, "axis", y) });
-            int z = 1;
+            joint = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
+            axis = UnityRuntimeServices.GetProperty(joint, "axis");
+            RuntimeServices.SetProperty(axis, "z", 1);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(joint, "axis", axis) });
 
-            var @as = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
-            var by = UnityRuntimeServices.GetProperty(@as, "swingAxis");
-            RuntimeServices.SetProperty(by, "y", z);
-            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(@as, "swingAxis", by) });
-            int cf = 0;
+            joint = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
+            var swingAxis = UnityRuntimeServices.GetProperty(joint, "swingAxis");
+            RuntimeServices.SetProperty(swingAxis, "y", 1);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(joint, "swingAxis", swingAxis) });
 
-            var cg = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
-            var ch = UnityRuntimeServices.GetProperty(cg, "swingAxis");
-            RuntimeServices.SetProperty(ch, "z", cf);
-            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(cg, "swingAxis", ch) });
+            joint = (CharacterJoint)gameObject.GetComponent(typeof(CharacterJoint));
+            swingAxis = UnityRuntimeServices.GetProperty(joint, "swingAxis");
+            RuntimeServices.SetProperty(swingAxis, "z", 0);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(joint, "swingAxis", swingAxis) });
         }
     }
 

@@ -24,15 +24,15 @@ public class ParentOnCollide_Fixed_Backup : MonoBehaviour
         {
             // Moving before jointing makes the joint hold the object at the attach pose rather
             // than where it struck.
-            Vector3 a = attachPosition.position;
-            var b = UnityRuntimeServices.GetProperty(other.gameObject, "transform");
-            RuntimeServices.SetProperty(b, "position", a);
-            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(other.gameObject, "transform", b) });
+            Vector3 position = attachPosition.position;
+            var otherTransform = UnityRuntimeServices.GetProperty(other.gameObject, "transform");
+            RuntimeServices.SetProperty(otherTransform, "position", position);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(other.gameObject, "transform", otherTransform) });
             // attachPosition must be assigned; both the position and rotation steps read it.
-            Quaternion g = attachPosition.rotation;
-            var r = UnityRuntimeServices.GetProperty(other.gameObject, "transform");
-            RuntimeServices.SetProperty(r, "rotation", g);
-            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(other.gameObject, "transform", r) });
+            Quaternion rotation = attachPosition.rotation;
+            otherTransform = UnityRuntimeServices.GetProperty(other.gameObject, "transform");
+            RuntimeServices.SetProperty(otherTransform, "rotation", rotation);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(other.gameObject, "transform", otherTransform) });
 
             if (RuntimeServices.EqualityOperator(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(FixedJoint) }), null))
                 UnityRuntimeServices.Invoke(other.gameObject, "AddComponent", new object[] { typeof(FixedJoint) }, typeof(MonoBehaviour));

@@ -26,19 +26,16 @@ public class ParentOnCollide_Hinge : MonoBehaviour
                 UnityRuntimeServices.Invoke(other.gameObject, "AddComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
             RuntimeServices.SetProperty(RuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }), "connectedBody", gameObject.rigidbody);
 
-            int a = 0;
-
             // Hinge axis set to x=0, z=1; each change is copied back because axis is a value type.
-            var b = (HingeJoint)UnityRuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
-            var g = UnityRuntimeServices.GetProperty(b, "axis");
-            RuntimeServices.SetProperty(g, "x", a);
-            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(b, "axis", g) });
-            int r = 1;
+            var joint = (HingeJoint)UnityRuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
+            var axis = UnityRuntimeServices.GetProperty(joint, "axis");
+            RuntimeServices.SetProperty(axis, "x", 0);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(joint, "axis", axis) });
 
-            var x = (HingeJoint)UnityRuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
-            var y = UnityRuntimeServices.GetProperty(x, "axis");
-            RuntimeServices.SetProperty(y, "z", r);
-            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(x, "axis", y) });
+            joint = (HingeJoint)UnityRuntimeServices.Invoke(other.gameObject, "GetComponent", new object[] { typeof(HingeJoint) }, typeof(MonoBehaviour));
+            axis = UnityRuntimeServices.GetProperty(joint, "axis");
+            RuntimeServices.SetProperty(axis, "z", 1);
+            UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(joint, "axis", axis) });
             // attachedObject is overwritten on each hit, so only the newest object's hinge is
             // removed on Jump.
             attachedObject = (GameObject)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(other.collider, "gameObject"), typeof(GameObject));

@@ -71,8 +71,6 @@ public class PickupBeamTrigger : MonoBehaviour
             PackupMachineGunTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(col.transform.gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), col.transform.position);
         }
 
-        object a;
-
         if (col.name == machineGunPodName)
         {
             col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
@@ -83,9 +81,9 @@ public class PickupBeamTrigger : MonoBehaviour
             {
                 // Health is read before Destroy so the pod's tempHealth survives into the new
                 // drop.
-                a = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                object podHealth = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
                 Destroy(col.gameObject);
-                PickupMachineGunTurret(RuntimeServices.UnboxSingle(a));
+                PickupMachineGunTurret(RuntimeServices.UnboxSingle(podHealth));
             }
         }
 
@@ -96,17 +94,15 @@ public class PickupBeamTrigger : MonoBehaviour
             PackupCannonTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(col.transform.gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), col.transform.position);
         }
 
-        object b;
-
         if (col.name == cannonPodName)
         {
             col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
 
             if (!(transform.position.y - col.transform.position.y >= pickupConnectDistance))
             {
-                b = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                object podHealth = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
                 Destroy(col.gameObject);
-                PickupCannonTurret(RuntimeServices.UnboxSingle(b));
+                PickupCannonTurret(RuntimeServices.UnboxSingle(podHealth));
             }
         }
 
@@ -117,17 +113,15 @@ public class PickupBeamTrigger : MonoBehaviour
             PackupMissileTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(col.transform.gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), col.transform.position);
         }
 
-        object g;
-
         if (col.name == missilePodName)
         {
             col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
 
             if (!(transform.position.y - col.transform.position.y >= pickupConnectDistance))
             {
-                g = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                object podHealth = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
                 Destroy(col.gameObject);
-                PickupMissileTurret(RuntimeServices.UnboxSingle(g));
+                PickupMissileTurret(RuntimeServices.UnboxSingle(podHealth));
             }
         }
 
@@ -138,17 +132,15 @@ public class PickupBeamTrigger : MonoBehaviour
             PackupArtilleryTurret(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(col.transform.gameObject.GetComponent(typeof(Turret_Health)), "hitPoints")), col.transform.position);
         }
 
-        object r;
-
         if (col.name == artilleryPodName)
         {
             col.rigidbody.AddForce((transform.position - col.transform.position) * pickupBeamForce);
 
             if (!(transform.position.y - col.transform.position.y >= pickupConnectDistance))
             {
-                r = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
+                object podHealth = UnityRuntimeServices.GetProperty(col.gameObject.GetComponent(typeof(TurretDropPod)), "tempHealth");
                 Destroy(col.gameObject);
-                PickupArtilleryTurret(RuntimeServices.UnboxSingle(r));
+                PickupArtilleryTurret(RuntimeServices.UnboxSingle(podHealth));
             }
         }
     }
@@ -159,10 +151,10 @@ public class PickupBeamTrigger : MonoBehaviour
     /// </summary>
     public virtual void PickupMachineGunTurret(float healthFromTurret)
     {
-        Rigidbody a = (Rigidbody)Instantiate(machineGunDrop, spawnLocation.position, transform.rotation);
-        RuntimeServices.SetProperty(a.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        Rigidbody drop = (Rigidbody)Instantiate(machineGunDrop, spawnLocation.position, transform.rotation);
+        RuntimeServices.SetProperty(drop.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
         // GetComponentInChildren, since the drop prefab keeps TurretDropPod on a child.
-        RuntimeServices.SetProperty(a.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+        RuntimeServices.SetProperty(drop.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
     /// <summary>
@@ -171,47 +163,47 @@ public class PickupBeamTrigger : MonoBehaviour
     /// </summary>
     public virtual void PackupMachineGunTurret(float tempHealth, Vector3 spawnPoint)
     {
-        Rigidbody a = (Rigidbody)Instantiate(machineGunDropPod, spawnPoint, zeroRot);
-        RuntimeServices.SetProperty(a.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+        Rigidbody pod = (Rigidbody)Instantiate(machineGunDropPod, spawnPoint, zeroRot);
+        RuntimeServices.SetProperty(pod.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
     public virtual void PickupCannonTurret(float healthFromTurret)
     {
-        Rigidbody a = (Rigidbody)Instantiate(cannonDrop, spawnLocation.position, transform.rotation);
-        RuntimeServices.SetProperty(a.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
-        RuntimeServices.SetProperty(a.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+        Rigidbody drop = (Rigidbody)Instantiate(cannonDrop, spawnLocation.position, transform.rotation);
+        RuntimeServices.SetProperty(drop.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(drop.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
     public virtual void PackupCannonTurret(float tempHealth, Vector3 spawnPoint)
     {
-        Rigidbody a = (Rigidbody)Instantiate(cannonDropPod, spawnPoint, zeroRot);
-        RuntimeServices.SetProperty(a.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+        Rigidbody pod = (Rigidbody)Instantiate(cannonDropPod, spawnPoint, zeroRot);
+        RuntimeServices.SetProperty(pod.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
     public virtual void PickupMissileTurret(float healthFromTurret)
     {
-        Rigidbody a = (Rigidbody)Instantiate(missileDrop, spawnLocation.position, transform.rotation);
-        RuntimeServices.SetProperty(a.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
-        RuntimeServices.SetProperty(a.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+        Rigidbody drop = (Rigidbody)Instantiate(missileDrop, spawnLocation.position, transform.rotation);
+        RuntimeServices.SetProperty(drop.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(drop.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
     public virtual void PackupMissileTurret(float tempHealth, Vector3 spawnPoint)
     {
-        Rigidbody a = (Rigidbody)Instantiate(missileDropPod, spawnPoint, zeroRot);
-        RuntimeServices.SetProperty(a.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+        Rigidbody pod = (Rigidbody)Instantiate(missileDropPod, spawnPoint, zeroRot);
+        RuntimeServices.SetProperty(pod.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
     public virtual void PickupArtilleryTurret(float healthFromTurret)
     {
-        Rigidbody a = (Rigidbody)Instantiate(artilleryDrop, spawnLocation.position, transform.rotation);
-        RuntimeServices.SetProperty(a.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
-        RuntimeServices.SetProperty(a.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
+        Rigidbody drop = (Rigidbody)Instantiate(artilleryDrop, spawnLocation.position, transform.rotation);
+        RuntimeServices.SetProperty(drop.GetComponent(typeof(HingeJoint)), "connectedBody", chopperRoot);
+        RuntimeServices.SetProperty(drop.GetComponentInChildren(typeof(TurretDropPod)), "tempHealth", healthFromTurret);
     }
 
     public virtual void PackupArtilleryTurret(float tempHealth, Vector3 spawnPoint)
     {
-        Rigidbody a = (Rigidbody)Instantiate(artilleryDropPod, spawnPoint, zeroRot);
-        RuntimeServices.SetProperty(a.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
+        Rigidbody pod = (Rigidbody)Instantiate(artilleryDropPod, spawnPoint, zeroRot);
+        RuntimeServices.SetProperty(pod.GetComponent(typeof(TurretDropPod)), "tempHealth", tempHealth);
     }
 
     public virtual void Main()

@@ -18,10 +18,8 @@ public class PickupConneterSpawner : MonoBehaviour
 
     public virtual void Update()
     {
-        var bTrue = true;
-
         // The release branch runs first, so one press either releases or spawns and never both.
-        if (Input.GetButtonDown("Jump") && spawned == bTrue)
+        if (Input.GetButtonDown("Jump") && spawned)
         {
             // Sets deathTime before activated, so the countdown starts from the release time plus
             // connectionLifeAfterDisconnect.
