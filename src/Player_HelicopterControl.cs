@@ -160,9 +160,9 @@ public class Player_HelicopterControl : MonoBehaviour
 			// Compares with the raw quaternion z component, not an angle, so the input is scaled
 			// small (0.0085 per degree) to match.
 			this.targetRotation = (this.targetRotation - base.transform.rotation.z) * 10f;
-			float num = Mathf.Clamp(this.targetRotation, -this.turnSpeedResult, this.turnSpeedResult);
+			float angularZ = Mathf.Clamp(this.targetRotation, -this.turnSpeedResult, this.turnSpeedResult);
 			Vector3 angularVelocity = base.rigidbody.angularVelocity;
-			angularVelocity.z = num;
+			angularVelocity.z = angularZ;
 			base.rigidbody.angularVelocity = angularVelocity;
 		}
 		else
@@ -198,10 +198,10 @@ public class Player_HelicopterControl : MonoBehaviour
 				this.targetRotation = -this.rightRotation;
 			}
 			// Unlike ez mode, this clamp uses the full turn speed regardless of ground distance.
-			float num2 = Mathf.Clamp(this.targetRotation, -this.turnSpeed - this.turnSpeedUpgrade, this.turnSpeed + this.turnSpeedUpgrade);
-			Vector3 angularVelocity2 = base.rigidbody.angularVelocity;
-			angularVelocity2.z = num2;
-			base.rigidbody.angularVelocity = angularVelocity2;
+			float angularZ = Mathf.Clamp(this.targetRotation, -this.turnSpeed - this.turnSpeedUpgrade, this.turnSpeed + this.turnSpeedUpgrade);
+			Vector3 angularVelocity = base.rigidbody.angularVelocity;
+			angularVelocity.z = angularZ;
+			base.rigidbody.angularVelocity = angularVelocity;
 		}
 		this.targetVelocity = new Vector3(0f, 0f, 0f);
 		this.targetVelocity.x = this.currentThrottle * -1f * (this.torque + this.torqueBoost + this.torqueUpgrade) * Mathf.Sin(base.transform.eulerAngles.z / Mathf.Rad2Deg);
@@ -234,15 +234,13 @@ public class Player_HelicopterControl : MonoBehaviour
 		// Gravity is applied here by hand because useGravity is switched off in Awake.
 		this.forceAdded.y += -this.gravity * base.rigidbody.mass - this.forceOver.y;
 		this.forceAdded.z = 0f;
-		int num3 = 0;
 		Quaternion rotation = base.transform.rotation;
 		// Zeroing quaternion x and y keeps rotation on z only, without renormalising.
-		rotation.x = num3;
+		rotation.x = 0;
 		base.transform.rotation = rotation;
-		int num4 = 0;
-		Quaternion rotation2 = base.transform.rotation;
-		rotation2.y = num4;
-		base.transform.rotation = rotation2;
+		rotation = base.transform.rotation;
+		rotation.y = 0;
+		base.transform.rotation = rotation;
 		base.rigidbody.AddForce(this.forceAdded);
 		// A lerp with t = 1 simply snaps z to 0, pinning the craft to the play plane.
 		base.transform.position = Vector3.Lerp(base.transform.position, new Vector3(base.transform.position.x, base.transform.position.y, 0f), 1f);

@@ -40,29 +40,27 @@ public class PointAtCursor : MonoBehaviour
 	public virtual void Update()
 	{
 		this.cameraRaise = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.cameraTarget.GetComponent(typeof(ChopperCamera)), "raiseHeight"));
-		Vector3 Pw = Input.mousePosition;
-		Vector3 vector = Camera.main.ScreenToWorldPoint(new Vector3(Pw.x, Pw.y, 0f));
-		float z = vector.z;
+		Vector3 mousePosition = Input.mousePosition;
+		Vector3 cursorPoint = Camera.main.ScreenToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, 0f));
+		float depth = cursorPoint.z;
 		// The first call only finds the depth at which to unproject the cursor.
-		vector = Camera.main.ScreenToWorldPoint(new Vector3(Pw.x, Pw.y, z));
-		vector.z = 0f;
+		cursorPoint = Camera.main.ScreenToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, depth));
+		cursorPoint.z = 0f;
 		// Shifts the aim point to follow the camera's raiseHeight offset.
-		vector.y = vector.y - this.cameraRaise * 0.376f + 0.5f;
-		this.targetPosition = vector - base.transform.position;
+		cursorPoint.y = cursorPoint.y - this.cameraRaise * 0.376f + 0.5f;
+		this.targetPosition = cursorPoint - base.transform.position;
 		this.xzDistance = Mathf.Sqrt(this.targetPosition.x * this.targetPosition.x + this.targetPosition.z * this.targetPosition.z);
 		// Subtracting the parent's z tilt turns the world angle into a local one.
-		float num = Mathf.Atan2(this.targetPosition.y, this.targetPosition.x) * Mathf.Rad2Deg - base.transform.parent.eulerAngles.z;
+		float angle = Mathf.Atan2(this.targetPosition.y, this.targetPosition.x) * Mathf.Rad2Deg - base.transform.parent.eulerAngles.z;
 		Vector3 localEulerAngles = base.transform.localEulerAngles;
-		float num2;
-		Vector3 localEulerAngles2;
-		localEulerAngles.z = num;
+		localEulerAngles.z = angle;
 		base.transform.localEulerAngles = localEulerAngles;
 		// Euler z reads back in 0..360, so it is taken back to -180..180 first: a -10 degree aim
 		// reads 350 and clamps as -10.
-		num2 = Mathf.Clamp(Mathf.DeltaAngle(0f, base.transform.localEulerAngles.z), this.minRotation, this.maxRotation);
-		localEulerAngles2 = base.transform.localEulerAngles;
-		localEulerAngles2.z = num2;
-		base.transform.localEulerAngles = localEulerAngles2;
+		float clampedAngle = Mathf.Clamp(Mathf.DeltaAngle(0f, base.transform.localEulerAngles.z), this.minRotation, this.maxRotation);
+		localEulerAngles = base.transform.localEulerAngles;
+		localEulerAngles.z = clampedAngle;
+		base.transform.localEulerAngles = localEulerAngles;
 	}
 
 	public virtual void Main()

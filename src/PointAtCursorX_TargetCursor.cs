@@ -21,9 +21,9 @@ public class PointAtCursorX_TargetCursor : MonoBehaviour
 		this.targetRotation = Mathf.Clamp(this.targetTransform.localPosition.x, 0f, 0.5f) * 360f;
 		// Steps at most turnSpeed degrees per physics step; raw euler values give no wraparound
 		// handling.
-		float num = base.transform.localEulerAngles.y + Mathf.Clamp(this.targetRotation - base.transform.localEulerAngles.y, -this.turnSpeed, this.turnSpeed);
+		float newY = base.transform.localEulerAngles.y + Mathf.Clamp(this.targetRotation - base.transform.localEulerAngles.y, -this.turnSpeed, this.turnSpeed);
 		Vector3 localEulerAngles = base.transform.localEulerAngles;
-		localEulerAngles.y = num;
+		localEulerAngles.y = newY;
 		base.transform.localEulerAngles = localEulerAngles;
 	}
 

@@ -19,9 +19,8 @@ public class PointAtCursorX_TargetCursor_Flip : MonoBehaviour
 	{
 		// Snaps, with no turn-speed limit: target x at or below -1 gives a 180 degree z flip.
 		this.targetRotation = Mathf.Clamp(-this.targetTransform.localPosition.x, 0f, 1f) * 180f;
-		float num = this.targetRotation;
 		Vector3 localEulerAngles = base.transform.localEulerAngles;
-		localEulerAngles.z = num;
+		localEulerAngles.z = this.targetRotation;
 		base.transform.localEulerAngles = localEulerAngles;
 	}
 

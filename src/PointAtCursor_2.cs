@@ -39,14 +39,14 @@ public class PointAtCursor_2 : MonoBehaviour
 	public virtual void Update()
 	{
 		this.cameraRaise = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(UnityScript.Lang.UnityRuntimeServices.GetProperty(this.cameraTarget.GetComponent(typeof(ChopperCamera)), "raiseHeight"));
-		Vector3 Pw = Input.mousePosition;
-		Vector3 vector = Camera.main.ScreenToWorldPoint(new Vector3(Pw.x, Pw.y, 0f));
-		float z = vector.z;
-		vector = Camera.main.ScreenToWorldPoint(new Vector3(Pw.x, Pw.y, z));
-		vector.z = 0f;
+		Vector3 mousePosition = Input.mousePosition;
+		Vector3 cursorPoint = Camera.main.ScreenToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, 0f));
+		float depth = cursorPoint.z;
+		cursorPoint = Camera.main.ScreenToWorldPoint(new Vector3(mousePosition.x, mousePosition.y, depth));
+		cursorPoint.z = 0f;
 		// Same camera-raise correction as PointAtCursor, so both aim at one point.
-		vector.y = vector.y - this.cameraRaise * 0.376f + 0.5f;
-		this.targetPosition = vector - base.transform.position;
+		cursorPoint.y = cursorPoint.y - this.cameraRaise * 0.376f + 0.5f;
+		this.targetPosition = cursorPoint - base.transform.position;
 		// LookRotation logs a warning and returns identity if the cursor is exactly at this
 		// position.
 		base.transform.rotation = Quaternion.LookRotation(this.targetPosition);

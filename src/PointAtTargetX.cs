@@ -35,21 +35,21 @@ public class PointAtTargetX : MonoBehaviour
 
 	public virtual void Update()
 	{
-		Vector3 vector;
+		Vector3 offset;
 		if (this.target)
 		{
-			vector = this.target.position - base.transform.position;
+			offset = this.target.position - base.transform.position;
 		}
 		else
 		{
 			// With no target the offset is zero, so it settles at 90 degrees plus rotOffset.
-			vector = Vector3.zero;
+			offset = Vector3.zero;
 		}
 		// As PointAtCursorX: a target to the right turns toward 180.
-		this.targetRotation = Mathf.Clamp(vector.x + 0.5f, 0f, 1f) * 180f;
-		float num = base.transform.localEulerAngles.y + Mathf.Clamp(this.targetRotation + this.rotOffset - base.transform.localEulerAngles.y, -this.turnSpeed, this.turnSpeed);
+		this.targetRotation = Mathf.Clamp(offset.x + 0.5f, 0f, 1f) * 180f;
+		float newY = base.transform.localEulerAngles.y + Mathf.Clamp(this.targetRotation + this.rotOffset - base.transform.localEulerAngles.y, -this.turnSpeed, this.turnSpeed);
 		Vector3 localEulerAngles = base.transform.localEulerAngles;
-		localEulerAngles.y = num;
+		localEulerAngles.y = newY;
 		base.transform.localEulerAngles = localEulerAngles;
 	}
 
