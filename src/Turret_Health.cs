@@ -87,10 +87,10 @@ public class Turret_Health : MonoBehaviour
 			{
 				return;
 			}
-			UnityEngine.Object obj = GetComponentInChildren(typeof(ParticleEmitter));
-			if (obj != null)
+			ParticleEmitter particleEmitter = (ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter));
+			if (particleEmitter != null)
 			{
-				((ParticleEmitter)obj).emit = true;
+				particleEmitter.emit = true;
 			}
 			// Detonation goes through BroadcastMessage after the delay, so any component on this
 			// object or its children with a Detonate method also runs then.
@@ -100,9 +100,9 @@ public class Turret_Health : MonoBehaviour
 
 	public virtual void SpawnDamageText(float damage)
 	{
-		UnityEngine.Object obj = UnityEngine.Object.Instantiate(textDamage, numberSpawnLocation.position, numberRot);
-		object obj2 = RuntimeServices.Invoke(obj, "GetComponent", new object[1] { typeof(SpriteText) });
-		RuntimeServices.SetProperty(obj2, "Text", RuntimeServices.op_Addition(string.Empty, damage));
+		UnityEngine.Object damageText = UnityEngine.Object.Instantiate(textDamage, numberSpawnLocation.position, numberRot);
+		object spriteText = RuntimeServices.Invoke(damageText, "GetComponent", new object[1] { typeof(SpriteText) });
+		RuntimeServices.SetProperty(spriteText, "Text", RuntimeServices.op_Addition(string.Empty, damage));
 	}
 
 	public virtual void Update()
@@ -130,11 +130,11 @@ public class Turret_Health : MonoBehaviour
 
 	public virtual void Detonate()
 	{
-		UnityEngine.Object obj = logic.GetComponent(typeof(Logic_GUI));
-		object property = UnityRuntimeServices.GetProperty(logic.GetComponent(typeof(Logic_GUI)), "turrets");
+		UnityEngine.Object gui = logic.GetComponent(typeof(Logic_GUI));
+		object turrets = UnityRuntimeServices.GetProperty(logic.GetComponent(typeof(Logic_GUI)), "turrets");
 		// Decrements the turret count kept on Logic_GUI; it must run exactly once per turret,
 		// which the dead-check in ApplyDamage ensures.
-		RuntimeServices.SetProperty(obj, "turrets", RuntimeServices.InvokeBinaryOperator("op_Subtraction", property, 1));
+		RuntimeServices.SetProperty(gui, "turrets", RuntimeServices.InvokeBinaryOperator("op_Subtraction", turrets, 1));
 		if (explosion != null)
 		{
 			UnityEngine.Object.Instantiate(explosion, transform.position, new Quaternion(0f, 0f, 0f, 0f));
@@ -165,11 +165,11 @@ public class Turret_Health : MonoBehaviour
 		}
 		// The emitter is stopped and unparented so particles already alive are not destroyed with
 		// the turret.
-		UnityEngine.Object obj2 = GetComponentInChildren(typeof(ParticleEmitter));
-		if (obj2 != null)
+		ParticleEmitter particleEmitter = (ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter));
+		if (particleEmitter != null)
 		{
-			((ParticleEmitter)obj2).emit = false;
-			((Component)obj2).transform.parent = null;
+			particleEmitter.emit = false;
+			particleEmitter.transform.parent = null;
 		}
 		UnityEngine.Object.Destroy(gameObject);
 	}

@@ -14,8 +14,8 @@ public class Turret_Health_Bar : MonoBehaviour
 
 	public virtual void Update()
 	{
-		UnityEngine.Object obj = gameObject.GetComponent(typeof(UIProgressBar));
-		object property = UnityRuntimeServices.GetProperty(rootObject.GetComponent(typeof(Turret_Health)), "hitPointPercent");
-		RuntimeServices.SetProperty(obj, "Value", property);
+		UnityEngine.Object progressBar = gameObject.GetComponent(typeof(UIProgressBar));
+		object hitPointPercent = UnityRuntimeServices.GetProperty(rootObject.GetComponent(typeof(Turret_Health)), "hitPointPercent");
+		RuntimeServices.SetProperty(progressBar, "Value", hitPointPercent);
 	}
 }

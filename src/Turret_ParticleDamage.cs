@@ -36,15 +36,14 @@ public class Turret_ParticleDamage : MonoBehaviour
 		// baseSpeed keeps its inspector value.
 		baseSpread = gameObject.GetComponent<ParticleEmitter>().rndVelocity.y;
 		baseFireRate = gameObject.GetComponent<ParticleEmitter>().maxEmission;
-		float num = baseSpeed;
-		object component = gameObject.GetComponent(typeof(ParticleEmitter));
-		object property = UnityRuntimeServices.GetProperty(component, "localVelocity");
-		RuntimeServices.SetProperty(property, "z", num);
+		object emitter = gameObject.GetComponent(typeof(ParticleEmitter));
+		object localVelocity = UnityRuntimeServices.GetProperty(emitter, "localVelocity");
+		RuntimeServices.SetProperty(localVelocity, "z", baseSpeed);
 		// localVelocity is a struct, so the changed copy has to be written back to the emitter for
 		// the edit to take effect.
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 		{
-			new UnityRuntimeServices.MemberValueTypeChange(component, "localVelocity", property)
+			new UnityRuntimeServices.MemberValueTypeChange(emitter, "localVelocity", localVelocity)
 		});
 		// Can be called again later to apply newly bought upgrades; it always starts from the
 		// stored base values, so repeated calls do not compound.
@@ -53,29 +52,26 @@ public class Turret_ParticleDamage : MonoBehaviour
 
 	public virtual void UpdateUpgrades()
 	{
-		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretDamage");
-		upgradeDamage = RuntimeServices.UnboxSingle(obj);
-		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRange");
-		upgradeFireRange = RuntimeServices.UnboxSingle(obj2);
-		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRate");
-		upgradeFireRate = RuntimeServices.UnboxSingle(obj3);
+		upgradeDamage = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretDamage"));
+		upgradeFireRange = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRange"));
+		upgradeFireRate = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRate"));
 		// Each range point narrows spread by 0.1 and adds 0.1 speed: a range of 20 gives 6 - 2 = 4
 		// spread and 35 + 2 = 37 speed.
-		float num = baseSpread - upgradeFireRange * 0.1f;
-		object component = gameObject.GetComponent(typeof(ParticleEmitter));
-		object property = UnityRuntimeServices.GetProperty(component, "rndVelocity");
-		RuntimeServices.SetProperty(property, "y", num);
+		float spread = baseSpread - upgradeFireRange * 0.1f;
+		object emitter = gameObject.GetComponent(typeof(ParticleEmitter));
+		object rndVelocity = UnityRuntimeServices.GetProperty(emitter, "rndVelocity");
+		RuntimeServices.SetProperty(rndVelocity, "y", spread);
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 		{
-			new UnityRuntimeServices.MemberValueTypeChange(component, "rndVelocity", property)
+			new UnityRuntimeServices.MemberValueTypeChange(emitter, "rndVelocity", rndVelocity)
 		});
-		float num2 = baseSpeed + upgradeFireRange * 0.1f;
-		object component2 = gameObject.GetComponent(typeof(ParticleEmitter));
-		object property2 = UnityRuntimeServices.GetProperty(component2, "localVelocity");
-		RuntimeServices.SetProperty(property2, "z", num2);
+		float speed = baseSpeed + upgradeFireRange * 0.1f;
+		emitter = gameObject.GetComponent(typeof(ParticleEmitter));
+		object localVelocity = UnityRuntimeServices.GetProperty(emitter, "localVelocity");
+		RuntimeServices.SetProperty(localVelocity, "z", speed);
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1]
 		{
-			new UnityRuntimeServices.MemberValueTypeChange(component2, "localVelocity", property2)
+			new UnityRuntimeServices.MemberValueTypeChange(emitter, "localVelocity", localVelocity)
 		});
 		// Min and max are set equal so the emission rate is fixed at base plus upgrade.
 		RuntimeServices.SetProperty(gameObject.GetComponent(typeof(ParticleEmitter)), "minEmission", baseFireRate + upgradeFireRate);

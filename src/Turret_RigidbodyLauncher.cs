@@ -36,12 +36,9 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 		{
 			upgrades = GameObject.Find("Upgrades");
 		}
-		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretDamage");
-		damageUpgrade = RuntimeServices.UnboxSingle(obj);
-		object obj2 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRate");
-		fireRateUpgrade = RuntimeServices.UnboxSingle(obj2);
-		object obj3 = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRange");
-		fireRangeUpgrade = RuntimeServices.UnboxSingle(obj3);
+		damageUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretDamage"));
+		fireRateUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRate"));
+		fireRangeUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRange"));
 	}
 
 	public virtual void Fire()
@@ -55,12 +52,12 @@ public class Turret_RigidbodyLauncher : MonoBehaviour
 				PlayAudioClip(clip, transform.position, 0.3f);
 				lastShot = Time.time;
 			}
-			Turret_RigidbodyShotDamage turret_RigidbodyShotDamage = (Turret_RigidbodyShotDamage)UnityEngine.Object.Instantiate(projectile, transform.position, transform.rotation);
+			Turret_RigidbodyShotDamage bulletClone = (Turret_RigidbodyShotDamage)UnityEngine.Object.Instantiate(projectile, transform.position, transform.rotation);
 			// The shot is given the upgrade value here because it never reads Upgrades itself.
-			turret_RigidbodyShotDamage.damageUpgrade = damageUpgrade;
-			turret_RigidbodyShotDamage.rigidbody.velocity = transform.TransformDirection(new Vector3(0f, 0f, initialSpeed + 0.1f * fireRangeUpgrade));
+			bulletClone.damageUpgrade = damageUpgrade;
+			bulletClone.rigidbody.velocity = transform.TransformDirection(new Vector3(0f, 0f, initialSpeed + 0.1f * fireRangeUpgrade));
 			// Stops the shot from colliding with the turret's own root collider at spawn.
-			Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(turret_RigidbodyShotDamage.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(transform.root.collider, typeof(Collider)));
+			Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(bulletClone.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(transform.root.collider, typeof(Collider)));
 			lastShot = Time.time;
 		}
 	}

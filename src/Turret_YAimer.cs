@@ -75,7 +75,6 @@ public class Turret_YAimer : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		// Searches at most every searchDelay seconds; with no enemies the whole update stops,
 		// including rotation and StopFire.
 		if (!(Time.time < lastSearch + searchDelay))
@@ -94,15 +93,15 @@ public class Turret_YAimer : MonoBehaviour
 		{
 			lob = true;
 		}
-		if (optionalLob && targetVisible == flag)
+		if (optionalLob && targetVisible)
 		{
 			lob = false;
 		}
 		RotateTowards(target.transform.position);
-		Vector3 vector = target.transform.position - transform.position;
+		Vector3 offset = target.transform.position - transform.position;
 		// Fires only inside shootRange plus upgrade, and then when the target is visible, when
 		// lobbing, or when sight is not required.
-		if ((!(vector.magnitude >= shootRange + fireRangeUpgrade) && targetVisible == flag) || (!(vector.magnitude >= shootRange + fireRangeUpgrade) && lob == flag) || (!(vector.magnitude >= shootRange + fireRangeUpgrade) && !needToSee))
+		if ((!(offset.magnitude >= shootRange + fireRangeUpgrade) && targetVisible) || (!(offset.magnitude >= shootRange + fireRangeUpgrade) && lob) || (!(offset.magnitude >= shootRange + fireRangeUpgrade) && !needToSee))
 		{
 			BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		}
@@ -115,15 +114,15 @@ public class Turret_YAimer : MonoBehaviour
 	public virtual void CanSeeTarget()
 	{
 		RaycastHit hitInfo = default(RaycastHit);
-		Vector3 vector = target.position - transform.position;
-		int num = 131072;
-		int num2 = 4;
-		int num3 = 8192;
-		int num4 = 16384;
+		Vector3 direction = target.position - transform.position;
+		int layer17Mask = 131072;
+		int layer2Mask = 4;
+		int layer13Mask = 8192;
+		int layer14Mask = 16384;
 		// Layers 2, 13, 14 and 17 are excluded so the sight ray passes through them.
-		int layerMask = num | num2 | num3 | num4;
+		int layerMask = layer17Mask | layer2Mask | layer13Mask | layer14Mask;
 		layerMask = ~layerMask;
-		if (Physics.Raycast(transform.position, vector, out hitInfo, float.PositiveInfinity, layerMask))
+		if (Physics.Raycast(transform.position, direction, out hitInfo, float.PositiveInfinity, layerMask))
 		{
 			// Visibility is only updated on a hit; with no hit the previous value stays.
 			targetVisible = hitInfo.transform == target;
@@ -132,25 +131,24 @@ public class Turret_YAimer : MonoBehaviour
 
 	public virtual GameObject FindClosestEnemy()
 	{
-		GameObject[] array = null;
-		array = GameObject.FindGameObjectsWithTag("Enemy");
-		GameObject result = null;
-		float num = float.PositiveInfinity;
+		GameObject[] gos = null;
+		gos = GameObject.FindGameObjectsWithTag("Enemy");
+		GameObject closest = null;
+		float distance = float.PositiveInfinity;
 		Vector3 position = transform.position;
-		int num2 = 0;
-		GameObject[] array2 = array;
+		int i = 0;
 		// Compares squared distances to avoid a square root per enemy.
-		for (int length = array2.Length; num2 < length; num2++)
+		for (int length = gos.Length; i < length; i++)
 		{
-			Vector3 vector = array2[num2].transform.position - position;
-			float sqrMagnitude = vector.sqrMagnitude;
-			if (!(sqrMagnitude >= num))
+			Vector3 diff = gos[i].transform.position - position;
+			float curDistance = diff.sqrMagnitude;
+			if (!(curDistance >= distance))
 			{
-				result = array2[num2];
-				num = sqrMagnitude;
+				closest = gos[i];
+				distance = curDistance;
 			}
 		}
-		return result;
+		return closest;
 	}
 
 	public virtual void Shoot()
@@ -164,46 +162,46 @@ public class Turret_YAimer : MonoBehaviour
 		compensatedPosition.x = transform.position.x + barrelCompensationX;
 		compensatedPosition.y = transform.position.y + barrelCompensationY;
 		SendMessage("TargetAquired", 0f, SendMessageOptions.DontRequireReceiver);
-		Vector3 vector = position - compensatedPosition;
-		float num = Mathf.Sqrt(vector.magnitude * vector.magnitude) / projectileSpeed;
-		if (!(vector.magnitude < 0.1f))
+		Vector3 offset = position - compensatedPosition;
+		float eta = Mathf.Sqrt(offset.magnitude * offset.magnitude) / projectileSpeed;
+		if (!(offset.magnitude < 0.1f))
 		{
-			float num2 = Mathf.Atan2(vector.y, vector.x) * Mathf.Rad2Deg;
+			float angle = Mathf.Atan2(offset.y, offset.x) * Mathf.Rad2Deg;
 			if (ifGravity && !lob)
 			{
-				if (num2 > 90f || !(num2 >= -90f))
+				if (angle > 90f || !(angle >= -90f))
 				{
 					// Adds half the asin of g·d/v² as ballistic elevation; asin returns NaN past
 					// reach, when g·d exceeds v².
-					num2 += 0.5f * Mathf.Asin(Physics.gravity.magnitude * -1f * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
+					angle += 0.5f * Mathf.Asin(Physics.gravity.magnitude * -1f * Mathf.Sqrt(offset.x * offset.x + offset.y * offset.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				else
 				{
-					num2 += 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
+					angle += 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(offset.x * offset.x + offset.y * offset.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				// Resets very negative angles to level.
-				if (!(num2 > -360f))
+				if (!(angle > -360f))
 				{
-					num2 = 0f;
+					angle = 0f;
 				}
 			}
 			if (lob)
 			{
-				if (num2 > 90f || !(num2 >= -90f))
+				if (angle > 90f || !(angle >= -90f))
 				{
-					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * -1f * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
+					angle = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * -1f * Mathf.Sqrt(offset.x * offset.x + offset.y * offset.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
-				else if (!(num2 >= 0f))
+				else if (!(angle >= 0f))
 				{
-					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
+					angle = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(offset.x * offset.x + offset.y * offset.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				else
 				{
-					num2 = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(vector.x * vector.x + vector.y * vector.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
+					angle = 90f - 0.5f * Mathf.Asin(Physics.gravity.magnitude * Mathf.Sqrt(offset.x * offset.x + offset.y * offset.y) / (projectileSpeed * projectileSpeed)) * Mathf.Rad2Deg;
 				}
 				// Angles beyond vertical ask the parent to flip the turret; others ask it to
 				// return.
-				if (num2 > 90f || !(num2 >= -90f))
+				if (angle > 90f || !(angle >= -90f))
 				{
 					SendMessageUpwards("Flip", SendMessageOptions.DontRequireReceiver);
 				}
@@ -211,12 +209,12 @@ public class Turret_YAimer : MonoBehaviour
 				{
 					SendMessageUpwards("Return", SendMessageOptions.DontRequireReceiver);
 				}
-				if (!(num2 > -360f))
+				if (!(angle > -360f))
 				{
-					num2 = 0f;
+					angle = 0f;
 				}
 			}
-			transform.eulerAngles = new Vector3(0f, 0f, num2);
+			transform.eulerAngles = new Vector3(0f, 0f, angle);
 		}
 	}
 }
