@@ -112,20 +112,16 @@ public class DamageReceiver_EnemyBase : MonoBehaviour
 		if(explosion)
 			Instantiate(explosion, transform.position , transform.rotation );
 		if(deadReplacement) {
-			Rigidbody clone;
-			clone = (Rigidbody) Instantiate(deadReplacement, transform.position , new Quaternion( 0,0,0,0 ) );
+			Instantiate(deadReplacement, transform.position , new Quaternion( 0,0,0,0 ) );
 		}
 		if(deadReplacement2) {
-			Rigidbody clone;
-			clone = (Rigidbody) Instantiate(deadReplacement2, transform.position , transform.rotation );
+			Instantiate(deadReplacement2, transform.position , transform.rotation );
 		}
 		if(deadReplacement3) {
-			Rigidbody clone;
-			clone = (Rigidbody) Instantiate(deadReplacement3, transform.position , transform.rotation );
+			Instantiate(deadReplacement3, transform.position , transform.rotation );
 		}
 		if(deadReplacement4) {
-			Rigidbody clone;
-			clone = (Rigidbody) Instantiate(deadReplacement4, transform.position , transform.rotation );
+			Instantiate(deadReplacement4, transform.position , transform.rotation );
 		}
 		ParticleEmitter emitter = (ParticleEmitter)GetComponentInChildren( typeof(ParticleEmitter) );
 		if(emitter) {

@@ -117,25 +117,21 @@ public class DamageReceiver_Simple : MonoBehaviour
 		{
 			UnityEngine.Object.Instantiate(explosion, transform.position, transform.rotation);
 		}
-		Rigidbody rigidbody;
 		if (null != deadReplacement)
 		{
-			rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(deadReplacement, transform.position, new Quaternion(0, 0, 0, 0));
+			UnityEngine.Object.Instantiate(deadReplacement, transform.position, new Quaternion(0, 0, 0, 0));
 		}
-		Rigidbody rigidbody2;
 		if (null != deadReplacement2)
 		{
-			rigidbody2 = (Rigidbody)UnityEngine.Object.Instantiate(deadReplacement2, transform.position, transform.rotation);
+			UnityEngine.Object.Instantiate(deadReplacement2, transform.position, transform.rotation);
 		}
-		Rigidbody rigidbody3;
 		if (null != deadReplacement3)
 		{
-			rigidbody3 = (Rigidbody)UnityEngine.Object.Instantiate(deadReplacement3, transform.position, transform.rotation);
+			UnityEngine.Object.Instantiate(deadReplacement3, transform.position, transform.rotation);
 		}
-		Rigidbody rigidbody4;
 		if (null != deadReplacement4)
 		{
-			rigidbody4 = (Rigidbody)UnityEngine.Object.Instantiate(deadReplacement4, transform.position, transform.rotation);
+			UnityEngine.Object.Instantiate(deadReplacement4, transform.position, transform.rotation);
 		}
 		ParticleEmitter particleEmitter = (ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter));
 		if (null != particleEmitter)

@@ -25,9 +25,7 @@ public class EnemySpawner : MonoBehaviour
 	{
 		if( Time.time > reloadTime + lastShot ) 
 		{
-			GameObject missile;
-            
-			missile = (GameObject)Instantiate(projectile,transform.position,transform.rotation);
+			Instantiate(projectile,transform.position,transform.rotation);
 			lastShot = Time.time;
 			spawnedCount++;
 			

@@ -190,35 +190,31 @@ public class Player_Health : MonoBehaviour
 		{
 			UnityEngine.Object.Instantiate(this.explosion, base.transform.position, base.transform.rotation);
 		}
-		Rigidbody rigidbody;
-		Rigidbody rigidbody2;
-		Rigidbody rigidbody3;
-		Rigidbody rigidbody4;
 		if (this.deadReplacement)
 		{
-			rigidbody = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement, base.transform.position, base.transform.rotation);
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement, base.transform.position, base.transform.rotation);
 			// Debris inherits the craft's linear and angular velocity so the wreck keeps its
 			// momentum.
-			rigidbody.rigidbody.velocity = base.rigidbody.velocity;
-			rigidbody.angularVelocity = base.rigidbody.angularVelocity;
+			clone.rigidbody.velocity = base.rigidbody.velocity;
+			clone.angularVelocity = base.rigidbody.angularVelocity;
 		}
 		if (this.deadReplacement2)
 		{
-			rigidbody2 = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement2, base.transform.position, base.transform.rotation);
-			rigidbody2.rigidbody.velocity = base.rigidbody.velocity;
-			rigidbody2.angularVelocity = base.rigidbody.angularVelocity;
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement2, base.transform.position, base.transform.rotation);
+			clone.rigidbody.velocity = base.rigidbody.velocity;
+			clone.angularVelocity = base.rigidbody.angularVelocity;
 		}
 		if (this.deadReplacement3)
 		{
-			rigidbody3 = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement3, base.transform.position, base.transform.rotation);
-			rigidbody3.rigidbody.velocity = base.rigidbody.velocity;
-			rigidbody3.angularVelocity = base.rigidbody.angularVelocity;
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement3, base.transform.position, base.transform.rotation);
+			clone.rigidbody.velocity = base.rigidbody.velocity;
+			clone.angularVelocity = base.rigidbody.angularVelocity;
 		}
 		if (this.deadReplacement4)
 		{
-			rigidbody4 = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement4, base.transform.position, base.transform.rotation);
-			rigidbody4.rigidbody.velocity = base.rigidbody.velocity;
-			rigidbody4.angularVelocity = base.rigidbody.angularVelocity;
+			Rigidbody clone = (Rigidbody)UnityEngine.Object.Instantiate(this.deadReplacement4, base.transform.position, base.transform.rotation);
+			clone.rigidbody.velocity = base.rigidbody.velocity;
+			clone.angularVelocity = base.rigidbody.angularVelocity;
 		}
 		ParticleEmitter particleEmitter = (ParticleEmitter)base.GetComponentInChildren(typeof(ParticleEmitter));
 		if (particleEmitter)

@@ -22,7 +22,7 @@ public class SimpleSpawner : MonoBehaviour
 		if (Time.time <= reloadTime + lastShot || ammoCount <= 0)
 			return;
 		
-		GameObject clone = (GameObject)Instantiate (projectile, transform.position, transform.rotation);
+		Instantiate (projectile, transform.position, transform.rotation);
 		lastShot = Time.time;
 		spawnedCount++;
 	}
