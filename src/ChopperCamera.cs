@@ -45,16 +45,16 @@ public class ChopperCamera : MonoBehaviour
 		// Leads by 0.2 × horizontal velocity, capped at ±25, so vx 50 gives 10. The target needs a
 		// Rigidbody.
 		float x = target.position.x + Mathf.Clamp(target.rigidbody.velocity.x * .2f, -25, 25);
-		Vector3 cameraRotation = new Vector3(x, transform.position.y, transform.position.z);
-		transform.position = cameraRotation;
+		Vector3 cameraPosition = new Vector3(x, transform.position.y, transform.position.z);
+		transform.position = cameraPosition;
 		// Sqrt of vx² is |vx|, so the camera pulls back |vx|×0.5−3, clamped to 0..25. vx 10 adds
 		// 2; below 6 adds nothing.
 		float z = target.position.z + distancez + Mathf.Clamp(Mathf.Sqrt(target.rigidbody.velocity.x * target.rigidbody.velocity.x) * .5f - 3, 0, 25);
-		cameraRotation = new Vector3(transform.position.x, transform.position.y, z);
-		transform.position = cameraRotation;
+		cameraPosition = new Vector3(transform.position.x, transform.position.y, z);
+		transform.position = cameraPosition;
 		float y = target.position.y;
-		cameraRotation = new Vector3(transform.position.x, y, transform.position.z);
-		transform.position = cameraRotation;
+		cameraPosition = new Vector3(transform.position.x, y, transform.position.z);
+		transform.position = cameraPosition;
 		transform.LookAt(targetOffset);
 	}
 	

@@ -62,10 +62,9 @@ public class EnemySoldierAI : MonoBehaviour
 		
 		controller.Move(moveDirection * Time.deltaTime);
 		
-		int z = 0;
 		Vector3 rotation = transform.localEulerAngles;
 		// Forces local Y rotation to zero each frame.
-		rotation.y = z;
+		rotation.y = 0;
 		transform.localEulerAngles = rotation;
 		firing = false;
 	}

@@ -60,10 +60,8 @@ public class PlayerMissileScript : MonoBehaviour
         // after its starting value.
         float newZ = Mathf.SmoothDampAngle(transform.eulerAngles.z, targetRotation.z, ref turnSpeed, smooth);
         Vector3 rotTemp = transform.eulerAngles;
-        float z;
-        rotTemp.z = z = newZ;
-        Vector3 rotEuler;
-        transform.eulerAngles = rotEuler = rotTemp;
+        rotTemp.z = newZ;
+        transform.eulerAngles = rotTemp;
     }
 
     public virtual void FixedUpdate()
@@ -89,16 +87,12 @@ public class PlayerMissileScript : MonoBehaviour
         // Adds the force of gravity by hand, and z is zeroed to keep the missile on the plane.
         forceAdded.y += -gravity * rigidbody.mass - forceOver.y;
         forceAdded.z = 0;
-        int x;
         var rotTemp = transform.rotation;
-        float z;
         // Zeroing the quaternion's x and y limits the rotation to the z axis.
-        rotTemp.x = z = x = 0;
+        rotTemp.x = 0;
         transform.rotation = rotTemp;
-        int y;
         rotTemp = transform.rotation;
-        System.Single y1;
-        rotTemp.y = y1 = y = 0;
+        rotTemp.y = 0;
         transform.rotation = rotTemp;
 
         rigidbody.AddForce(forceAdded);

@@ -59,8 +59,6 @@ public virtual void Start () {
 // catapult to aim at that target
 public virtual void Update ()
 {
-    bool arcing = true;
-    
 	// lastSearch is never updated, so the target is chosen again every frame.
 	GameObject closest = Time.time >= lastSearch + searchDelay ? FindClosestEnemy() : null;
 	if (closest)
@@ -77,7 +75,7 @@ public virtual void Update ()
     
     // With optionalLob set, a hidden target switches on the lobbed arc; a visible one below
     // switches it off.
-    if (optionalLob == arcing && !targetVisible)
+    if (optionalLob && !targetVisible)
         lob = true;
     
     if (targetVisible && optionalLob)
@@ -88,7 +86,7 @@ public virtual void Update ()
     Vector3 distance = target.transform.position - transform.position;
     
 	// && binds tighter than ||: fire when in range and either the target is visible or lob is set.
-	if (distance.magnitude < shootRange && targetVisible == arcing || distance.magnitude < shootRange && lob == arcing) {
+	if (distance.magnitude < shootRange && targetVisible || distance.magnitude < shootRange && lob) {
 		SendMessageUpwards("Fire", SendMessageOptions.DontRequireReceiver);
         BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
     }

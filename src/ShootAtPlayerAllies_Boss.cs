@@ -60,8 +60,6 @@ public virtual void Start () {
 // catapult to aim at that target
 public virtual void Update ()
 {
-    bool arcing = true;
-    
 	// lastSearch is never updated, so the target is chosen again every frame.
 	GameObject closest = Time.time >= lastSearch + searchDelay ? FindClosestEnemy() : null;
 	if (closest)
@@ -73,7 +71,7 @@ public virtual void Update ()
         return;
     
     // targetVisible is never set in this class, so it stays false and optionalLob forces lob on.
-    if (optionalLob == arcing && !targetVisible)
+    if (optionalLob && !targetVisible)
         lob = true;
     
     if (targetVisible && optionalLob)

@@ -63,17 +63,17 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 			return;
 		RotateTowards(target.transform.position);
 		
-		Vector3 distanceHack = target.transform.position - transform.position;
+		Vector3 distance = target.transform.position - transform.position;
 		
 		//dist is close enough, and if player is visible on raycast, then shoot
-		if (distanceHack.magnitude < shootRange && CanSeeTarget())
+		if (distance.magnitude < shootRange && CanSeeTarget())
 		{
 			// Fire goes to both parents and children. Listeners see one call from each direction
 			// on the same frame.
 			SendMessageUpwards("Fire", SendMessageOptions.DontRequireReceiver);
 			BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
 		}
-		else if (distanceHack.magnitude < shootRange && lob)
+		else if (distance.magnitude < shootRange && lob)
 		{
 			SendMessageUpwards("Fire", SendMessageOptions.DontRequireReceiver);
 			BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
@@ -88,7 +88,7 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 		// case a second Fire can follow the first on the same frame.
 		if (target.tag == "Base")
 		{
-			if (distanceHack.magnitude < shootRange)
+			if (distance.magnitude < shootRange)
 			{
 				SendMessageUpwards("Fire", SendMessageOptions.DontRequireReceiver);
 				BroadcastMessage("Fire", SendMessageOptions.DontRequireReceiver);
@@ -118,7 +118,7 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 	public GameObject FindClosestEnemy()
 	{
 		GameObject[] allObjects;
-		GameObject getObject;	
+		GameObject closest;	
 		float distance = Mathf.Infinity;
 		Vector3 position = transform.position;
 		
@@ -134,7 +134,7 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 			return GameObject.FindWithTag("Base");
 		
 		allObjects = GameObject.FindGameObjectsWithTag("Ally");
-		getObject = null;
+		closest = null;
        
 		//find the closest one with sqrMagnitude
        	foreach (GameObject obj in allObjects)
@@ -146,7 +146,7 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
            	
            	if (curDistance < distance)
            	{
-               getObject = obj;
+               closest = obj;
                distance = curDistance;
            	}
        	}
@@ -154,9 +154,9 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
        
        	
        	//make sure its close enough...otherwise its the base
-       	if (getObject != null && Vector3.Distance(getObject.transform.position, transform.position) < shootRange)
+       	if (closest != null && Vector3.Distance(closest.transform.position, transform.position) < shootRange)
        	{
-       		return getObject;
+       		return closest;
        	}
        	
        		return GameObject.FindWithTag("Base");
@@ -169,19 +169,19 @@ public class ShootAtPlayerAllies_Simple : MonoBehaviour
 	
 	public void RotateTowards(Vector3 position)
 	{
-		Vector3 searchThis = position - transform.position;
+		Vector3 offset = position - transform.position;
 		// The square root of magnitude squared is just magnitude, so this equals distance /
 		// projectileSpeed. For example, 10 / 20 is 0.5 s. The value is never used.
-		float timeToTarget = Mathf.Sqrt(searchThis.magnitude * searchThis.magnitude) / projectileSpeed;
+		float timeToTarget = Mathf.Sqrt(offset.magnitude * offset.magnitude) / projectileSpeed;
 		
 		// Below 0.1 units the direction is too short for a stable angle, so the current rotation
 		// is kept.
-		if (searchThis.magnitude < 0.1f) {
+		if (offset.magnitude < 0.1f) {
 			return;
 		}
 		
 		//attempt to just set rotation because i'm lazy
-		targetRotation = Mathf.Atan2(searchThis.y, searchThis.x) * Mathf.Rad2Deg;
+		targetRotation = Mathf.Atan2(offset.y, offset.x) * Mathf.Rad2Deg;
 		
 		Vector3 angles = transform.eulerAngles;
 		angles.z = targetRotation;

@@ -10,10 +10,9 @@ public class SnapToZ : MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        var zFixed = 0;
         // position returns a copy; modify it and assign back to apply.
         var pos = transform.position;
-        pos.z = zFixed;
+        pos.z = 0;
         transform.position = pos;
     }
 }

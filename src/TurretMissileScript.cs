@@ -40,8 +40,8 @@ public class TurretMissileScript : MonoBehaviour {
 		if(closestTarget){
 			// Aims from leadingPoint rather than the missile centre; leadingPoint must be
 			// assigned.
-			var xDist = closestTarget.transform.position - leadingPoint.transform.position;
-			targetRotation.z = Mathf.Atan2(xDist.y, xDist.x) * Mathf.Rad2Deg;
+			var relative = closestTarget.transform.position - leadingPoint.transform.position;
+			targetRotation.z = Mathf.Atan2(relative.y, relative.x) * Mathf.Rad2Deg;
 		} else {
 			targetRotation.z = transform.eulerAngles.z;
 		}

@@ -288,10 +288,7 @@ public class Upgrades:MonoBehaviour
 	/// </summary>
 	public virtual void ToggleEZFly()
 	{
-		// This local shadows Component.enabled. It only serves as the constant true in the
-		// comparison.
-		bool enabled = true;
-		if (playerEZFlight == enabled)
+		if (playerEZFlight)
 		{
 			playerEZFlight = false;
 		}
