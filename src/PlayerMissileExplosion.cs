@@ -33,30 +33,28 @@ public class PlayerMissileExplosion : MonoBehaviour
 		Vector3 explosionPosition = transform.position;
 		var colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
 		int i = 0;
-		Collider[] enumerator = colliders;
-		while (i < enumerator.Length)
+		while (i < colliders.Length)
 		{
-			Collider h = enumerator[i];
-			Vector3 closestPoint = h.ClosestPointOnBounds(explosionPosition);
+			Collider hit = colliders[i];
+			Vector3 closestPoint = hit.ClosestPointOnBounds(explosionPosition);
 			float distance = Vector3.Distance(closestPoint, explosionPosition);
 			// Distance is measured to the nearest point of the collider's bounds. Example: radius
 			// 5, distance 4, damage 100, upgrade 0 gives 0.2 * 100 = 20.
-			float hitPoints = 1.0f - Mathf.Clamp01(distance / explosionRadius);
-			hitPoints *= explosionDamage + damageUpgrade * damageUpgradeRate;
+			float damage = 1.0f - Mathf.Clamp01(distance / explosionRadius);
+			damage *= explosionDamage + damageUpgrade * damageUpgradeRate;
 			// Colliders without an ApplyDamage receiver are skipped without error.
-			h.SendMessage("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
+			hit.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
             i++;
 		}
 		// Force is applied only after all damage is dealt, and only to colliders with a rigidbody.
 		colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
 		int j = 0;
-		Collider[] enumerator2 = colliders;
-		while (j < enumerator2.Length)
+		while (j < colliders.Length)
 		{
-			Collider h = enumerator2[j];
-			if (h.rigidbody != null)
+			Collider hit = colliders[j];
+			if (hit.rigidbody != null)
 			{
-				h.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, vFactor);
+				hit.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, vFactor);
 			}
 			j++;
 		}

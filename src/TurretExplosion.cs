@@ -32,32 +32,30 @@ public class TurretExplosion : MonoBehaviour
 		Vector3 explosionPosition = transform.position;
 		var colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
 		int i = 0;
-		Collider[] enumerator = colliders;
-		while (i < enumerator.Length)
+		while (i < colliders.Length)
 		{
-			Collider h = enumerator[i];
-			Vector3 closestPoint = h.ClosestPointOnBounds(explosionPosition);
+			Collider hit = colliders[i];
+			Vector3 closestPoint = hit.ClosestPointOnBounds(explosionPosition);
 			float distance = Vector3.Distance(closestPoint, explosionPosition);
 			// Distance is measured to the nearest point of the collider's bounds, not its center.
 			// Example: radius 5, distance 2, damage 100, upgrade 20, rate 1 gives (1 - 0.4) * 120
 			// = 72.
-			float hitPoints = 1.0f - Mathf.Clamp01(distance / explosionRadius);
-			hitPoints *= explosionDamage + damageUpgrade * damageUpgradeRate;
+			float damage = 1.0f - Mathf.Clamp01(distance / explosionRadius);
+			damage *= explosionDamage + damageUpgrade * damageUpgradeRate;
 			// Colliders without an ApplyDamage receiver are skipped without error.
-			h.SendMessage("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
+			hit.SendMessage("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
             i++;
 		}
 		// Bodies are pushed only after every damage message has been sent. Colliders without a
 		// rigidbody are not pushed.
 		colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
 		int j = 0;
-		Collider[] enumerator2 = colliders;
-		while (j < enumerator2.Length)
+		while (j < colliders.Length)
 		{
-			Collider h = enumerator2[j];
-			if (h.rigidbody != null)
+			Collider hit = colliders[j];
+			if (hit.rigidbody != null)
 			{
-				h.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, vFactor);
+				hit.rigidbody.AddExplosionForce(explosionPower, explosionPosition, explosionRadius, vFactor);
 			}
             j++;
 		}

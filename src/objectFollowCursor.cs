@@ -13,25 +13,22 @@ public class ObjectFollowCursor:MonoBehaviour{
         // cameraTarget must carry a ChopperCamera component.
         cameraRaise = ((ChopperCamera)cameraTarget.GetComponent(typeof(ChopperCamera))).raiseHeight;
         Vector3 xy=Input.mousePosition;
-        Vector3 res=Camera.main.ScreenToWorldPoint(new Vector3(xy.x,xy.y,0));
+        Vector3 cursorPoint=Camera.main.ScreenToWorldPoint(new Vector3(xy.x,xy.y,0));
         Vector3 temp;
         // The first conversion at depth 0 only supplies the z used as depth for the second one.
-        float temp1=res.z;
-        res=Camera.main.ScreenToWorldPoint(new Vector3(xy.x,xy.y,temp1));//needed to find new x value
+        float depth=cursorPoint.z;
+        cursorPoint=Camera.main.ScreenToWorldPoint(new Vector3(xy.x,xy.y,depth));//needed to find new x value
 
-        res.z = 0;
-        float temp2=res.x;
+        cursorPoint.z = 0;
         temp=transform.position;
-        temp.x=temp2;
+        temp.x=cursorPoint.x;
         transform.position=temp;
-        float temp3=res.y;
         temp=transform.position;
-        temp.y=temp3;
+        temp.y=cursorPoint.y;
         transform.position=temp;
         // Local y stays between -1100 and -0.6, below the parent.
-        float temp4= Mathf.Clamp(transform.localPosition.y,-1100,-0.6f);
         temp=transform.localPosition;
-        temp.y=temp4;
+        temp.y=Mathf.Clamp(transform.localPosition.y,-1100,-0.6f);
         transform.localPosition = temp;
     }
 }
