@@ -48,13 +48,13 @@ public class PlayerCannonDamage_Particles : MonoBehaviour
         upgradeFireRate = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty((upgrades.GetComponent(typeof(Upgrades))), "playerCannonFireRate"));
 
 		// Example: base 6 with an upgrade of 2 gives a spread of 4.
-		float val = baseSpread - upgradeSpread;
-		object typedRef = this.gameObject.GetComponent(typeof(ParticleEmitter)).gameObject.GetComponent(typeof(ParticleEmitter));
-		object typedTarget =  UnityRuntimeServices.GetProperty(typedRef, "rndVelocity");
-		RuntimeServices.SetProperty(typedTarget, "y", val);
+		float spread = baseSpread - upgradeSpread;
+		object emitter = this.gameObject.GetComponent(typeof(ParticleEmitter)).gameObject.GetComponent(typeof(ParticleEmitter));
+		object rndVelocity = UnityRuntimeServices.GetProperty(emitter, "rndVelocity");
+		RuntimeServices.SetProperty(rndVelocity, "y", spread);
 		// rndVelocity is a Vector3 value type, so the edited copy has to be written back to the
 		// emitter or the change is lost.
-		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(typedRef, "rndVelocity", typedTarget) });
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(emitter, "rndVelocity", rndVelocity) });
 		
         // Min and max emission are set equal to give a steady rate: base 7 plus upgrade 3 emits
         // 10.

@@ -123,8 +123,8 @@ public class Player_Health : MonoBehaviour
 
 	public virtual void SpawnDamageText(float damage)
 	{
-		object obj = UnityEngine.Object.Instantiate(this.textDamage, this.numberSpawnLocation.position, this.numberRot);
-		RuntimeServices.SetProperty(RuntimeServices.Invoke(obj, "GetComponent", new object[1] { typeof(SpriteText) }), "Text", RuntimeServices.op_Addition(string.Empty, damage));
+		object damageText = UnityEngine.Object.Instantiate(this.textDamage, this.numberSpawnLocation.position, this.numberRot);
+		RuntimeServices.SetProperty(RuntimeServices.Invoke(damageText, "GetComponent", new object[1] { typeof(SpriteText) }), "Text", RuntimeServices.op_Addition(string.Empty, damage));
 	}
 
 	/// <summary>

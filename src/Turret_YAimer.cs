@@ -58,8 +58,7 @@ public class Turret_YAimer : MonoBehaviour
 		{
 			upgrades = GameObject.Find("Upgrades");
 		}
-		object obj = UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRange");
-		fireRangeUpgrade = RuntimeServices.UnboxSingle(obj);
+		fireRangeUpgrade = RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(upgrades.GetComponent(typeof(Upgrades)), "turretFireRange"));
 		// Range upgrades raise the assumed projectile speed by the same 0.1 per point the
 		// launchers use, keeping aim and shot consistent.
 		projectileSpeed += 0.1f * fireRangeUpgrade;
